@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ScriptParty : MonoBehaviour {
+	public void Kill () {
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ScriptHandAnimator : MonoBehaviour {
+
+	public void Flick(){
+		ScriptFlickOrEatMain.M.FlickBooger ();
+	}
+}

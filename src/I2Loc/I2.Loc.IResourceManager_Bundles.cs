@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace I2.Loc
+{
+	public interface IResourceManager_Bundles
+	{
+		UnityEngine.Object LoadFromBundle(string path, System.Type assetType);
+	}
+}

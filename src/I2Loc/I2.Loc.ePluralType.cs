@@ -1,0 +1,12 @@
+namespace I2.Loc
+{
+	public enum ePluralType
+	{
+		Zero,
+		One,
+		Two,
+		Few,
+		Many,
+		Plural
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class GroupData : ScriptableObject
+{
+    public EnemyNode[] enemyNode;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ScriptJohnnyAnimator : MonoBehaviour
+{
+	public void PlayFootStep()
+	{
+		ScriptMinefieldMain.M.PlaySound(ScriptMinefieldMain.M.clipFootstep);
+	}
+}

@@ -1,0 +1,7 @@
+public enum EnumTrackType
+{
+	MusicMain,
+	MusicTemp,
+	Ambient,
+	VoiceDuck
+}

@@ -1,0 +1,7 @@
+public enum EnumTwitchTarget
+{
+	None,
+	Boss,
+	Brawler,
+	Group
+}

@@ -1,0 +1,10 @@
+public enum EnumVideo
+{
+	None,
+	Ending,
+	FunnyEnding,
+	Credits,
+	Personal,
+	Demo,
+	Tutorial
+}

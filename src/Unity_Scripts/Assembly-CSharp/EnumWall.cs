@@ -1,0 +1,11 @@
+internal enum EnumWall
+{
+	None,
+	Chainsaw,
+	SlowSwap,
+	SlowMotionRoutine,
+	ShadowStrike,
+	Default,
+	Final,
+	God
+}

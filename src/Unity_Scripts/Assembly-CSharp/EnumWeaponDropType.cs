@@ -1,0 +1,5 @@
+public enum EnumWeaponDropType
+{
+	NoDrop,
+	Drop
+}

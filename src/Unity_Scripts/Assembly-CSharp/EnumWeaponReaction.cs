@@ -1,0 +1,8 @@
+public enum EnumWeaponReaction
+{
+	None,
+	Catch,
+	Deflect,
+	Duck,
+	Block
+}

@@ -1,0 +1,7 @@
+public enum EnumWeaponType
+{
+	Throwing,
+	Sword,
+	Spear,
+	Axe
+}

@@ -1,0 +1,6 @@
+public enum EnumZone
+{
+	None,
+	Left,
+	Right
+}

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public struct ModStats
+{
+	public int specialKills;
+
+	public EnumPowerWeapon powerWeapon;
+}

@@ -1,0 +1,8 @@
+namespace Rewired.Integration.UnityUI
+{
+	public enum PointerEventType
+	{
+		Mouse,
+		Touch
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public struct SurvivalTower
+{
+	public string name;
+
+	public TowerLevelStats[] level;
+}

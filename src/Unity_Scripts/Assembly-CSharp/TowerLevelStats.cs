@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public struct TowerLevelStats
+{
+	public float speed;
+
+	public int targetTier;
+}

@@ -1,0 +1,9 @@
+namespace UiParticles
+{
+	public enum UiParticleRenderMode
+	{
+		Billboard,
+		StreachedBillboard,
+		Mesh
+	}
+}
