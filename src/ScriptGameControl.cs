@@ -579,7 +579,7 @@ public partial class GameControl : MonoBehaviour {
 		}
 
 		if (!textPanel.active) {
-			if (inputInControl == EnumInputInControl.Keyboard) {
+			if (inputInControl == EnumPlatform.PC) {
 				if (!optionsPanel.activeSelf) {
 					if (player1.GetButtonDown("UI Cancel")) {
 						escape();

@@ -591,7 +591,7 @@ public partial class ScriptMain : MonoBehaviour
 		{
 			this.player.lifeSlider = this.scriptUIPlay.sliderLifeBar3;
 		}
-		if (GameControl.control.inputInControl == EnumControlType.Gamepad)
+		if (GameControl.control.inputInControl != EnumPlatform.PC)
 		{
 			this.scriptUIPlay.imageRestart.enabled = false;
 		}

@@ -109,7 +109,7 @@ public partial class ScriptMain:MonoBehaviour
                 scriptXray.enabled = true;
 
             yield return null;
-        }while (slowTime.stage < EnumTimeStage.NormalSpeedAfterWarp);                               
+        }while (slowTime.stage < (int)EnumTimeStage.NormalSpeedAfterWarp);                               
 
         if(enemy.actor.transform.position.x < player.actor.transform.position.x)
             enemy.script.DieStart(EnumSide.Left, 0, false, true);
@@ -297,7 +297,7 @@ public partial class ScriptMain:MonoBehaviour
                 player.animator.Play(player.attackAnimationName, 0, 1f);
 
             yield return null;
-        }while (slowTime.stage < EnumTimeStage.NormalSpeedAfterWarp);
+        }while (slowTime.stage < (int)EnumTimeStage.NormalSpeedAfterWarp);
 
         if(player.animator.GetBool("Throw Mode") == true)
         {

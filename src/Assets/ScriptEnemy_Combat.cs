@@ -4,8 +4,6 @@ using I2.Loc;
 
 public partial class ScriptEnemy : MonoBehaviour {	
 	
-	public float transformRotateTarget;
-	
 	private void SetThrow() {
 		action = EnumCharacterAction.ThrowReady;
 		

@@ -69,7 +69,7 @@ public partial class GameControl : MonoBehaviour
         }
         else
         {
-            if ( PlayGlobal.platform == PlayGlobal.Platforms.Standalone )
+            if ( PlayGlobal.platform == EnumPlatform.Standalone )
             {
                 float width = Camera.main.aspect * PlayGlobal.screenScale * 100 * 2;
                 float ratioDifference = width - 1280;

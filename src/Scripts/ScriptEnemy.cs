@@ -405,7 +405,7 @@ public partial class ScriptEnemy : MonoBehaviour {
     {
         if (isBrawler == true && Random.Range(0, 4) == 0) {
             
-            if (PlayGlobal.gameMode == EnumGameMode.Arcade && PlayGlobal.subMode == EnumGameSubMode.Gauntlet && PlayerSave.tutorialLevel < 15)
+            if (PlayGlobal.gameMode == EnumGameMode.Arcade && PlayGlobal.subMode == EnumSubMode.Gauntlet && PlayerSave.tutorialLevel < 15)
                 return;
             
             martialArtStyleTarget = ScriptMain.SM.weaponDropPer10k[Random.Range(0, 10000)];
@@ -414,10 +414,10 @@ public partial class ScriptEnemy : MonoBehaviour {
             
             int random = Random.Range(0, 100);
             
-            if (ScriptMain.SM.weaponDropHavePercent[random] == EnumMartialArt.Unarmed)
+            if (ScriptMain.SM.weaponDropHavePercent[random] == EnumWeaponDropType.NoDrop)
                 return;
 
-            if (isBoss == true || (PlayGlobal.gameMode == EnumGameMode.Arcade && PlayGlobal.subMode == EnumGameSubMode.Gauntlet && PlayerSave.tutorialLevel < 15)) {
+            if (isBoss == true || (PlayGlobal.gameMode == EnumGameMode.Arcade && PlayGlobal.subMode == EnumSubMode.Gauntlet && PlayerSave.tutorialLevel < 15)) {
                 do {
                     martialArtStyleTarget = ScriptMain.SM.weaponDropPer10k[Random.Range(0, 10000)];
                 }

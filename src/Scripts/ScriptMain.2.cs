@@ -834,7 +834,7 @@ public partial class ScriptMain : MonoBehaviour
 	}
 
 	// Special coroutines and functions.
-	private void SpecialStart(EnumSpecialType ST, EnumAttackType attackType)
+	private void SpecialStart(EnumSpecialType ST, EnumAttackType attackType = EnumAttackType.Normal)
 	{
 		// Lock controls unless the special is going to move the player.
 		if (ST != EnumSpecialType.SpecialBeamBattle && ST != EnumSpecialType.SpecialRunRound && ST != EnumSpecialType.SpecialWindmill &&

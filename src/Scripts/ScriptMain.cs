@@ -101,7 +101,7 @@ public partial class ScriptMain : MonoBehaviour
                 else
                     propStream.frontPropCount++;
 
-                if (propList[i].script.stage == EnumStage.PROP_ENTER)
+                if (propList[i].script.stage == EnumPropStage.Dropping)
                     entering = true;
             }
         }

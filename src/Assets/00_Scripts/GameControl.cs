@@ -304,7 +304,7 @@ public partial class GameControl : MonoBehaviour
       {
         imageOptions.sprite = spriteOptionsPS4;
       }
-      if (PlayGlobal.platform == Platform.PC)
+      if (PlayGlobal.platform == EnumPlatform.PC)
       {
         panelPCGraphics.SetActive(true);
         toggleGamepadDiscovery.gameObject.SetActive(true);

@@ -8,7 +8,7 @@ public partial class GameControl : MonoBehaviour
 {
 	public void SaveBackup()
 	{
-		if (PlayGlobal.platform == PlayGlobal.GamePlatform.Pc && !this.demoMode)
+		if (PlayGlobal.platform == EnumPlatform.PC && !this.demoMode)
 		{
 			bool flag = false;
 			if (!File.Exists(Application.persistentDataPath + "/OFDP2Save.bak") || this.testData.resetSaveFile)
@@ -397,7 +397,7 @@ public partial class GameControl : MonoBehaviour
 
 	public void Load()
 	{
-		if (PlayGlobal.platform == PlayGlobal.GamePlatform.Pc)
+		if (PlayGlobal.platform == EnumPlatform.PC)
 		{
 			if (!this.demoMode)
 			{
@@ -466,7 +466,7 @@ public partial class GameControl : MonoBehaviour
 
 	public void LoadBackup()
 	{
-		if (PlayGlobal.platform == PlayGlobal.GamePlatform.Pc)
+		if (PlayGlobal.platform == EnumPlatform.PC)
 		{
 			if (!this.demoMode)
 			{

@@ -217,7 +217,7 @@ public partial class ScriptMain : MonoBehaviour
             }
         }
     }
-    public void ClearEnemies(GameObject enemyToIgnore, float clearAmount, bool instant = false, GameObject secondEnemyToIgnore = null)
+    public void ClearEnemies(GameObject enemyToIgnore = null, float clearAmount = 0, bool instant = false, GameObject secondEnemyToIgnore = null)
     {
         clearingActive = true;
         float extraLeft, extraRight;

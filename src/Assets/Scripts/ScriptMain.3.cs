@@ -573,7 +573,7 @@ public partial class ScriptMain : MonoBehaviour
                     {
                         time = 1;
                     }
-                    if (player.attackStats.attackTarget == EnumAttackTarget.Back) enemy.script.animator.Play("Shake Body Back", 1, Mathf.Lerp(0, 0.3f, time));
+                    if (player.attackStats.attackTarget == EnumAttackHeight.Upper) enemy.script.animator.Play("Shake Body Back", 1, Mathf.Lerp(0, 0.3f, time));
                     else enemy.script.animator.Play("Shake Body Front", 1, Mathf.Lerp(0, 0.3f, time));
                     enemy.script.animator.Play(recentAnimationName, 0, Mathf.Lerp(0, 1, time));
 

@@ -233,194 +233,6 @@ public partial class ScriptMain : MonoBehaviour
 		SpecialEnd();
 	}
 
-	IEnumerator SpecialSlideHit (int suppliedEnemy)
-	{
-		SpecialStart(EnumSpecialType.SpecialSlideHit, EnumAttackType.Normal);
-
-		EnemyList enemy;
-
-		if (suppliedEnemy > -1)
-		{
-			enemy = enemyList[suppliedEnemy];
-		}
-		else
-		{
-			enemy = SpecialFindEnemyTarget(EnumSide.None, true);
-		}
-
-		if (enemy == null)
-		{
-			// enemy two didn't make contact, we're cheating
-
-			lockControls = false;
-			specialType = EnumSpecialType.NotActive;
-
-			yield break;
-		}
-
-		if (enemy.script.isBrawler)
-		{
-			// disable brawling mode until the enamy spawns and riseUp
-
-			BrawlEnd();
-		}
-
-		if (enemy.script.isThrower)
-		{
-			// disable throwing mode until the enemy spawns and riseUp
-
-			enemy.script.StopAllCoroutines();
-		}
-
-		enemy.script.transformBox.gameObject.SetActive(false);
-
-		ClearEnemies(enemy.actor, 3f, true, null);
-
-		SpecialFaceEachOther(enemy);
-
-		if (enemy.actor.transform.position.x > MainCamera.transform.position.x)
-		{
-			scriptCamera.Zoom(MainCamera.orthographicSize, 2f);
-		}
-		else
-		{
-			scriptCamera.Zoom(MainCamera.orthographicSize, 2f);
-		}
-
-		player.attackNumber = UnityEngine.Random.Range(0, 4);
-
-		player.animator.SetFloat("Attack", (float)player.attackNumber);
-
-		for (int i = 0; i < scriptPlayStats.attackStats.Length; i++)
-		{
-			if (scriptPlayStats.attackStats[i].name == "Slide " + player.attackNumber)
-			{
-				PlayerAssignAttackStats(i);
-				break;
-			}
-		}
-
-		player.attackAnimationName = "Slide";
-
-		float time = 0f;
-
-		float startX = player.actor.transform.position.x;
-		float endX;
-
-		if (player.transformRotateTarget > 90f)
-		{
-			endX = enemy.actor.transform.position.x + 0.6f;
-		}
-		else
-		{
-			endX = enemy.actor.transform.position.x - 0.6f;
-		}
-
-		player.curveMoveTime = player.attackStats.contactPoint.GetHashCode();
-
-		CreateImpact(EnumImpactName.Tear, EnumImpactAction.FollowPlayerAttack, null, 360f, Vector2.zero, premultiplyAlpha: false, EnumColorScheme.None, Color.clear, Vector2.zero, null);
-
-		do
-		{
-			time += 10f * Time.deltaTime;
-
-			if (time > 1f)
-			{
-				time = 1f;
-			}
-
-			player.actor.transform.position = new Vector3(Mathf.Lerp(startX, endX, time), player.actor.transform.position.y, player.actor.transform.position.z);
-			player.animator.Play(player.attackAnimationName, 0, Mathf.Lerp(0f, player.attackStats.hitPercent, time));
-
-			yield return null;
-		}
-		while (time < 1f);
-
-		// ONLY FOR WINNER OF FIGHT SPLASH SCREEN
-		
-		enemy.script.isSuperShake = true;
-
-		enemy.script.animator.Play("Super Shake", 0, 0f);
-
-		yield return new WaitForEndOfFrame();
-
-		forceDeath = EnumDeath.ButtSmash;
-
-		if (enemy.actor.transform.position.x < player.actor.transform.position.x)
-		{
-			enemy.script.DieStart(EnumSide.Right, 0f, false, true);
-		}
-		else
-		{
-			enemy.script.DieStart(EnumSide.Left, 0f, false, true);
-		}
-
-		player.animator.Play(player.attackAnimationName, 0, player.attackStats.hitPercent);
-
-		AudioManager.audioManager.Hit(player.specificMartialArtStyle, EnumMartialArt.GetHit, false, false, false, false);
-
-		SetSlowTime(0f, 0.05f, 0.25f, 0.5f, 0.25f, false, false, false, false);
-
-		if (player.attackStats.contactPoint == EnumContactPoint.Hand || player.attackStats.contactPoint.ToString().Contains("Elbow"))
-		{
-			player.animator.Play("Shake Arm Right", 1, 0f);
-		}
-		
-		if (player.attackStats.contactPoint == EnumContactPoint.Foot || player.attackStats.contactPoint == EnumContactPoint.Knee)
-		{
-			player.animator.Play("Shake Leg Right", 1, 0f);
-		}
-
-		if (!GameControl.control.optionSettings.noCameraShake)
-		{
-			if (player.actor.transform.position.x < enemy.actor.transform.position.x)
-			{
-				setAnimator.Play("Camera Shake HL", 1, 0f);
-			}
-			else
-			{
-				setAnimator.Play("Camera Shake HR", 1, 0f);
-			}
-		}
-
-		time = 0.25f;
-
-		do
-		{
-			// perform attack animation until enemy is destoryed
-
-			time -= Time.deltaTime;
-
-			if (player.animatorInfo.normalizedTime > 1f)
-			{
-				player.animator.Play(player.attackAnimationName, 0, 1f);
-			}
-
-			yield return null;
-		}
-		while (time > 0f);
-
-		if (player.animator.GetBool("Throw Mode"))
-		{
-			if (player.throwingWeaponStats.martialArt.ToString().Contains("Throw"))
-			{
-				player.animator.Play("throw ready B", 0, 0f);
-			}
-			else
-			{
-				player.animator.Play("throw ready", 0, 0f);
-			}
-
-			player.action = EnumCharacterAction.ThrowReady;
-		}
-		else
-		{
-			player.animator.SetBool("Special To Throw Ready", false);
-		}
-
-		SpecialEnd();
-	}
-
 	IEnumerator SpecialSkullSmash (int suppliedEnemy)
 	{
 		SpecialStart(EnumSpecialType.SpecialSkullSmash, EnumAttackType.Normal);
@@ -506,7 +318,7 @@ public partial class ScriptMain : MonoBehaviour
 			endX = enemy.actor.transform.position.x - 0.6f;
 		}
 
-		CreateImpact(EnumImpactName.Tear, EnumImpactAction.FollowPlayerAttack, null, 360f, Vector2.zero, premultiplyAlpha: false, EnumColorScheme.None, Color.clear, Vector2.zero, null);
+		CreateImpact(EnumImpactName.Tear, EnumImpactAction.FollowPlayerAttack, null, 360f, Vector2.zero, immediateRelease: false, EnumColorScheme.None, Color.clear, Vector2.zero, null);
 
 		do
 		{
@@ -559,7 +371,7 @@ public partial class ScriptMain : MonoBehaviour
 			}
 		}
 
-		CreateImpact(EnumImpactName.Oval, EnumImpactAction.FollowPlayerAttack, null, 360f, Vector2.zero, premultiplyAlpha: true, EnumColorScheme.None, Color.clear, Vector2.zero, null);
+		CreateImpact(EnumImpactName.Oval, EnumImpactAction.FollowPlayerAttack, null, 360f, Vector2.zero, immediateRelease: true, EnumColorScheme.None, Color.clear, Vector2.zero, null);
 
 		CreateBloodEmitter(enemy.script.transformHead, gameobjectSkullCrush.transform.eulerAngles.z + 180f, true);
 

@@ -15,7 +15,7 @@ public partial class ScriptMain : MonoBehaviour
 {
     #region Idle Poses
 
-    public void Idle(ScriptEnemy scriptEnemy, bool play)
+    public void Idle(ScriptEnemy scriptEnemy = null, bool play = false)
     {
         if (scriptEnemy != null)
         {
@@ -665,7 +665,7 @@ public partial class ScriptMain : MonoBehaviour
     void PlayerRotateAndFaceEnemy(AnimatorStateInfo info)
     {
         // Check positioning to face nearest zombie
-        if (player.action == EnumPlayerActions.Moving && info.IsName("idle") && player.frame2WaitTimer <= 0)
+        if (player.action == EnumCharacterAction.None && info.IsName("idle") && player.frame2WaitTimer <= 0)
         {
             float closestEnemeyPos = float.MaxValue;
 
@@ -704,7 +704,7 @@ public partial class ScriptMain : MonoBehaviour
         Time.fixedDeltaTime = 0.02f * Time.timeScale;
     }
 
-    public void SetSlowTime(float startDelay, float targetTimescale, float rampDownTime, float wait, float rampUpTime, bool canBeCancelled,
+    public void SetSlowTime(float startDelay, float targetTimescale, float rampDownTime, float wait, float rampUpTime = 0, bool canBeCancelled = false,
         bool cantBeOverWritten = false, bool brawlerPause = false, bool dontLightUp = false)
     {
         if (!slowTime.cantBeOverWritten)

@@ -7,7 +7,7 @@ public partial class GameControl : MonoBehaviour
 	public void Save()
 	{
 
-		if(PlayGlobal.platform == Platform.Windows)
+		if(PlayGlobal.platform == EnumPlatform.Windows)
 		{
 			if(demoMode == false)
 			{

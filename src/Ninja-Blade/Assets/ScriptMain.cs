@@ -103,7 +103,7 @@ public partial class ScriptMain : MonoBehaviour
 									{
 										if (GameControl.control.textPanel.active == false)
 										{
-											if (GameControl.control.inputInControl != EnumInput.None)
+											if (GameControl.control.inputInControl != EnumPlatform.PC)
 											{
 												if (scriptUIPlay.gameobjectMultiRoundPanel.activeSelf == true)
 												{
@@ -957,7 +957,7 @@ public partial class ScriptMain : MonoBehaviour
 															{
 																if (scriptUIPlay.gameobjectDontPressButton.activeSelf == false)
 																{
-																	if (GameControl.control.inputInControl != EnumInput.None)
+																	if (GameControl.control.inputInControl != EnumPlatform.PC)
 																	{
 																		if (GameControl.control.player1.GetButtonDown("UI Accept") == true)
 																		{
@@ -1271,7 +1271,7 @@ public partial class ScriptMain : MonoBehaviour
 						}
 						else
 						{
-							if (GameControl.control.inputInControl == EnumInput.None)
+							if (GameControl.control.inputInControl == EnumPlatform.PC)
 							{
 								if (Input.GetMouseButtonDown(0) == true || Input.GetMouseButtonDown(1) == true)
 								{

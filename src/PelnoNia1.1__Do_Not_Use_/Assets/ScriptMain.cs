@@ -256,16 +256,16 @@ public partial class ScriptMain : MonoBehaviour
 					{
 						player.spriteRendererHandRight.sprite = spriteNunchuckGripCenter;
 						player.spriteRendererHandRightSub1.sprite = spriteNunchuckChain;
-						AttachWeaponDrop(player.martialArtStyleTarget, player.transformHandRightSub2, player.zLayer, floatLayerIndex:5);
+						AttachWeaponDrop(player.martialArtStyleTarget, player.transformHandRightSub2, player.zLayer, sortingOrder:5, scriptEnemy:null);
 					}
 					else
 					{
-						AttachWeaponDrop(player.martialArtStyleTarget, player.transformHandRight, player.zLayer, floatLayerIndex:5);				
+						AttachWeaponDrop(player.martialArtStyleTarget, player.transformHandRight, player.zLayer, sortingOrder:5, scriptEnemy:null);				
 					}
 					
 					if (weaponStats.dualHand)
 					{
-						AttachWeaponDrop(player.martialArtStyleTarget, player.transformHandLeft, player.zLayer, floatLayerIndex:-3);
+						AttachWeaponDrop(player.martialArtStyleTarget, player.transformHandLeft, player.zLayer, sortingOrder:-3, scriptEnemy:null);
 					}
 					
 					if ((weaponStats.martialArt == EnumMartialArt.Nunchuck) || (weaponStats.martialArt == EnumMartialArt.Flail))
@@ -521,15 +521,15 @@ public partial class ScriptMain : MonoBehaviour
 								{
 									if (brawl.active == false || brawl.moveBackUp == false)
 									{
-										if ((GameControl.control.inputInControl != EnumInputInControl.Mouse) || (mouseOverButton == false))
+										if ((GameControl.control.inputInControl != EnumPlatform.Mouse) || (mouseOverButton == false))
 										{
-											if (player.curveMoveTime <= 0 || player.action == EnumActionType.Nothing)
+											if (player.curveMoveTime <= 0 || player.action == EnumCharacterAction.None)
 											{
 												AutoMove();
 												
 												if ((GameControl.control.attackLeftLocked == false && GameControl.control.IsAttack(EnumSide.Left) && (specialType != EnumSpecialType.SpecialRunRound) && (specialType != EnumSpecialType.SpecialMiniFight)) ||
 												(GameControl.control.attackRightLocked == false && GameControl.control.IsAttack(EnumSide.Right) && (specialType != EnumSpecialType.SpecialMiniFight)) ||
-												(auto.zone != EnumAutoZone.Nothing))
+												(auto.zone != EnumZone.None))
 												{
 													if (PlayGlobal.gameMode == EnumGameMode.Survival && PlayGlobal.subMode == EnumSubMode.CoopSurvival && !GameControl.control.coop.player1Ready)
 													{
@@ -570,7 +570,7 @@ public partial class ScriptMain : MonoBehaviour
 														}
 														if (player.animator.GetBool("Throw Mode"))
 														{
-															if ((auto.active == false) || (auto.zone != EnumAutoZone.Nothing) || (GameControl.control.IsAttack(EnumSide.Left)) || (GameControl.control.IsAttack(EnumSide.Right)))
+															if ((auto.active == false) || (auto.zone != EnumZone.None) || (GameControl.control.IsAttack(EnumSide.Left)) || (GameControl.control.IsAttack(EnumSide.Right)))
 															{
 																PlayerThrow();
 															}

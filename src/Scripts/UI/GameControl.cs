@@ -1318,7 +1318,7 @@ public partial class GameControl : MonoBehaviour
 					player1Switch.SetActive(false);
 					if (inputCoopPlayer2 == EnumPlatform.PC)
 					{
-						if (PlayGlobal.platform != Platform.PCStandalone)
+						if (PlayGlobal.platform != EnumPlatform.Standalone)
 						{
 							player1Keyboard.SetActive(false);
 							player2Keyboard.SetActive(false);
@@ -1374,7 +1374,7 @@ public partial class GameControl : MonoBehaviour
 					player1Switch.SetActive(true);
 					if (inputCoopPlayer2 == EnumPlatform.PC)
 					{
-						if (PlayGlobal.platform != Platform.PCStandalone)
+						if (PlayGlobal.platform != EnumPlatform.Standalone)
 						{
 							player1Keyboard.SetActive(false);
 							player2Keyboard.SetActive(false);
@@ -1430,7 +1430,7 @@ public partial class GameControl : MonoBehaviour
 					player1Switch.SetActive(false);
 					if (inputCoopPlayer2 == EnumPlatform.PC)
 					{
-						if (PlayGlobal.platform != Platform.PCStandalone)
+						if (PlayGlobal.platform != EnumPlatform.Standalone)
 						{
 							player1Keyboard.SetActive(false);
 							player2Keyboard.SetActive(false);

@@ -2,5 +2,7 @@ public enum EnumZone
 {
 	None,
 	Left,
-	Right
+	Right,
+	Center,
+	Background
 }

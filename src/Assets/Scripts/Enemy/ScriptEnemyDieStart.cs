@@ -634,7 +634,7 @@ public partial class ScriptEnemy : MonoBehaviour
 				{
 					this.delayedDirection = new Vector2(this.delayedDirection.x, 0f);
 				}
-				if (ScriptMain.SM.player.attackStats.attackTarget == EnumBlinkTarget.Enemy)
+				if (ScriptMain.SM.player.attackStats.attackTarget == EnumAttackHeight.Upper)
 				{
 					this.delayedSpin = 1f;
 				}
@@ -708,7 +708,7 @@ public partial class ScriptEnemy : MonoBehaviour
 				{
 					angle = UnityEngine.Random.Range(10f, 45f);
 				}
-				else if (ScriptMain.SM.specialType == EnumSpecialType.SpecialComboStaff || ScriptMain.SM.player.spirit != EnumSpiritWeapon.None)
+				else if (ScriptMain.SM.specialType == EnumSpecialType.SpecialComboStaff || ScriptMain.SM.player.spirit != EnumSpirit.None)
 				{
 					angle = 70f;
 				}
@@ -749,7 +749,7 @@ public partial class ScriptEnemy : MonoBehaviour
 				{
 					this.rigidbodyRotate.velocity = direction.normalized * UnityEngine.Random.Range(15f, 19f);
 				}
-				else if (ScriptMain.SM.player.spirit != EnumSpiritWeapon.None)
+				else if (ScriptMain.SM.player.spirit != EnumSpirit.None)
 				{
 					this.rigidbodyRotate.velocity = direction.normalized * 20f;
 				}
@@ -766,7 +766,7 @@ public partial class ScriptEnemy : MonoBehaviour
 					this.rigidbodyRotate.velocity = this.rigidbodyRotate.velocity * 1.5f;
 				}
 				float spinSign;
-				if (ScriptMain.SM.player.attackStats.attackTarget == EnumBlinkTarget.Enemy)
+				if (ScriptMain.SM.player.attackStats.attackTarget == EnumAttackHeight.Upper)
 				{
 					spinSign = 1f;
 				}
@@ -780,7 +780,7 @@ public partial class ScriptEnemy : MonoBehaviour
 					this.rigidbodyRotate.freezeRotation = false;
 					this.rigidbodyRotate.angularVelocity = 1500f * spinSign;
 				}
-				else if (!hitByRangeWeapon && ScriptMain.SM.player.spirit != EnumSpiritWeapon.None)
+				else if (!hitByRangeWeapon && ScriptMain.SM.player.spirit != EnumSpirit.None)
 				{
 					this.rigidbodyRotate.freezeRotation = false;
 					this.rigidbodyRotate.angularVelocity = 1000f * spinSign;

@@ -94,7 +94,7 @@ public class ScriptNoLucaNo : MonoBehaviour
 
     if(catBeingMoved == false && side != EnumSide.None)
     {
-      if (GameControl.control.inputInControl != InputInControl.Mouse)
+      if (GameControl.control.inputInControl != EnumPlatform.Mouse)
       {
         if (StickLeft_Pressed == false)
         {
@@ -116,7 +116,7 @@ public class ScriptNoLucaNo : MonoBehaviour
             rectHand.localScale = new Vector3(-1, 1, 1);
           }
         }
-        else if (GameControl.control.player1.GetAxisRaw("UI Stick Horz Full") == 0f && GameControl.control.player1.GetAxisRaw("UI Stick Vr=ert Full") == 0f)
+        else if (GameControl.control.player1.GetAxisRaw("UI Stick Horz Full") == 0f && GameControl.control.player1.GetAxisRaw("UI Stick Vert Full") == 0f)
         {
           StickLeft_Pressed = false;
         }

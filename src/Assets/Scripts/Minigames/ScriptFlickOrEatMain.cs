@@ -320,8 +320,8 @@ public class ScriptFlickOrEatMain : MonoBehaviour
 										AnimatorStateInfo stateInfo = animatorHand.GetCurrentAnimatorStateInfo(0);
 										breakTimer -= (Time.deltaTime / 2f);
 										if (breakTimer < 0f) breakTimer = 0f;
-										float distance = Mathf.Lerp(1f, breakDistance, Mathf.Pow(breakTimer, 10f));
-										transBooger.localScale = new Vector3(Mathf.Lerp(1f, 0.25f, distance / 4.6f), distance, 1f);
+										float currentDistance = Mathf.Lerp(1f, breakDistance, Mathf.Pow(breakTimer, 10f));
+										transBooger.localScale = new Vector3(Mathf.Lerp(1f, 0.25f, currentDistance / 4.6f), currentDistance, 1f);
 										// If Ed is not blocking his mouth with his hand, allow the mouth to be open and show the booger.
 										if (stateInfo.normalizedTime >= 1f && (stateInfo.IsName("idle") == true || stateInfo.IsName("flick") == true) && transHand.position.x > 0f && transHand.position.x < 1f) mouthOpenTarget = 0.5f;
 										else mouthOpenTarget = 0f;

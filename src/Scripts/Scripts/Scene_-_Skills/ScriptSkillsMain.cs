@@ -562,7 +562,7 @@ public class ScriptSkillsMain : MonoBehaviour
     {
         if (PlayGlobal.skillsFromPlayScene)
         {
-            if (PlayGlobal.subMode == SubMode.Tutorial)
+            if (PlayGlobal.subMode == EnumSubMode.Tutorial)
             {
                 GameControl.control.StartCoroutine("GotoState", "tutorial");
             }

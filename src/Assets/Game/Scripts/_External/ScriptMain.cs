@@ -38,7 +38,7 @@ public partial class ScriptMain : MonoBehaviour
 					player.noWeaponTrail = false;
 					player.action = EnumCharacterAction.None;
 
-					if((player.twirlCurveLeft != EnumCharacterAction.None) || (player.twirlCurveRight != EnumCharacterAction.None))
+					if((player.twirlCurveLeft != EnumTwirlCurve.None) || (player.twirlCurveRight != EnumTwirlCurve.None))
 					{
 						player.twirlTimer = 1.0f;
 					}
@@ -409,7 +409,7 @@ public partial class ScriptMain : MonoBehaviour
 
 
 
-				if((enemy.script.mySpecialType != EnumSpecialKill.Nothing) && (specialType != EnumSpecialType.SpecialWindmill) && (enemy.script.hadASpecialStruggle == false))
+				if((enemy.script.mySpecialType != EnumSpecialType.None) && (specialType != EnumSpecialType.SpecialWindmill) && (enemy.script.hadASpecialStruggle == false))
 				{
 					StartCoroutine(enemy.script.mySpecialType.ToString(), enemy.script.poolNumber);
 				}

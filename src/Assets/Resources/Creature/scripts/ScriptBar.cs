@@ -217,7 +217,7 @@
 					lengthRight = defaultLength;
 				}
 
-				if (ScriptMain.SM.player.martialArtStyle != EnumMartialArtStyle.Normal)
+				if (ScriptMain.SM.player.martialArtStyle != EnumMartialArt.Normal)
 				{
 					lengthLeft *= 1.25f;
 					lengthRight *= 1.25f;

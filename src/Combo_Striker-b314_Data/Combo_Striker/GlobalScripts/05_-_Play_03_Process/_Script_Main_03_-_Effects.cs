@@ -3,44 +3,6 @@ using UnityEngine;
 
 public partial class ScriptMain : MonoBehaviour
 {
-    public bool glorySwordActive;
-
-    public int recentlyAttachedThrowingWeapon;
-    public Sprite spriteNunchuckGripCenter;
-    public Sprite spriteNunchuckChain;
-
-    public ScriptPlayStats scriptPlayStats;
-    public ScriptUIPlay scriptUIPlay;
-
-    public Transform transformWeaponInGround;
-
-    public Animator weaponRackAnimator;
-    public Animator weaponInGroundAnimator;
-
-    public EnumSpecialType specialType;
-
-    public Brawl brawl;
-    public Boss boss;
-    public Player player;
-    public MomentBanner momentBanner;
-    public Skills skills;
-
-    public Camera MainCamera;
-
-    public List<WeaponDropList> weaponDropList;
-    public List<ThrowingWeaponList> throwingWeaponList;
-    public List<BloodEmitterList> bloodEmitterList;
-    public List<WeaponZoneList> weaponZoneList;
-
-    [HideInInspector]
-    private List<ImpactSetup> impactSetup;
-
-    [HideInInspector]
-    public EnumRoundMod roundMod;
-
-    private bool weaponCameFromRack;
-    private bool noImpacts;
-
     public void CreateWeaponZone(WeaponStats weaponStats, float x, ScriptProp scriptProp = null, float fixedSize = 0)
     {
         for (int i = 0; i < weaponZoneList.Count; ++i)
@@ -105,7 +67,7 @@ public partial class ScriptMain : MonoBehaviour
         {
             for (int i = 0; i < player.linkedProp.scriptBreakable.Length; ++i)
             {
-                player.linkedProp.scriptBreakable[i].BreakApart();
+                player.linkedProp.scriptBreakable[i].BreakApart(enemy.actor.transform.position.x < player.actor.transform.position.x ? EnumSide.Left : EnumSide.Right);
             }
 
             player.martialArtStyleTarget = EnumMartialArt.DuxRyu;
@@ -540,7 +502,7 @@ public partial class ScriptMain : MonoBehaviour
                 {
                     player.martialArtStyleTarget = player.gloryWeapon;
                     player.weaponHitCounter = -1;
-                    Idle(true);
+                    Idle(null, true);
                 }
                 else
                 {
@@ -579,7 +541,7 @@ public partial class ScriptMain : MonoBehaviour
         }
     }
 
-    public void CreateBloodEmitter(Transform followTarget, float angle, bool showSwath = false, bool distance = false, bool saliva = false)
+    public void CreateBloodEmitter(Transform followTarget, float angle = 0, bool showSwath = false, bool distance = false, bool saliva = false)
     {
         if (!GameControl.control.optionSettings.hideBlood)
         {
@@ -679,7 +641,7 @@ public partial class ScriptMain : MonoBehaviour
                 {
                     if (showSwath)
                     {
-                        if (player.attackStats.attackTarget == EnumAttackTarget.Head)
+                        if (player.attackStats.attackTarget == EnumAttackHeight.Upper)
                         {
                             CreateBloodEmitter(enemy.transformHeadCenter, 180 - (player.attackStats.angle + 90), true);
                         }
@@ -690,7 +652,7 @@ public partial class ScriptMain : MonoBehaviour
                     }
                     else
                     {
-                        if (player.attackStats.attackTarget == EnumAttackTarget.Head)
+                        if (player.attackStats.attackTarget == EnumAttackHeight.Upper)
                         {
                             CreateBloodEmitter(enemy.transformHeadCenter, 180 - (player.attackStats.angle + 90), false, true);
                         }
@@ -702,7 +664,7 @@ public partial class ScriptMain : MonoBehaviour
                 }
                 else
                 {
-                    if (player.attackStats.attackTarget == EnumAttackTarget.Head)
+                    if (player.attackStats.attackTarget == EnumAttackHeight.Upper)
                     {
                         CreateBloodEmitter(enemy.transformHeadCenter, 180 - (player.attackStats.angle + 90), showSwath);
                     }

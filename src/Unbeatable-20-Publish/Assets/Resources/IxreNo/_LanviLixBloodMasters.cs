@@ -196,8 +196,8 @@ public partial class ScriptEnemy : MonoBehaviour
 								ScriptMain.SM.bloodEmitterList[k].actor.SetActive(false);
 							}
 						}
-						ScriptMain.SM.CreateBloodEmitter(transformBodyUpper, 90f, cutParticles: true);
-						ScriptMain.SM.CreateBloodEmitter(transformBodyLower, -90f, cutParticles: true);
+						ScriptMain.SM.CreateBloodEmitter(transformBodyUpper, 90f, showSwath: true);
+						ScriptMain.SM.CreateBloodEmitter(transformBodyLower, -90f, showSwath: true);
 						routineDie.DeadDropDown();
 						if (ScriptMain.SM.roundMod == EnumRoundMod.HorrorShow)
 						{
@@ -209,8 +209,8 @@ public partial class ScriptEnemy : MonoBehaviour
 							component.spriteRenderer.color = Color.red;
 							component.killCounter = true;
 						}
-						AudioManager.audioManager.Play("weapon heavy", 1f, soundGroup: false, oneShot: false, -1, 0f);
-						AudioManager.audioManager.Play("blood large", 1f, soundGroup: false, oneShot: false, -1, 0f);
+						AudioManager.audioManager.Play("weapon heavy", 1f, loop: false, noPitchShift: false, -1, 0f);
+						AudioManager.audioManager.Play("blood large", 1f, loop: false, noPitchShift: false, -1, 0f);
 					}
 				}
 				else
@@ -409,7 +409,7 @@ public partial class ScriptEnemy : MonoBehaviour
 			animator.Play(attackAnimationName, 0, attackStats.hitPercent);
 			if (ScriptMain.SM.player.swapAnimated)
 			{
-				AudioManager.audioManager.Hit(specificMartialArtStyle, EnumMartialArt.Miss, soundGroup: false, oneShot: false, unblockable: false, overrideUnblockable: false);
+				AudioManager.audioManager.Hit(specificMartialArtStyle, EnumMartialArt.Miss, noFlesh: false, noPain: false, hitGround: false, noPitchShift: false);
 			}
 			else if (ScriptMain.SM.scriptPlayStats.blockDodge[(int)animator.GetFloat("Attack")] == 0)
 			{
@@ -417,7 +417,7 @@ public partial class ScriptEnemy : MonoBehaviour
 			}
 			else
 			{
-				AudioManager.audioManager.Hit(specificMartialArtStyle, EnumMartialArt.Miss, soundGroup: false, oneShot: false, unblockable: false, overrideUnblockable: false);
+				AudioManager.audioManager.Hit(specificMartialArtStyle, EnumMartialArt.Miss, noFlesh: false, noPain: false, hitGround: false, noPitchShift: false);
 			}
 			if (ScriptMain.SM.brawl.active && GameControl.control.brawlStats.noSwapMode)
 			{
@@ -454,7 +454,7 @@ public partial class ScriptEnemy : MonoBehaviour
 				animator.SetFloat("Attack", ScriptMain.SM.player.attackNumber);
 				animator.Play("Counter Reaction", 0, 0f);
 				CloseCombatNudge(EnumCharacterAction.CounterAttack);
-				ScriptMain.SM.CreateImpact(EnumImpactName.Sparks, EnumImpactAction.GetHitPosition, null, 360f, new Vector2(), follow: true);
+				ScriptMain.SM.CreateImpact(EnumImpactName.Sparks, EnumImpactAction.GetHitPosition, null, 360f, new Vector2(), immediateRelease: true);
 				AudioManager.audioManager.Play("attack dux ryu");
 				AudioManager.audioManager.Play("bone");
 			}
@@ -474,15 +474,15 @@ public partial class ScriptEnemy : MonoBehaviour
 			}
 			else
 			{
-				ScriptMain.SM.AnimateResponse(negate: false, this, EnumAnimateResponse.GetHit);
+				ScriptMain.SM.AnimateResponse(playerResponse: false, this, EnumAnimateResponse.GetHit);
 				CloseCombatNudge(EnumCharacterAction.GetHit);
 				if (ScriptMain.SM.player.martialArtStyle != 0 && ScriptMain.SM.player.martialArtStyle != EnumMartialArt.Prop && ScriptMain.SM.player.scriptWeaponDropRight != null)
 				{
-					ScriptMain.SM.CreateImpact(EnumImpactName.Slash, EnumImpactAction.FollowPlayerAttack, null, 360f, new Vector2(), follow: true, 0, default(Color), new Vector2(), ScriptMain.SM.player.scriptWeaponDropRight.transformTip);
+					ScriptMain.SM.CreateImpact(EnumImpactName.Slash, EnumImpactAction.FollowPlayerAttack, null, 360f, new Vector2(), immediateRelease: true, 0, default(Color), new Vector2(), ScriptMain.SM.player.scriptWeaponDropRight.transformTip);
 				}
 				if (ScriptMain.SM.specialType == EnumSpecialType.SpecialMiniFight)
 				{
-					ScriptMain.SM.CreateBloodEmitter(transformHeadCenter, 0f, cutParticles: false, isLeft: false, isGib: false);
+					ScriptMain.SM.CreateBloodEmitter(transformHeadCenter, 0f, showSwath: false, distance: false, saliva: false);
 				}
 			}
 		}
@@ -503,16 +503,16 @@ public partial class ScriptEnemy : MonoBehaviour
 
 	public void Swap()
 	{
-		if (ScriptMain.SM.player.swapType == SwapType.Block)
+		if (ScriptMain.SM.player.swapType == EnumSwapType.Block)
 		{
-			ScriptMain.SM.AnimateResponse(negate: false, this, EnumAnimateResponse.Block, enableSwap: true);
+			ScriptMain.SM.AnimateResponse(playerResponse: false, this, EnumAnimateResponse.Block, isSwapping: true);
 			attackAnimationName = ScriptMain.SM.recentAnimationName;
 		}
 		if (zone == EnumZone.Left)
 		{
 			SetCurve(EnumCharacterAction.Swap, ScriptMain.SM.player.actor.transform.position.x + ScriptMain.SM.scriptPlayStats.distanceStats.bumpSwap);
 			SetZone(EnumZone.Right);
-			if (ScriptMain.SM.player.swapType == SwapType.Block)
+			if (ScriptMain.SM.player.swapType == EnumSwapType.Block)
 			{
 				transformRotateTarget = 180f;
 			}
@@ -523,7 +523,7 @@ public partial class ScriptEnemy : MonoBehaviour
 		{
 			SetCurve(EnumCharacterAction.Swap, ScriptMain.SM.player.actor.transform.position.x - ScriptMain.SM.scriptPlayStats.distanceStats.bumpSwap);
 			SetZone(EnumZone.Left);
-			if (ScriptMain.SM.player.swapType == SwapType.Block)
+			if (ScriptMain.SM.player.swapType == EnumSwapType.Block)
 			{
 				transformRotateTarget = 0f;
 			}

@@ -467,7 +467,7 @@ public partial class GameControl : MonoBehaviour
         twoHits.transform.localPosition = new Vector3(0, -0.5f, 0);
         List<string> messageList = new List<string>();
         messageList.Add("text panel/two boxes means two hits");
-        CreateTextPanel(messageList, "2 hits", textButton:"ok", slowTime:true);
+        CreateTextPanel(messageList, "2 hits", textAccept:"ok", pause:true);
         AudioManager.audioManager.Play("voice 19");
         bool on = true;
         float timer = 0.5f;

@@ -761,7 +761,7 @@ public partial class ScriptMain : MonoBehaviour
                     {
                         dodgeResponse = UnityEngine.Random.Range(0, scriptPlayStats.blockDodge.Length);
                     }
-                    while (scriptPlayStats.blockDodge[dodgeResponse] == EnumBlockDodgeResponse.Block);
+                    while (scriptPlayStats.blockDodge[dodgeResponse] == EnumBlockDodge.Block);
 
                     player.animator.SetFloat("Attack", dodgeResponse);
 
@@ -782,13 +782,13 @@ public partial class ScriptMain : MonoBehaviour
                 {
                     if (scriptEnemy.animator.gameObject.activeInHierarchy)
                     {
-                        if (scriptPlayStats.blockDodge[(int)scriptEnemy.animator.GetFloat("Attack")] != EnumBlockDodgeResponse.Block)
+                        if (scriptPlayStats.blockDodge[(int)scriptEnemy.animator.GetFloat("Attack")] != EnumBlockDodge.Block)
                         {
-                            AudioManager.audioManager.Hit(scriptEnemy.specificMartialArtStyle, EnumMartialArt.Miss, noPitch: noPitchShift);
+                            AudioManager.audioManager.Hit(scriptEnemy.specificMartialArtStyle, EnumMartialArt.Miss, noPitchShift: noPitchShift);
                         }
                         else
                         {
-                            AudioManager.audioManager.Hit(scriptEnemy.specificMartialArtStyle, player.specificMartialArtStyle, noPitch: noPitchShift);
+                            AudioManager.audioManager.Hit(scriptEnemy.specificMartialArtStyle, player.specificMartialArtStyle, noPitchShift: noPitchShift);
                         }
                     }
                 }
@@ -838,7 +838,7 @@ public partial class ScriptMain : MonoBehaviour
                     {
                         dodgeResponse = UnityEngine.Random.Range(0, scriptPlayStats.blockDodge.Length);
                     }
-                    while (scriptPlayStats.blockDodge[dodgeResponse] == EnumBlockDodgeResponse.Block);
+                    while (scriptPlayStats.blockDodge[dodgeResponse] == EnumBlockDodge.Block);
 
                     scriptEnemy.animator.SetFloat("Attack", dodgeResponse);
 
@@ -860,18 +860,18 @@ public partial class ScriptMain : MonoBehaviour
                 {
                     if (!isSwapping)
                     {
-                        if (scriptPlayStats.blockDodge[(int)player.animator.GetFloat("Attack")] != EnumBlockDodgeResponse.Block)
+                        if (scriptPlayStats.blockDodge[(int)player.animator.GetFloat("Attack")] != EnumBlockDodge.Block)
                         {
-                            AudioManager.audioManager.Hit(player.specificMartialArtStyle, EnumMartialArt.Miss, noPitch: noPitchShift);
+                            AudioManager.audioManager.Hit(player.specificMartialArtStyle, EnumMartialArt.Miss, noPitchShift: noPitchShift);
                         }
                         else
                         {
-                            AudioManager.audioManager.Hit(player.specificMartialArtStyle, scriptEnemy.specificMartialArtStyle, noPitch: noPitchShift);
+                            AudioManager.audioManager.Hit(player.specificMartialArtStyle, scriptEnemy.specificMartialArtStyle, noPitchShift: noPitchShift);
                         }
                     }
                     else
                     {
-                        AudioManager.audioManager.Play("whoosh hand", noPitch: noPitchShift);
+                        AudioManager.audioManager.Play("whoosh hand", noPitchShift: noPitchShift);
                     }
                 }
                 #endregion
@@ -906,7 +906,7 @@ public partial class ScriptMain : MonoBehaviour
                         }
                         else
                         {
-                            if (scriptEnemy.attackStats.attackTarget == AttackTarget.Upper)
+                            if (scriptEnemy.attackStats.attackTarget == EnumAttackHeight.Upper)
                             {
                                 aHorL = "high";
                             }
@@ -934,11 +934,11 @@ public partial class ScriptMain : MonoBehaviour
                 {
                     if (throwingWeapon == EnumMartialArt.Other)
                     {
-                        AudioManager.audioManager.Hit(scriptEnemy.specificMartialArtStyle, EnumMartialArt.GetHit, noPitch: noPitchShift);
+                        AudioManager.audioManager.Hit(scriptEnemy.specificMartialArtStyle, EnumMartialArt.GetHit, noPitchShift: noPitchShift);
                     }
                     else
                     {
-                        AudioManager.audioManager.Hit(throwingWeapon, EnumMartialArt.GetHit, noPitch: noPitchShift);
+                        AudioManager.audioManager.Hit(throwingWeapon, EnumMartialArt.GetHit, noPitchShift: noPitchShift);
                     }
                 }
             }
@@ -957,7 +957,7 @@ public partial class ScriptMain : MonoBehaviour
                 {
                     aHorL = "low";
 
-                    if (player.attackStats.attackTarget == AttackTarget.Upper)
+                    if (player.attackStats.attackTarget == EnumAttackHeight.Upper)
                     {
                         aHorL = "high";
                     }
@@ -983,11 +983,11 @@ public partial class ScriptMain : MonoBehaviour
                 {
                     if (tornadoKick)
                     {
-                        AudioManager.audioManager.Hit(EnumMartialArt.DuxRyu, EnumMartialArt.GetHit, noPitch: noPitchShift);
+                        AudioManager.audioManager.Hit(EnumMartialArt.DuxRyu, EnumMartialArt.GetHit, noPitchShift: noPitchShift);
                     }
                     else
                     {
-                        AudioManager.audioManager.Hit(player.specificMartialArtStyle, EnumMartialArt.GetHit, noPitch: noPitchShift);
+                        AudioManager.audioManager.Hit(player.specificMartialArtStyle, EnumMartialArt.GetHit, noPitchShift: noPitchShift);
                     }
                 }
             }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ScriptBoss : MonoBehaviour
+{
+    public Animator animator;
+}

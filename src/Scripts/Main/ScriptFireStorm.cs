@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ScriptFireStorm : MonoBehaviour {
+
+	public GameObject fire;
+	public ParticleSystem sparks;
+}

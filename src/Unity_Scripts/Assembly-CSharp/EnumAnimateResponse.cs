@@ -1,0 +1,6 @@
+public enum EnumAnimateResponse
+{
+	Block,
+	GetHit,
+	PlayerLoseLife
+}

@@ -1,0 +1,5 @@
+public enum EnumAttackHeight
+{
+	Upper,
+	Lower
+}

@@ -1,0 +1,8 @@
+public enum EnumAttackType
+{
+	Normal,
+	CounterAttack,
+	FaceSmash,
+	Grab,
+	ClawAndSteel
+}

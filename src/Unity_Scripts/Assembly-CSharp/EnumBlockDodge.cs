@@ -1,0 +1,5 @@
+public enum EnumBlockDodge
+{
+	Block,
+	Dodge
+}

@@ -1,0 +1,25 @@
+public enum EnumCharacterAction
+{
+	None,
+	NONE = None,
+	Idle,
+	Neutral,
+	MoveLeft,
+	MoveRight,
+	Attack,
+	BrawlerAttack,
+	CounterAttack,
+	FaceSmash,
+	Block,
+	Dodge,
+	Clash,
+	Swap,
+	Miss,
+	GetHit,
+	Clearing,
+	ThrowReady,
+	ThrowingLeft,
+	ThrowingRight,
+	Pause,
+	Dead
+}

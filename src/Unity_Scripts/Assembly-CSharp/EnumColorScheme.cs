@@ -1,0 +1,6 @@
+public enum EnumColorScheme
+{
+	None,
+	White,
+	UseEnemy
+}

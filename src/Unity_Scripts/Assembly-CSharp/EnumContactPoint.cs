@@ -1,0 +1,8 @@
+public enum EnumContactPoint
+{
+	Hand,
+	Foot,
+	Knee,
+	Elbow90,
+	Head
+}

@@ -1,0 +1,7 @@
+public enum EnumDeathDuration
+{
+	None,
+	Fast,
+	Slow,
+	Struggle
+}

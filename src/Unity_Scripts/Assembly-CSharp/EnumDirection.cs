@@ -1,0 +1,5 @@
+public enum EnumDirection
+{
+	Up,
+	Down
+}

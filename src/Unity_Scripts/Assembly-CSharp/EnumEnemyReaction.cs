@@ -1,0 +1,11 @@
+public enum EnumEnemyReaction
+{
+	None,
+	Attack,
+	BrawlAttack,
+	Block,
+	Dodge,
+	Clash,
+	GetHit,
+	HitPlayer
+}

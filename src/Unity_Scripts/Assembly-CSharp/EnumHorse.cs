@@ -1,0 +1,7 @@
+public enum EnumHorse
+{
+	Common,
+	Rare,
+	Mythic,
+	Dark
+}

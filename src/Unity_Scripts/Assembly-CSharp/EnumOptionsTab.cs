@@ -1,0 +1,8 @@
+public enum EnumOptionsTab
+{
+	Graphics,
+	Audio,
+	Controls,
+	Customize,
+	System
+}

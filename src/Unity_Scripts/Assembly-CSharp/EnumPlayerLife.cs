@@ -1,0 +1,6 @@
+public enum EnumPlayerLife
+{
+	Ten,
+	Five,
+	Three
+}

@@ -1,0 +1,8 @@
+public enum EnumPowerWeapon
+{
+	Chainsaw,
+	LightSword,
+	LightSwordBlue,
+	LightSwordPurple,
+	LightSwordRed
+}

@@ -1,0 +1,9 @@
+public enum EnumPropStage
+{
+	Dropping,
+	BounceDown,
+	BounceUp,
+	RaisingChains,
+	Active,
+	Falling
+}

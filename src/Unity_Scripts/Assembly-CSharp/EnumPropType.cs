@@ -1,0 +1,5 @@
+public enum EnumPropType
+{
+	Generic,
+	Physics
+}

@@ -1,0 +1,6 @@
+public enum EnumSide
+{
+	None,
+	Left,
+	Right
+}

@@ -1,0 +1,6 @@
+public enum EnumSourceType
+{
+	Music,
+	Voice,
+	FX
+}

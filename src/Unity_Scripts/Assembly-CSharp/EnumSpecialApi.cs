@@ -1,0 +1,7 @@
+public enum EnumSpecialApi
+{
+	Steam,
+	Kongregate,
+	China,
+	Japan
+}

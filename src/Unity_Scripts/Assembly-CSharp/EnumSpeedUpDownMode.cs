@@ -1,0 +1,7 @@
+public enum EnumSpeedUpDownMode
+{
+	Dormant,
+	Opening,
+	Waiting,
+	Closing
+}

@@ -1,0 +1,21 @@
+public enum EnumSubMode
+{
+	None,
+	CoopSurvival,
+	LucaSurvival,
+	Map,
+	NormalSurvival,
+	Rogue,
+	Tutorial,
+	Arcade,
+	ArcadeMode,
+	Campaign,
+	Challenge,
+	Gauntlet,
+	Kameo,
+	NotRogue,
+	Off,
+	Practice,
+	Story,
+	Training
+}

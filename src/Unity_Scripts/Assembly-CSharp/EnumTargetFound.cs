@@ -1,0 +1,6 @@
+public enum EnumTargetFound
+{
+	None,
+	Enemy,
+	WeaponZone
+}

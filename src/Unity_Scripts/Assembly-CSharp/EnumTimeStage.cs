@@ -1,0 +1,4 @@
+public enum EnumTimeStage
+{
+	NormalSpeedAfterWarp = 3
+}

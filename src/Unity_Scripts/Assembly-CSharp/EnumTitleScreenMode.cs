@@ -1,0 +1,5 @@
+public enum EnumTitleScreenMode
+{
+	Title,
+	More
+}

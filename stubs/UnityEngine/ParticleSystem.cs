@@ -1,0 +1,44 @@
+// Stand-in for UnityEngine.ParticleSystem and its main/emission modules: play state and settings only, no particles.
+namespace UnityEngine
+{
+	public class ParticleSystem : Component
+	{
+		bool playing;
+		Color startColor = Color.white;
+		float startRotation, startSpeed = 5f, simulationSpeed = 1f, rateOverTime = 10f;
+
+		public bool isPlaying => playing;
+		public int particleCount => 0;
+		public void Play() { playing = true; }
+		public void Play(bool withChildren) { playing = true; }
+		public void Stop() { playing = false; }
+		public bool IsAlive(bool withChildren) => playing;
+
+		public MainModule main => new MainModule(this);
+		public EmissionModule emission => new EmissionModule(this);
+
+		public struct MainModule
+		{
+			readonly ParticleSystem system;
+			internal MainModule(ParticleSystem system) { this.system = system; }
+			public MinMaxGradient startColor { get { return new MinMaxGradient(system.startColor); } set { system.startColor = value.color; } }
+			public float startRotation { get { return system.startRotation; } set { system.startRotation = value; } }
+			public float startSpeed { get { return system.startSpeed; } set { system.startSpeed = value; } }
+			public float simulationSpeed { get { return system.simulationSpeed; } set { system.simulationSpeed = value; } }
+		}
+
+		public struct EmissionModule
+		{
+			readonly ParticleSystem system;
+			internal EmissionModule(ParticleSystem system) { this.system = system; }
+			public float rateOverTime { get { return system.rateOverTime; } set { system.rateOverTime = value; } }
+		}
+
+		public struct MinMaxGradient
+		{
+			public Color color;
+			public MinMaxGradient(Color color) { this.color = color; }
+			public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
+		}
+	}
+}

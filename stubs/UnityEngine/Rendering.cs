@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.Rendering (SortingGroup).
+namespace UnityEngine.Rendering
+{
+	public class SortingGroup : Behaviour {}
+}
