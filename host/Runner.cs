@@ -27,6 +27,8 @@ namespace Host
 			Engine.ScenesFolder = ScenesFolder();
 			Engine.Log = (type, message) => output.WriteLine(type == LogType.Log ? message : "[" + type.ToString().ToLowerInvariant() + "] " + message);
 			Engine.Reset(Path.GetFullPath(saveFolder), seed);
+			// another first scene comes after the game control scene has made the persistent game manager
+			if (scene != "loading") Engine.LoadScene("game control");
 			Engine.LoadScene(scene);
 			foreach (string raw in input ?? new[] { "wait " + DefaultRun.ToString(CultureInfo.InvariantCulture) })
 			{

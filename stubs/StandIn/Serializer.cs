@@ -26,9 +26,10 @@ namespace StandIn
 					if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))) yield return f;
 		}
 
+		/// <summary>A [Serializable] class or struct of the game's, whose fields Unity serializes in place.</summary>
 		internal static bool IsSerializableClass(Type t) =>
-			t.IsClass && !t.IsAbstract && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)
-			&& !t.IsGenericType && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+			!t.IsAbstract && !t.IsPrimitive && !t.IsEnum && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)
+			&& !t.IsGenericType && (t.IsValueType ? Engine.IsGameType(t) : t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null);
 
 		internal static Type ElementType(Type t) =>
 			t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
@@ -51,8 +52,9 @@ namespace StandIn
 						var list = (IList)v;
 						for (int i = 0; i < list.Count; i++)
 						{
-							if (list[i] == null) list[i] = Activator.CreateInstance(el, true);
-							FillDefaults(list[i], owner, placeholders, depth + 1);
+							object item = list[i] ?? Activator.CreateInstance(el, true);
+							FillDefaults(item, owner, placeholders, depth + 1);
+							list[i] = item;
 						}
 					}
 					else if (placeholders && owner != null && typeof(Object).IsAssignableFrom(el))
@@ -65,8 +67,9 @@ namespace StandIn
 				}
 				if (IsSerializableClass(t))
 				{
-					if (v == null) { v = Activator.CreateInstance(t, true); f.SetValue(target, v); }
+					v ??= Activator.CreateInstance(t, true);
 					FillDefaults(v, owner, placeholders, depth + 1);
+					f.SetValue(target, v);
 				}
 				else if (placeholders && owner != null && typeof(Object).IsAssignableFrom(t) && !(v is Object o && o))
 					f.SetValue(target, Placeholder(t, f.Name, owner));

@@ -99,7 +99,15 @@ namespace UnityEngine
 			Transform t = this;
 			foreach (string part in n.Split('/'))
 			{
+				Transform parent = t;
 				t = t.children.Find(c => c.gameObject.name == part);
+				if (t == null && parent.gameObject.placeholder)
+				{
+					// a placeholder stands for a missing prefab or scene object: it has the child asked for
+					var child = new GameObject(part, parent.gameObject.isAsset) { placeholder = true };
+					child.transform.SetParent(parent, false);
+					t = child.transform;
+				}
 				if (t == null) return null;
 			}
 			return t;
