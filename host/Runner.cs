@@ -27,9 +27,10 @@ namespace Host
 			Engine.ScenesFolder = ScenesFolder();
 			Engine.Log = (type, message) => output.WriteLine(type == LogType.Log ? message : "[" + type.ToString().ToLowerInvariant() + "] " + message);
 			Engine.Reset(Path.GetFullPath(saveFolder), seed);
-			// another first scene comes after the game control scene has made the persistent game manager
-			if (scene != "loading") Engine.LoadScene("game control");
-			Engine.LoadScene(scene);
+			// another first scene takes the place of the one that the game control scene asks for in its first frame;
+			// the game control scene, or a variant of it (another build's), starts as loading would have started it
+			if (scene != "loading" && !scene.StartsWith("game control")) { Engine.LoadScene("game control"); Engine.SceneInstead = scene; Engine.Frame(); }
+			else Engine.LoadScene(scene);
 			foreach (string raw in input ?? new[] { "wait " + DefaultRun.ToString(CultureInfo.InvariantCulture) })
 			{
 				string line = raw.Trim();
@@ -37,6 +38,7 @@ namespace Host
 				if (!Command(line) || Engine.QuitRequested) break;
 			}
 			if (!Engine.QuitRequested) Engine.Frame();
+			else output.WriteLine("[quit]");
 			PrintScreen();
 			return !Engine.QuitRequested;
 		}

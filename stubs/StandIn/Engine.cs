@@ -37,6 +37,8 @@ namespace StandIn
 		public static bool QuitRequested { get; internal set; }
 		public static float LevelLoadTime { get; private set; }
 		public static string ScenesFolder { get; set; } = "data/scenes";
+		/// <summary>A scene that takes the place of the next one the game asks for (the host's first scene after game control).</summary>
+		public static string SceneInstead { get; set; }
 		/// <summary>Where Debug output and the loads go: the host prints them.</summary>
 		public static Action<LogType, string> Log = (type, message) => Console.WriteLine(message);
 		/// <summary>Raised once a frame after FixedUpdate, for the physics stand-in.</summary>
@@ -45,7 +47,7 @@ namespace StandIn
 		/// <summary>Forgets every object and timer: a fresh player with its save folder.</summary>
 		public static void Reset(string saveFolder, int seed)
 		{
-			objects.Clear(); pendingDestroy.Clear(); pendingScene = null; pendingOperation = null;
+			objects.Clear(); pendingDestroy.Clear(); pendingScene = null; pendingOperation = null; SceneInstead = null;
 			fixedAccumulator = 0f; QuitRequested = false; ActiveScene = ""; LevelLoadTime = 0f; PhysicsStep = null;
 			Time.time = Time.unscaledTime = Time.fixedTime = 0f; Time.frameCount = 0; Time.timeScale = 1f;
 			Time.deltaTime = Time.unscaledDeltaTime = 0f;
@@ -287,9 +289,10 @@ namespace StandIn
 				pendingDestroy.Remove(p);
 				DestroyNow(p.obj);
 			}
-			if (pendingScene != null)
+			if (pendingScene != null && !QuitRequested)
 			{
-				string name = pendingScene; AsyncOperation op = pendingOperation;
+				string name = SceneInstead ?? pendingScene; AsyncOperation op = pendingOperation;
+				SceneInstead = null;
 				pendingScene = null; pendingOperation = null;
 				LoadScene(name);
 				op.Complete();

@@ -71,10 +71,14 @@ namespace StandIn
 					FillDefaults(v, owner, placeholders, depth + 1);
 					f.SetValue(target, v);
 				}
-				else if (placeholders && owner != null && typeof(Object).IsAssignableFrom(t) && !(v is Object o && o))
+				else if (placeholders && owner != null && typeof(Object).IsAssignableFrom(t) && !(v is Object o && o) && !(none.TryGetValue(target, out HashSet<string> n) && n.Contains(f.Name)))
 					f.SetValue(target, Placeholder(t, f.Name, owner));
 			}
 		}
+
+		/// <summary>References that the scene data left empty on purpose (null, "None" in the inspector): they get no placeholder.</summary>
+		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, HashSet<string>> none = new System.Runtime.CompilerServices.ConditionalWeakTable<object, HashSet<string>>();
+		internal static void SetNone(object target, string field) => none.GetOrCreateValue(target).Add(field);
 
 		/// <summary>A blank stand-in for a reference the scene would have assigned.</summary>
 		public static Object Placeholder(Type type, string name, GameObject owner)
@@ -102,8 +106,8 @@ namespace StandIn
 			{
 				Object found = Engine.SceneObjects().SelectMany(go => go.components).FirstOrDefault(type.IsInstanceOfType);
 				if (found != null) return found;
-				if (placeholderDepth > 2) return null;
 			}
+			if (Engine.IsGameType(type) && placeholderDepth > 2) return null;
 			GameObject holder = NewObject(name, owner, asset);
 			if (typeof(Transform).IsAssignableFrom(type)) return holder.transform;
 			Type ct = Concrete(type);

@@ -39,10 +39,20 @@ public class TwitchChatClient
 		InputState.ChatReceived += Receive;
 	}
 
+	/// <summary>Emotes that fly across the screen: a word of a chat line that names one queues its
+	/// index (of ScriptTwitchMain.sprite).</summary>
+	public static readonly string[] Emotes = { "Kappa", "PogChamp", "LUL", "Kreygasm", "BibleThump" };
+
+	/// <summary>Seconds the answered call stays on screen before the play UI hides it for the next call.</summary>
+	const float AnsweredCallTime = 3f;
+
 	/// <summary>A chatter answers the call on screen ("boss", "brawler", or the group word for
-	/// groupNumber); any other line puts the chatter in the queue of challengers.</summary>
+	/// groupNumber), after which the call goes off screen (ScriptUIPlay.twitchMessageTimer); any other
+	/// line puts the chatter in the queue of challengers. Emote names in the line fly.</summary>
 	void Receive(string user, string message)
 	{
+		foreach (string w in message.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+			if (Array.IndexOf(Emotes, w) >= 0) emoteList.Add(Array.IndexOf(Emotes, w));
 		string word = message.Trim().ToLower();
 		string groupWord = groupNumber == 20 ? "army" : groupNumber == 10 ? "battalion" : "squad";
 		string asked = target?.ToString();
@@ -63,10 +73,14 @@ public class TwitchChatClient
 			showGroupMessage = false;
 			target = null;
 		}
-		else if (!nameList.Contains(user))
+		else
 		{
-			nameList.Add(user);
+			if (!nameList.Contains(user)) nameList.Add(user);
+			return;
 		}
+		Type ui = Engine.FindType("ScriptUIPlay");
+		UnityEngine.Object play = ui == null ? null : UnityEngine.Object.FindObjectOfType(ui);
+		if (play != null) ui.GetField("twitchMessageTimer").SetValue(play, AnsweredCallTime);
 	}
 }
 

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Animator and AnimatorStateInfo: Play and SetTrigger set the current state,
 // whose normalized time advances with game time (one second a state unless told otherwise); parameters are stored.
+// As a state ends, its clip does what the scene data says it does: turns objects on or off, sends animation events.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,6 +14,15 @@ namespace UnityEngine
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		/// <summary>Seconds a state lasts, by state name, where the scene data gives it; others last one second.</summary>
 		internal readonly Dictionary<string, float> stateLengths = new Dictionary<string, float>();
+		/// <summary>What a state's clip does as it ends: objects it shows and hides, animation events sent to the animator's object.</summary>
+		[System.Serializable]
+		internal class Clip
+		{
+			public string state;
+			public GameObject[] show, hide;
+			public string[] events;
+		}
+		[SerializeField] Clip[] clips;
 
 		public float speed = 1f;
 
@@ -20,7 +30,17 @@ namespace UnityEngine
 
 		internal override void EngineFrame()
 		{
-			if (enabled) stateTime += Time.deltaTime * speed;
+			if (!enabled) return;
+			float before = stateTime;
+			stateTime += Time.deltaTime * speed;
+			if (before < StateLength && stateTime >= StateLength)
+				foreach (Clip clip in clips)
+					if (clip.state == state)
+					{
+						foreach (GameObject go in clip.show) go.SetActive(true);
+						foreach (GameObject go in clip.hide) go.SetActive(false);
+						foreach (string e in clip.events) gameObject.SendMessage(e);
+					}
 		}
 
 		/// <summary>Enters the state (an empty name keeps the current one); without a normalized time, a state already playing goes on.</summary>

@@ -48,14 +48,19 @@ namespace UnityEngine.UI
 
 	public class Toggle : Selectable
 	{
-		public bool isOn;
+		public class ToggleEvent : UnityEvent<bool> {}
+		public ToggleEvent onValueChanged = new ToggleEvent();
+		[SerializeField] bool m_IsOn;
+		public bool isOn { get { return m_IsOn; } set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); } }
 	}
 
 	public class Slider : Selectable
 	{
+		public class SliderEvent : UnityEvent<float> {}
+		public SliderEvent onValueChanged = new SliderEvent();
 		[SerializeField] float m_Value;
 		public float maxValue = 1f;
-		public float value { get { return m_Value; } set { m_Value = Mathf.Clamp(value, 0f, maxValue); } }
+		public float value { get { return m_Value; } set { float v = Mathf.Clamp(value, 0f, maxValue); if (m_Value == v) return; m_Value = v; onValueChanged.Invoke(v); } }
 	}
 
 	public class Scrollbar : Selectable
@@ -68,6 +73,8 @@ namespace UnityEngine.UI
 	{
 		public string text = "";
 		public void ActivateInputField() { Select(); }
+		/// <summary>What the player types (the host: call InputField.SetTextWithoutNotify TEXT).</summary>
+		public void SetTextWithoutNotify(string input) { text = input; }
 	}
 
 	public class CanvasScaler : Behaviour

@@ -155,6 +155,7 @@ public partial class GameControl : MonoBehaviour
     PlayerSave.a_enterMusicTest = data.a_enterMusicTest;
     PlayerSave.a_enterComputerRoom = data.a_enterComputerRoom;
     PlayerSave.a_summonMan = data.a_summonMan;
+    PlayerSave.a_useRevengeToken = data.a_useRevengeToken;
 
     saveFileLoaded = true;
   }

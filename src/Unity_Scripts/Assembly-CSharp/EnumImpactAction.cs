@@ -2,13 +2,13 @@ public enum EnumImpactAction
 {
 	None,
 	WorldPosition,
-	OnMe,
 	Attach,
 	FollowTarget,
-	FollowPlayerAttack,
 	FollowEnemyAttackNEEDENEMYSCRIPT,
 	AttachToPlayerNEEDENEMYSCRIPT,
 	AttachToEnemyNEEDENEMYSCRIPT,
-	GetHitPosition,
-	Hit
+	FollowPlayerAttack = None,
+	OnMe = None,
+	GetHitPosition = None,
+	Hit = None
 }

@@ -9,7 +9,6 @@ public enum EnumSubMode
 	Tutorial,
 	Arcade,
 	ArcadeMode,
-	Campaign,
 	Challenge,
 	Gauntlet,
 	Kameo,
@@ -17,5 +16,6 @@ public enum EnumSubMode
 	Off,
 	Practice,
 	Story,
-	Training
+	Training,
+	Campaign = Tutorial
 }

@@ -96,7 +96,7 @@ namespace UnityEngine
 		public static Vector2 mouseScrollDelta => new Vector2(0f, StandIn.InputState.MouseWheel);
 		public static bool anyKey => StandIn.InputState.AnyButton;
 		public static bool anyKeyDown => StandIn.InputState.AnyButton;
-		public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? StandIn.InputState.MouseWheel : StandIn.InputState.GetAxis(axisName);
+		public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" || axisName == "Mouse Wheel" ? StandIn.InputState.MouseWheel : StandIn.InputState.GetAxis(axisName);
 		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 		public static bool GetButton(string buttonName) => StandIn.InputState.GetButton(buttonName);
 		public static bool GetButtonDown(string buttonName) => StandIn.InputState.GetButtonDown(buttonName);

@@ -16,7 +16,7 @@ public class ScriptTextPanel : MonoBehaviour {
       timer = 0f;
    }
 
-   void Update()
+   void LateUpdate()
    {
       GameControl.TextPanel textPanel = GameControl.control.textPanel;
 
@@ -45,6 +45,10 @@ public class ScriptTextPanel : MonoBehaviour {
                {
                   Cancel();
                }
+            }
+            else if (GameControl.control.player1.GetButtonDown("UI Accept"))
+            {
+               Accept();
             }
          }
       }

@@ -1,0 +1,175 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Tests
+{
+	/// <summary>The levels map, the tutorial and plinko.</summary>
+	public class LevelsTests
+	{
+		/// <summary>A save with the given progress, as a player would have it.</summary>
+		static string SaveWith(Action progress)
+		{
+			string save = Play.NewSave();
+			Play.Run(save, "levels", "wait 0.1");
+			progress();
+			GameControl.control.Save();
+			return save;
+		}
+
+		static string[] Gamepad(params string[] input) => new[] { "gamepad Xbox Controller", "wait 3" }.Concat(input).ToArray();
+
+		/// <summary>The scenes loaded, in order.</summary>
+		static string Scenes(string output) => string.Join(" → ", output.Split('\n').Where(l => l.StartsWith("[scene] ")).Select(l => l.Substring(8).Trim()));
+
+		static bool[] Selectable() => ScriptLevelsMain.SLM.levelPointList.Select(p => p.script.canBeSelected).ToArray();
+
+		[Fact]
+		public void Map_AcceptPlaysTheCurrentLevel_TheBeatenLevelThenUnlocksItsNeighbours()
+		{
+			string output = Play.Run(Play.NewSave(), "levels", "wait 0.5", "press UI Accept", "wait 7", "call ScriptMain.ButtonReturn", "wait 3");
+			Assert.EndsWith("levels → play → levels", Scenes(output));
+			Assert.Equal(17, PlayGlobal.gameControlLevel);
+			Assert.Contains("textThisPercent: 3%", output);
+			Assert.Contains("locText: replay", output);
+			Assert.Equal(new[] { true, true, false, false }, Selectable());
+		}
+
+		[Fact]
+		public void Map_TheCharacterWalksOnlyAlongUnlockedPaths()
+		{
+			string[] walkRight = Gamepad("axis UI Stick Horz Full 1", "wait 0.2", "press UI Accept", "wait 0.1", "axis UI Stick Horz Full 0", "wait 1");
+			Play.Run(Play.NewSave(), "levels", walkRight);
+			Assert.Equal(0, PlayerSave.mapLevel);
+
+			Play.Run(SaveWith(() => PlayerSave.mapLevelBeaten[0, 0] = true), "levels", walkRight);
+			Assert.Equal(1, PlayerSave.mapLevel);
+		}
+
+		[Fact]
+		public void Map_ABeatenLevelAsksReplayLevel()
+		{
+			string save = SaveWith(() => PlayerSave.mapLevelBeaten[0, 0] = true);
+			Assert.Contains("Line 0: text panel/would you like to replay this level?", Play.Run(save, "levels", "wait 0.5", "press UI Accept", "wait 0.5"));
+			Assert.Contains("[scene] play", Play.Run(save, "levels", "wait 0.5", "press UI Accept", "wait 0.5", "call ScriptTextPanel.Accept", "wait 1"));
+		}
+
+		[Fact]
+		public void Map_TheExitArrowLeadsToTheNextMap_TheMapButtonsChangeMaps()
+		{
+			string output = Play.Run(SaveWith(() => { PlayerSave.mapLevelBeaten[0, 3] = true; PlayerSave.mapLevel = 3; }), "levels",
+				Gamepad("hold UI Right", "wait 0.1", "press UI Button Up", "wait 0.5"));
+			Assert.Equal(2, output.Split("locText: ").Length - 1);
+			Assert.Equal(1, PlayerSave.mapNumber);
+
+			Play.Run(Play.NewSave(), "levels", "wait 0.5", "call ScriptLevelsMain.ButtonNextMap", "wait 0.5", "call ScriptLevelsMain.ButtonPreviousMap", "wait 0.5");
+			Assert.Equal(0, PlayerSave.mapNumber);
+			Assert.True(PlayerSave.mapUnlocked[1]);
+		}
+
+		[Fact]
+		public void Map_CodeDurlGivesARevengeToken_EscapeReturnsToTheTitle()
+		{
+			string output = Play.Run(Play.NewSave(), "levels", "wait 0.5", "press UI Down", "wait 0.1", "press UI Up", "wait 0.1", "press UI Right", "wait 0.1", "press UI Left", "wait 3", "press UI Cancel", "wait 2");
+			Assert.Equal(1, PlayerSave.revengeTokens);
+			Assert.Contains("[screen] title", output);
+		}
+
+		[Fact]
+		public void Plinko_TheBallFallsThroughThePins_ItsPocketPicksTheLevelToPlay()
+		{
+			string save = Play.NewSave();
+			string landed = Play.Run(save, "plinko", "wait 0.5", "mouse 960 200", "wait 0.1", "click 0", "wait 2");
+			Assert.Contains("locTextLevel: level 1", landed);
+			Assert.Matches(@"textShield: 2[0-4]\s", landed);
+
+			string played = Play.Run(save, "plinko", "wait 0.5", "mouse 960 200", "wait 0.1", "click 0", "wait 2", "press UI Accept", "wait 1");
+			Assert.Contains("[scene] play", played);
+			Assert.Equal(288, PlayGlobal.gameControlLevel);
+		}
+
+		[Fact]
+		public void Plinko_NextStageAndLeftPocket_PlayStageTimesThreePlus287()
+		{
+			string save = SaveWith(() => PlayerSave.plinkLevelUnlocked[1] = true);
+			string output = Play.Run(save, "plinko", Gamepad("press UI Bumper Right", "wait 0.5", "axis UI Stick Horz Full -1", "wait 0.5", "axis UI Stick Horz Full 0", "press UI Accept", "wait 2", "press UI Accept", "wait 1"));
+			Assert.Contains("[scene] play", output);
+			Assert.Equal(290, PlayGlobal.gameControlLevel);
+		}
+
+		[Fact]
+		public void Plinko_TwentyFiveBouncesGiveAShield()
+		{
+			Play.Run(Play.NewSave(), "plinko", "wait 0.5");
+			UnityEngine.GameObject pin = UnityEngine.Object.FindObjectOfType<ScriptPlinkoPin>().gameObject;
+			for (int i = 0; i < 25; i++) pin.SendMessage("OnCollisionEnter2D", new UnityEngine.Collision2D());
+			Assert.True(PlayGlobal.plinkoShield);
+			Assert.Equal("0", ScriptPlinkoMain.SPM.textShield.text);
+		}
+
+		/// <summary>Attacks left and right in turn, a press every 0.4 s.</summary>
+		static string[] Fight(int presses) => Enumerable.Range(0, presses).SelectMany(i => new[] { i % 2 == 0 ? "press Attack Left" : "press Attack Right", "wait 0.4" }).ToArray();
+
+		[Fact]
+		public void Tutorial_Level1PlaysWithItsScriptedEnemiesAndTextPanels_BeatingItUnlocksLevel2()
+		{
+			string[] firstEnemies = { "wait 0.5", "press UI Accept", "wait 8", "press Attack Right", "wait 1.5" };
+			string taught = Play.Run(Play.NewSave(), "tutorial", firstEnemies);
+			Assert.Contains("Line 1: text panel/press the left mouse button to attack enemies on the left", taught);
+
+			string[] threeRounds = firstEnemies.Concat(new[] { "press Attack Left", "wait 4", "call ScriptMain.NextRound", "wait 1" }).Concat(Fight(8))
+				.Concat(new[] { "call ScriptMain.NextRound", "wait 1" }).Concat(Fight(8)).Concat(new[] { "wait 7", "call ScriptMain.ButtonReturn", "wait 4" }).ToArray();
+			string output = Play.Run(Play.NewSave(), "tutorial", threeRounds);
+			Assert.EndsWith("tutorial → play → play → play → tutorial", Scenes(output));
+			Assert.True(PlayerSave.tutorialLevelBeaten[0]);
+			Assert.False(PlayerSave.tutorialLevelLocked[1]);
+			Assert.Equal(1, PlayerSave.tutorialLevel);
+		}
+
+		[Fact]
+		public void Tutorial_Level16BeatenCompletesTheTutorial_TheTitleThenLeadsToTheMap()
+		{
+			string save = SaveWith(() =>
+			{
+				PlayerSave.tutorialLevel = 15;
+				for (int i = 0; i < 15; i++) { PlayerSave.tutorialLevelBeaten[i] = true; PlayerSave.tutorialLevelLocked[i + 1] = false; }
+			});
+			string output = Play.Run(save, "tutorial", "wait 0.5", "press UI Accept", "wait 7", "call ScriptMain.ButtonReturn", "wait 4");
+			Assert.EndsWith("tutorial → play → levels", Scenes(output));
+			Assert.Contains("loc: mod screen/tutorial complete", output);
+
+			Assert.Contains("[scene] levels", Play.Run(save, "title", "wait 1", "call ScriptMainTitle.ButtonLevel", "wait 2"));
+		}
+
+		[Fact]
+		public void Tutorial_ListsItsLevels_ALockedLevelCannotBeChosen()
+		{
+			string output = Play.Run(Play.NewSave(), "tutorial", "wait 0.5", "press UI Right", "wait 1");
+			Assert.Contains("textLevel: 16", output);
+			Assert.Contains("locTextDescription: power weapons", output);
+			Assert.Contains("broken audio cue: UI wrong", output);
+			Assert.Equal(0, PlayerSave.tutorialLevel);
+		}
+	}
+}
+namespace Tests
+{
+	public class LevelsDbg
+	{
+		readonly Xunit.Abstractions.ITestOutputHelper o;
+		public LevelsDbg(Xunit.Abstractions.ITestOutputHelper o) { this.o = o; }
+		[Fact]
+		public void Dbg()
+		{
+			string save = Play.NewSave();
+			Play.Run(save, "levels", "wait 0.1");
+			foreach (string l in File.ReadAllLines("/tmp/lvdbg/prep")) { var w = l.Split(' '); if (w[0] == "beaten") PlayerSave.mapLevelBeaten[int.Parse(w[1]), int.Parse(w[2])] = true; if (w[0] == "level") PlayerSave.mapLevel = int.Parse(w[1]); if (w[0] == "tut") { PlayerSave.tutorialLevel = int.Parse(w[1]); for (int i = 0; i < PlayerSave.tutorialLevel; i++) { PlayerSave.tutorialLevelBeaten[i] = true; PlayerSave.tutorialLevelLocked[i + 1] = false; } } }
+			GameControl.control.Save();
+			string r = Play.Run(save, File.ReadAllText("/tmp/lvdbg/scene").Trim(), File.ReadAllLines("/tmp/lvdbg/in"));
+			o.WriteLine(r + "\n" + GameControl.control.inputInControl + " map " + PlayerSave.mapNumber + " lvl " + PlayerSave.mapLevel + " gcl " + PlayGlobal.gameControlLevel + " tut " + PlayerSave.tutorialLevel + " tok " + PlayerSave.revengeTokens + " tp " + GameControl.control.textPanel.active + " chg " + GameControl.control.changingScene
+			 + (ScriptLevelsMain.SLM ? " sel " + string.Join(",", ScriptLevelsMain.SLM.levelPointList.ConvertAll(p => p.script.canBeSelected + ":" + p.script.levelNumber)) : "") + " tb " + string.Join("", PlayerSave.tutorialLevelBeaten.Select(b => b ? 1 : 0)) + " tl " + string.Join("", PlayerSave.tutorialLevelLocked.Select(b => b ? 1 : 0)));
+		}
+	}
+}
