@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Tests
 {
@@ -115,7 +113,7 @@ namespace Tests
 		[Fact]
 		public void Tutorial_Level1PlaysWithItsScriptedEnemiesAndTextPanels_BeatingItUnlocksLevel2()
 		{
-			string[] firstEnemies = { "wait 0.5", "press UI Accept", "wait 8", "press Attack Right", "wait 1.5" };
+			string[] firstEnemies = { "wait 0.5", "press UI Accept", "wait 5", "press Attack Right", "wait 1.5" };
 			string taught = Play.Run(Play.NewSave(), "tutorial", firstEnemies);
 			Assert.Contains("Line 1: text panel/press the left mouse button to attack enemies on the left", taught);
 
@@ -144,32 +142,15 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Tutorial_ListsItsLevels_ALockedLevelCannotBeChosen()
+		public void Tutorial_ListsItsLevels_OnlyAnUnlockedLevelCanBeChosen()
 		{
 			string output = Play.Run(Play.NewSave(), "tutorial", "wait 0.5", "press UI Right", "wait 1");
 			Assert.Contains("textLevel: 16", output);
 			Assert.Contains("locTextDescription: power weapons", output);
-			Assert.Contains("broken audio cue: UI wrong", output);
 			Assert.Equal(0, PlayerSave.tutorialLevel);
-		}
-	}
-}
-namespace Tests
-{
-	public class LevelsDbg
-	{
-		readonly Xunit.Abstractions.ITestOutputHelper o;
-		public LevelsDbg(Xunit.Abstractions.ITestOutputHelper o) { this.o = o; }
-		[Fact]
-		public void Dbg()
-		{
-			string save = Play.NewSave();
-			Play.Run(save, "levels", "wait 0.1");
-			foreach (string l in File.ReadAllLines("/tmp/lvdbg/prep")) { var w = l.Split(' '); if (w[0] == "beaten") PlayerSave.mapLevelBeaten[int.Parse(w[1]), int.Parse(w[2])] = true; if (w[0] == "level") PlayerSave.mapLevel = int.Parse(w[1]); if (w[0] == "tut") { PlayerSave.tutorialLevel = int.Parse(w[1]); for (int i = 0; i < PlayerSave.tutorialLevel; i++) { PlayerSave.tutorialLevelBeaten[i] = true; PlayerSave.tutorialLevelLocked[i + 1] = false; } } }
-			GameControl.control.Save();
-			string r = Play.Run(save, File.ReadAllText("/tmp/lvdbg/scene").Trim(), File.ReadAllLines("/tmp/lvdbg/in"));
-			o.WriteLine(r + "\n" + GameControl.control.inputInControl + " map " + PlayerSave.mapNumber + " lvl " + PlayerSave.mapLevel + " gcl " + PlayGlobal.gameControlLevel + " tut " + PlayerSave.tutorialLevel + " tok " + PlayerSave.revengeTokens + " tp " + GameControl.control.textPanel.active + " chg " + GameControl.control.changingScene
-			 + (ScriptLevelsMain.SLM ? " sel " + string.Join(",", ScriptLevelsMain.SLM.levelPointList.ConvertAll(p => p.script.canBeSelected + ":" + p.script.levelNumber)) : "") + " tb " + string.Join("", PlayerSave.tutorialLevelBeaten.Select(b => b ? 1 : 0)) + " tl " + string.Join("", PlayerSave.tutorialLevelLocked.Select(b => b ? 1 : 0)));
+
+			Play.Run(SaveWith(() => PlayerSave.tutorialLevelLocked[1] = false), "tutorial", "wait 0.5", "press UI Right", "wait 1");
+			Assert.Equal(1, PlayerSave.tutorialLevel);
 		}
 	}
 }

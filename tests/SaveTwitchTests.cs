@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -25,13 +26,46 @@ namespace Tests
 #pragma warning restore SYSLIB0011
 		}
 
+		/// <summary>A save folder past the first launch whose save holds data.</summary>
+		static string SaveWith(GameControl.PlayerData data)
+		{
+			string save = Play.NewSave();
+			Play.Run(save, "title", "wait 0.1");
+			Write(Path.Combine(save, "OFDP2Save.dat"), data);
+			return save;
+		}
+
+		static string SaveWithProgress() => SaveWith(new GameControl.PlayerData { totalKills = 77 });
+
 		/// <summary>The scenes loaded in the run, in order.</summary>
 		static string Scenes(string output) =>
 			string.Join(" > ", output.Split('\n').Where(l => l.StartsWith("[scene] ")).Select(l => l.Substring(8).Trim()));
 
-		static string Text(object v) => v is Array a ? string.Join(",", a.Cast<object>()) : v.ToString();
+		/// <summary>From the title: the twitch action, a channel typed and joined, then survival and its play.</summary>
+		static string[] TwitchSurvival(params string[] then) => new[] { "wait 1", "press twitch", "wait 0.5",
+			"call InputField.SetTextWithoutNotify MyChannel", "call ScriptMainTitle.InputFieldFinished", "press UI Accept", "wait 0.5",
+			"press UI Right", "wait 0.2", "press UI Accept", "wait 2", "press UI Accept", "wait 0.5" }.Concat(then).ToArray();
 
-		static object Marked(Type t) => t == typeof(bool) ? true : t == typeof(int) ? 3 : t == typeof(float) ? 3.5f : t.IsEnum ? Enum.GetValues(t).GetValue(1) : null;
+		static string SaveForTwitch()
+		{
+			var data = new GameControl.PlayerData();
+			data.tutorialLevelBeaten[15] = true;
+			return SaveWith(data);
+		}
+
+		[Fact]
+		public void SurvivalProgressIsSavedAndLoadedByTheNextRun()
+		{
+			string save = Play.NewSave();
+			Play.Run(save, "survival", "wait 0.1");
+			var round = new List<string> { "wait 1", "press UI Accept", "wait 3" };
+			for (int i = 0; i < 10; i++) round.AddRange(new[] { "press Attack Left", "wait 0.3", "press Attack Right", "wait 0.3" });
+			round.AddRange(new[] { "wait 40", "press UI Accept", "wait 3" });
+			Assert.EndsWith("survival > play > survival", Scenes(Play.Run(save, "survival", round.ToArray())));
+			Assert.True(Read(Path.Combine(save, "OFDP2Save.dat")).highScore[0] > 0);
+
+			Assert.Contains("Attempts: attempts   1", Play.Run(save, "survival", "wait 1"));
+		}
 
 		[Fact]
 		public void DamagedSaveShowsSaveErrorAndIsRestoredFromTheBackup()
@@ -39,66 +73,35 @@ namespace Tests
 			string save = Play.NewSave();
 			Write(Path.Combine(save, "OFDP2Save.bak"), new GameControl.PlayerData { totalKills = 77 });
 			File.WriteAllText(Path.Combine(save, "OFDP2Save.dat"), "damaged");
-			string error = Play.Run(save, "title", "wait 1");
-			Assert.Contains("Line 0: error loading save file", error);
+			Assert.Contains("Line 0: error loading save file", Play.Run(save, "title", "wait 1"));
+
 			string restored = Play.Run(save, "title", "wait 1", "press UI Accept", "wait 1");
 			Assert.Contains("Line 0: success!", restored);
 			Assert.Equal(77, Read(Path.Combine(save, "OFDP2Save.dat")).totalKills);
 		}
 
 		[Fact]
-		public void WithoutAUsableBackupTheGameOffersFreshSaveFiles()
+		public void TwitchChannelJoinedOnTheTitle_ChattersBecomeNamedEnemiesThatScoreHits_EmotesFly()
 		{
-			string save = Play.NewSave();
-			File.WriteAllText(Path.Combine(save, "OFDP2Save.dat"), "damaged");
-			File.WriteAllText(Path.Combine(save, "OFDP2Save.bak"), "damaged");
-			string offer = Play.Run(save, "title", "wait 1", "press UI Accept", "wait 1");
-			Assert.Contains("Line 0: error loading backup file", offer);
-			Assert.Contains("Accept: yes", offer);
-			Play.Run(save, "title", "wait 1", "press UI Accept", "wait 1", "press UI Accept", "wait 1");
-			Assert.Equal(0, Read(Path.Combine(save, "OFDP2Save.dat")).totalKills);
-			Assert.Equal(0, Read(Path.Combine(save, "OFDP2Save.bak")).totalKills);
-		}
-
-		[Fact]
-		public void EnteringPlayWritesTheBackup()
-		{
-			string save = SaveWithProgress();
-			Play.Run(save, "title", "wait 1", "press UI Accept", "wait 2", "press UI Accept", "wait 2");
-			Assert.Equal(77, Read(Path.Combine(save, "OFDP2Save.bak")).totalKills);
-		}
-
-		static readonly string[] JoinTwitch = { "wait 1", "press twitch", "wait 0.5", "call InputField.SetTextWithoutNotify MyChannel",
-			"call ScriptMainTitle.InputFieldFinished", "press UI Accept", "wait 0.5" };
-
-		[Fact]
-		public void TwitchActionOnTheTitleOpensThePanelAndAChannelJoins()
-		{
-			string save = SaveWithProgress();
+			string save = SaveForTwitch();
 			Assert.Contains("Label: twitch channel", Play.Run(save, "title", "wait 1", "press twitch", "wait 0.5"));
-			string joined = Play.Run(save, "title", JoinTwitch.Append("chat viewer1 hello").ToArray());
-			Assert.DoesNotContain("twitch channel", joined);
-			Assert.True(PlayGlobal.twitchEnabled);
-			Assert.Equal(new[] { "viewer1" }, TwitchChatClient.singleton.nameList);
+
+			string output = Play.Run(save, "title", TwitchSurvival("chat viewer1 hello Kappa", "chat viewer3 hi", "wait 12"));
+			Assert.EndsWith("survival > play", Scenes(output));
+			Assert.Contains("textSign: viewer1", output);
+			Assert.Contains("textSign: viewer3", output);
+			Assert.Contains("textTwitchUsername: viewer1<color=#56FF00> scores a hit!</color>", output);
+			Assert.DoesNotContain("textTwitchHitsOnPlayer: 0", output);
+			Assert.Contains(UnityEngine.Object.FindObjectOfType<ScriptTwitchMain>().emote, e => e.GetComponent<ScriptEmote>().spriteRenderer.sprite.name == "Kappa");
 		}
 
 		[Fact]
 		public void KongregateBuildQuitsAtTheKartridgeCheck()
 		{
 			var output = new StringWriter();
-			bool ran = new Host.Runner(output).Run(new[] { "wait 3" }, Play.NewSave(), "game control kongregate");
-			Assert.False(ran);
+			Assert.False(new Host.Runner(output).Run(new[] { "wait 3" }, Play.NewSave(), "game control kongregate"));
 			Assert.Contains("Re-launching via Kartridge", output.ToString());
 			Assert.DoesNotContain("[scene] title", output.ToString());
-		}
-
-		/// <summary>A save folder past the first launch, holding progress (77 kills).</summary>
-		static string SaveWithProgress()
-		{
-			string save = Play.NewSave();
-			Play.Run(save, "title", "wait 0.1");
-			Write(Path.Combine(save, "OFDP2Save.dat"), new GameControl.PlayerData { totalKills = 77 });
-			return save;
 		}
 
 		[Fact]
@@ -109,19 +112,15 @@ namespace Tests
 			Assert.Equal(0, PlayerSave.totalKills);
 		}
 
-		[Fact]
-		public void ConferenceModeResetsOnTheThreeGamepadButtons()
-		{
-			string output = Play.Run(SaveWithProgress(), "game control conference", "wait 1", "press UI Accept", "wait 1", "gamepad Xbox Controller", "wait 1",
-				"hold UI Bumper Left", "hold UI Bumper Right", "hold UI Button Up", "wait 0.1", "release UI Bumper Left", "wait 1");
-			Assert.EndsWith("tutorial > title", Scenes(output));
-			Assert.Equal(0, PlayerSave.totalKills);
-		}
+		// the rules
+
+		static string Text(object v) => v is Array a ? string.Join(",", a.Cast<object>()) : v.ToString();
+
+		static object Marked(Type t) => t == typeof(bool) ? true : t == typeof(int) ? 3 : t == typeof(float) ? 3.5f : t.IsEnum ? Enum.GetValues(t).GetValue(1) : null;
 
 		[Fact]
 		public void EveryPlayerDataFieldSurvivesLoadAndSave()
 		{
-			string save = Play.NewSave();
 			var data = new GameControl.PlayerData();
 			FieldInfo[] fields = typeof(GameControl.PlayerData).GetFields();
 			foreach (FieldInfo f in fields)
@@ -133,13 +132,67 @@ namespace Tests
 						else a.SetValue(Marked(f.FieldType.GetElementType()), i / a.GetLength(1), i % a.GetLength(1));
 				}
 				else f.SetValue(data, Marked(f.FieldType));
-			Write(Path.Combine(save, "OFDP2Save.dat"), data);
+			string save = SaveWith(data);
 			Play.Run(save, "title", "wait 1", "call GameControl.Save", "call GameControl.SaveBackup", "wait 0.1");
 			foreach (string file in new[] { "OFDP2Save.dat", "OFDP2Save.bak" })
 			{
 				GameControl.PlayerData back = Read(Path.Combine(save, file));
+				// the title version is rolled anew at each load
 				Assert.Empty(fields.Where(f => f.Name != "titleVersion" && Text(f.GetValue(back)) != Text(f.GetValue(data))).Select(f => f.Name));
 			}
+		}
+
+		[Fact]
+		public void EnteringPlayWritesTheBackup()
+		{
+			string save = SaveWithProgress();
+			Play.Run(save, "title", "wait 1", "press UI Accept", "wait 2", "press UI Accept", "wait 2");
+			Assert.Equal(77, Read(Path.Combine(save, "OFDP2Save.bak")).totalKills);
+		}
+
+		[Fact]
+		public void WithoutAUsableBackupTheGameOffersFreshSaveFiles()
+		{
+			string save = Play.NewSave();
+			File.WriteAllText(Path.Combine(save, "OFDP2Save.dat"), "damaged");
+			File.WriteAllText(Path.Combine(save, "OFDP2Save.bak"), "damaged");
+			string offer = Play.Run(save, "title", "wait 1", "press UI Accept", "wait 1");
+			Assert.Contains("Line 0: error loading backup file", offer);
+			Assert.Contains("Accept: yes", offer);
+
+			Play.Run(save, "title", "wait 1", "press UI Accept", "wait 1", "press UI Accept", "wait 1");
+			Assert.Equal(0, Read(Path.Combine(save, "OFDP2Save.dat")).totalKills);
+			Assert.Equal(0, Read(Path.Combine(save, "OFDP2Save.bak")).totalKills);
+		}
+
+		[Fact]
+		public void TwitchCallsAreAnsweredInTurn_BossThenBrawler()
+		{
+			string output = Play.Run(SaveForTwitch(), "title", TwitchSurvival("chat viewer2 brawler", "chat viewer3 boss", "wait 4"));
+			Assert.Contains("Twitch Message: type in chat <color=#70FF4F>brawler</color> to become the next brawler", output);
+			Assert.Equal("viewer3", TwitchChatClient.singleton.boss);
+			Assert.Equal("", TwitchChatClient.singleton.brawler);
+			Assert.Contains("textSign: viewer2", output);
+		}
+
+		[Fact]
+		public void TwitchGroupCallNamesTheNextEnemiesAfterTheChatter()
+		{
+			var round = new List<string>();
+			for (int i = 0; i < 110; i++) round.AddRange(new[] { "press Attack Left", "wait 0.3", "press Attack Right", "wait 0.3" });
+			// the call comes 30 to 60 s into the round, for a group of 5, 10 or 20
+			round.InsertRange(round.Count - 7 * 4, new[] { "chat viewer5 squad", "chat viewer6 battalion", "chat viewer7 army" });
+			string output = Play.Run(SaveForTwitch(), "title", TwitchSurvival(round.ToArray()));
+			Assert.Matches(@"textSign: viewer\d (squad|battalion|army)\n", output);
+		}
+
+		[Fact]
+		public void ConferenceModeResetsOnTheThreeGamepadButtons()
+		{
+			string output = Play.Run(SaveWithProgress(), "game control conference", "wait 1", "press UI Accept", "wait 1", "gamepad Xbox Controller", "wait 1",
+				"hold UI Bumper Left", "hold UI Bumper Right", "hold UI Button Up", "wait 0.1", "release UI Bumper Left", "wait 1");
+			Assert.EndsWith("tutorial > title", Scenes(output));
+			Assert.Equal(0, PlayerSave.totalKills);
 		}
 	}
 }

@@ -8,24 +8,35 @@ namespace Tests
 	{
 		static readonly string[] PastInfoPanels = { "wait 2", "press UI Accept", "wait 1", "press UI Accept", "wait 1" };
 
-		static string[] Skills(params string[] input) => PastInfoPanels.Concat(input).ToArray();
+		static string[] Lines(object[] parts) => parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
+
+		static string[] Skills(params object[] parts) => Lines(parts.Prepend(PastInfoPanels).ToArray());
+
+		/// <summary>Plays the tile the marker is on: its grey from the left lands one hit before the attack kills it; then continue back to the grid.</summary>
+		static readonly string[] PlayTileHitOnce = { "press UI Accept", "wait 5", "press Attack Left", "wait 8", "press UI Accept", "wait 4" };
+
+		static string[] Rogue(params object[] parts) => Lines(parts.Prepend("wait 1").ToArray());
 
 		static int Count(string output, string line) => Regex.Matches(output, Regex.Escape(line)).Count;
 
 		static string Scenes(string output) => string.Join(" ", Regex.Matches(output, @"\[scene\] (.+)").Select(m => m.Groups[1].Value.Trim()));
 
 		[Fact]
-		public void Skills_FirstVisitInfoThenGemsSpentTakenBackAndSavedOnLeaving()
+		public void Skills_FirstVisitInfo_GemsSpentAndTakenBackAreSavedOnLeaving_TheSkillFiresInPlayAfterItsCooldown()
 		{
 			string save = Play.NewSave();
 			Assert.Contains("Line 0: text panel/the more gems you put into a skill", Play.Run(save, "skills", "wait 2"));
-			string run = Play.Run(save, "skills", Skills("press UI Right", "wait 0.5", "press UI Accept", "wait 0.5", "press UI Accept", "wait 0.5",
-				"press UI Button Left", "wait 0.5", "press UI Cancel", "wait 4"));
-			Assert.Contains("[scene] title", run);
-			string again = Play.Run(save, "skills", "wait 2");
-			Assert.DoesNotContain("the more gems", again);
-			Assert.Contains("textUnusedStars: 3", again);
-			Assert.Equal(1, PlayerSave.skillStars[13]);
+			string[] toLaserEyes = Enumerable.Repeat(new[] { "press UI Down", "wait 0.2" }, 5).SelectMany(x => x).ToArray();
+			string run = Play.Run(save, "skills", Skills(toLaserEyes, "press UI Accept", "wait 0.3", "press UI Accept", "wait 0.3",
+				"press UI Button Left", "wait 0.3", "press UI Accept", "wait 0.3", "press UI Accept", "wait 0.3", "press UI Cancel", "wait 4"));
+			Assert.Equal("game control skills title", Scenes(run));
+
+			// a rogue tile: the laser eyes' cooldown (3 gems: skillStats 10 s) runs out before the grey is killed
+			Play.Run(save, "rogue", Rogue("press UI Right", "wait 1", "press UI Accept", "wait 14", "press Attack Left", "wait 1"));
+			Assert.Equal(3, PlayerSave.skillStars[(int)EnumSkillName.LaserEyeKill]);
+			Assert.True(GameControl.control.godLaserEyes.activeSelf);
+			Assert.Equal(1, PlayerSave.a_timesSkillUsed);
+			Assert.Equal(10f, PlayGlobal.skillTimerMax[(int)EnumSkillName.LaserEyeKill]);
 		}
 
 		[Fact]
@@ -51,25 +62,42 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Rogue_TilePlayedInPlayComesBackBeatenAndTheGridIsSaved_ResetAndQuit()
+		public void Rogue_TilePlayedInPlayComesBackBeaten_GridSaved_ResetAndQuit()
 		{
 			string save = Play.NewSave();
-			string run = Play.Run(save, "rogue", "wait 1", "press UI Right", "wait 1", "press UI Accept", "wait 8", "press UI Accept", "wait 4");
+			string run = Play.Run(save, "rogue", Rogue("press UI Right", "wait 1", PlayTileHitOnce));
 			Assert.Equal("game control rogue play rogue", Scenes(run));
 			Assert.Equal(1, Count(run, "locTextComplete: complete"));
 			Assert.Equal(1, Count(Play.Run(save, "rogue", "wait 1"), "locTextComplete: complete"));
-			run = Play.Run(save, "rogue", "wait 1", "press UI Button Up", "wait 0.5", "press UI Button Left", "wait 1", "press UI Accept", "wait 1",
-				"press UI Cancel", "wait 1", "press UI Accept", "wait 4");
+			run = Play.Run(save, "rogue", Rogue("press UI Button Up", "wait 0.5", "press UI Button Left", "wait 1", "press UI Accept", "wait 1",
+				"press UI Cancel", "wait 1", "press UI Accept", "wait 4"));
 			Assert.True(PlayerSave.rogueInNormalMode);
 			Assert.False(PlayerSave.rogueGridNormalBeaten[1, 1]);
 			Assert.Equal("game control rogue title", Scenes(run));
+
+			PlayerSave.rogueBlindLocked = false; // as beating level 634 does
+			GameControl.control.Save();
+			Assert.Contains("locTextButtonModePC: to normal", Play.Run(save, "rogue", Rogue("press UI Button Up", "wait 1")));
+			Assert.False(PlayerSave.rogueInNormalMode);
+		}
+
+		[Fact]
+		public void Rogue_HealthCarriesOverToTheNextTile_AHealPickupRestoresIt()
+		{
+			// seed 0: (2,2) holds a heal of 1
+			string save = Play.NewSave();
+			string run = Play.Run(save, "rogue", Rogue("press UI Right", "wait 1", PlayTileHitOnce, "press UI Right", "wait 1", "press UI Accept", "wait 2"));
+			Assert.Contains("textLife: 9", run);
+			Play.Run(save, "rogue", Rogue("press UI Right", "wait 1", PlayTileHitOnce, "press UI Down", "wait 1", PlayTileHitOnce, "wait 2"));
+			Assert.Equal(1, PlayerSave.rogueGridNormalHeal[2, 2]);
+			Assert.Equal(8, PlayerSave.rogueLifeNormal);
 		}
 
 		[Fact]
 		public void Rogue_OnlyNeighboursOfABeatenTileUnlockAndBarriersBlock()
 		{
 			// seed 0: the start is (0,1), (1,2) is a barrier
-			string run = Play.Run(Play.NewSave(), "rogue", "wait 1", "press UI Right", "wait 1", "press UI Down", "wait 4", "press UI Right", "wait 0.5");
+			string run = Play.Run(Play.NewSave(), "rogue", Rogue("press UI Right", "wait 1", "press UI Down", "wait 4", "press UI Right", "wait 0.5"));
 			Assert.Contains("Line 0: text panel/you must defeat the tile you are on first", run);
 			Assert.Equal(new UnityEngine.Vector2(1, 1), PlayerSave.roguePlayerPositionNormal);
 			Assert.True(PlayerSave.rogueGridNormalBarrier[1, 2]);

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Steamworks;
 using Xunit;
 
@@ -7,6 +9,16 @@ namespace Tests
 {
 	public class SurvivalTests
 	{
+		/// <summary>From the title's Survival button to the tower, then Play.</summary>
+		static readonly string[] ToPlay = { "wait 1", "call ScriptMainTitle.ButtonSurvival", "wait 3", "press UI Accept", "wait 3" };
+		static readonly string[] LRRL = { "press UI Left", "wait 0.1", "press UI Right", "wait 0.1", "press UI Right", "wait 0.1", "press UI Left", "wait 2" };
+
+		/// <summary>Attacks left and right in turn, pairs times.</summary>
+		static string[] Fight(int pairs) =>
+			Enumerable.Repeat(new[] { "press Attack Left", "wait 0.15", "press Attack Right", "wait 0.15" }, pairs).SelectMany(x => x).ToArray();
+
+		static string[] Lines(params object[] parts) => parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
+
 		/// <summary>A save folder whose save holds what change sets (written by the game's own Save).</summary>
 		static string SaveWith(Action change)
 		{
@@ -17,36 +29,34 @@ namespace Tests
 			return save;
 		}
 
-		/// <summary>A save folder whose Steam service already holds these scores on a board (users 1, 2, ... and the player, 0).</summary>
-		static string SaveWithBoard(string board, params (ulong user, int score)[] entries)
+		/// <summary>Puts a board with these scores into the save folder's Steam service (user 0 is the player).</summary>
+		static string WithBoard(string save, string board, params (ulong user, int score)[] entries)
 		{
-			string save = Play.NewSave();
 			ulong me = SteamUser.GetSteamID().m_SteamID;
-			string list = string.Join(",", Array.ConvertAll(entries, e => "{\"User\":" + (e.user == 0 ? me : e.user) + ",\"Score\":" + e.score + "}"));
+			string list = string.Join(",", entries.Select(e => "{\"User\":" + (e.user == 0 ? me : e.user) + ",\"Score\":" + e.score + "}"));
 			File.WriteAllText(Path.Combine(save, "steam.json"), "{\"Achievements\":[],\"Leaderboards\":[{\"Name\":\"" + board + "\",\"Sort\":1,\"Entries\":[" + list + "]}]}");
 			return save;
 		}
 
+		static string Steam(string save) => File.ReadAllText(Path.Combine(save, "steam.json"));
+
 		[Fact]
-		public void TowerScreen_TiersTowersAndPlay()
+		public void TowerScreen_TiersTowersPlayAndMusicCode()
 		{
 			string save = SaveWith(() => { PlayerSave.survivalTowerUnlocked[0, 1] = true; PlayerSave.survivalTowerUnlocked[1, 0] = true; });
 			string up = Play.Run(save, "survival", "wait 1", "press UI Up", "wait 1");
 			Assert.Contains("Tier: tier 2", up);
 			Assert.Contains("Multiplier:  x2", up);
 
-			string wheel = Play.Run(save, "survival", "wait 1", "wheel -1", "wait 1");
-			Assert.Contains("Tier: tier 1", wheel);
+			Assert.Contains("Tier: tier 2", Play.Run(save, "survival", "wait 1", "wheel 1", "wait 1"));
+			Assert.Contains("Tier: tier 1", Play.Run(save, "survival", "wait 1", "wheel 1", "wait 1", "press UI Down", "wait 1"));
 
 			string blind = Play.Run(save, "survival", "wait 1", "press UI Right", "wait 1");
 			Assert.Contains("Description: hidden attack bars", blind);
 			Assert.Contains("Swap Left Text: normal", blind);
 
-			string play = Play.Run(save, "survival", "wait 1", "press UI Accept", "wait 1");
-			Assert.Contains("[scene] play", play);
-
-			string music = Play.Run(save, "survival", "wait 1", "press UI Left", "wait 0.1", "press UI Right", "wait 0.1", "press UI Right", "wait 0.1", "press UI Left", "wait 2");
-			Assert.Contains("[scene] music", music);
+			Assert.Contains("[scene] play", Play.Run(save, "survival", "wait 1", "press UI Accept", "wait 1"));
+			Assert.Contains("[scene] music", Play.Run(save, "survival", Lines("wait 1", LRRL)));
 		}
 
 		[Fact]
@@ -60,29 +70,66 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Leaderboards_BoardsFiltersPeriodsAndPages()
+		public void SurvivalRun_KillsScoreTierUpThenLoseRecordsAndUploads()
 		{
-			string save = SaveWithBoard("Survival Normal", (1, 500), (0, 300), (2, 900), (3, 100));
+			string save = Play.NewSave();
+			string run = Play.Run(save, "title", Lines(ToPlay, Fight(30), "wait 50"));
+			Assert.Contains("textTierMiddle: 2", run);
+			Assert.Contains("textLife: 0", run);
+			string score = Regex.Match(run, @"textSurvivalScore: (\d+)").Groups[1].Value;
+			Assert.NotEqual("0", score);
+			Assert.Contains("locSurvivalBestScore: your top score " + score, run);
+			Assert.Equal(4, Regex.Matches(Steam(save), "\"Name\":\"Survival Normal( [MWD] [0-9 ]+)?\",\"Sort\":1,\"Entries\":\\[\\{\"User\":\\d+,\"Score\":" + score + "\\}").Count);
+
+			Assert.Contains("Tier: tier 2", Play.Run(save, "survival", "wait 1"));
+		}
+
+		[Fact]
+		public void Variants_BlindNoLucaNoAndCoop()
+		{
+			string blindSave = SaveWith(() => PlayerSave.survivalTowerUnlocked[1, 0] = true);
+			Play.Run(blindSave, "title", "wait 1", "call ScriptMainTitle.ButtonSurvival", "wait 3", "press UI Right", "wait 1", "press UI Accept", "wait 5");
+			Assert.False(ScriptMain.SM.gameobjectPlayerBar.activeSelf);
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<ScriptEnemy>(), e => e.spriteRendererBlindIcon.enabled);
+
+			string[] luca = { "wait 1", "call ScriptMainTitle.ButtonMore", "wait 2", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.GotoMode", "wait 3", "press UI Accept", "wait 9" };
+			Play.Run(Play.NewSave(), "title", luca);
+			Assert.Equal(180f, Math.Abs(UnityEngine.Object.FindObjectOfType<ScriptNoLucaNo>().rectCat.anchoredPosition.x));
+			Play.Run(Play.NewSave(), "title", Lines(luca, "axis Mouse X 1", "wait 0.1", "axis Mouse X -1", "wait 0.1", "axis Mouse X 0", "wait 1"));
+			Assert.Equal(1130f, Math.Abs(UnityEngine.Object.FindObjectOfType<ScriptNoLucaNo>().rectCat.anchoredPosition.x));
+
+			string[] coop = { "wait 1", "call ScriptMainTitle.ButtonMore", "wait 2", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.GotoMode", "wait 3", "press UI Accept", "wait 3" };
+			Assert.Contains("Line 1: text panel/player two is using keyboard mouse", Play.Run(Play.NewSave(), "title", coop));
+			string swapped = Play.Run(Play.NewSave(), "title", Lines(coop, "press UI Accept", "wait 1", "press UI Accept", "wait 1", "press Attack Left", "wait 3", "press Swap Coop", "wait 3"));
+			Assert.Contains("Localize 0: player 2", swapped);
+		}
+
+		[Fact]
+		public void Leaderboards_BoardsFiltersPeriodsPagesAndRival()
+		{
+			string save = WithBoard(Play.NewSave(), "Survival Normal", (1, 500), (0, 300), (2, 900), (3, 100));
 			string around = Play.Run(save, "leaderboards", "wait 1");
 			Assert.Contains("Filter: you", around);
-			Assert.Contains("textRank: 1\n  textScore: 900\n  textRank: 2\n  textScore: 500\n  textRank: 3\n  textUserName: " , around.Replace("\r", ""));
+			Assert.Contains("textRank: 1\n  textScore: 900\n  textRank: 2\n  textScore: 500\n  textRank: 3\n  textUserName: ", around.Replace("\r", ""));
+			Assert.Contains("textRank: 4\n  textScore: 100", around.Replace("\r", ""));
 
 			string friends = Play.Run(save, "leaderboards", "gamepad Xbox Controller", "wait 1", "press UI Right", "wait 0.5");
 			Assert.Contains("Filter: friends", friends);
 			Assert.Contains("textRank: 3", friends);
 			Assert.DoesNotContain("textScore: 900", friends);
 
-			string global = Play.Run(save, "leaderboards", "gamepad Xbox Controller", "wait 1", "press UI Left", "wait 0.5", "press UI Trigger Right", "wait 0.5");
-			Assert.Contains("Filter: global", global);
-			Assert.DoesNotContain("textRank", global);
+			string nextPage = Play.Run(save, "leaderboards", "gamepad Xbox Controller", "wait 1", "press UI Left", "wait 0.5", "press UI Trigger Right", "wait 0.5");
+			Assert.Contains("Filter: global", nextPage);
+			Assert.DoesNotContain("textRank", nextPage);
 
-			string blind = Play.Run(save, "leaderboards", "gamepad Xbox Controller", "wait 1", "press UI Bumper Right", "wait 0.5", "call ScriptMainLeaderboards.ButtonTimePeriod", "wait 0.5");
-			Assert.Contains("Board: survival blind", blind);
-			Assert.Contains("Period: monthly", blind);
-			Assert.DoesNotContain("textRank", blind);
+			string blindMonthly = Play.Run(save, "leaderboards", "gamepad Xbox Controller", "wait 1", "press UI Bumper Right", "wait 0.5", "call ScriptMainLeaderboards.ButtonTimePeriod", "wait 0.5");
+			Assert.Contains("Board: survival blind", blindMonthly);
+			Assert.Contains("Period: monthly", blindMonthly);
+			Assert.DoesNotContain("textRank", blindMonthly);
 
-			string tower = Play.Run(save, "leaderboards", "gamepad Xbox Controller", "wait 1", "press UI Button Up", "wait 2");
-			Assert.Contains("[scene] survival", tower);
+			Assert.Contains("[scene] survival", Play.Run(save, "leaderboards", "gamepad Xbox Controller", "wait 1", "press UI Button Up", "wait 2"));
+
+			Assert.Contains("textNextScore: 500", Play.Run(save, "title", Lines(ToPlay, "wait 1")));
 		}
 
 		[Fact]
@@ -93,8 +140,7 @@ namespace Tests
 			Assert.Contains("Description: trophy/trophy 3 description", output);
 			Assert.Contains("Total Enemies Defeated: 1234", output);
 
-			string chosen = Play.Run(save, "trophies", "wait 1", "press UI Down", "wait 0.5", "press UI Right", "wait 1");
-			Assert.Contains("Description: trophy/trophy 12 description", chosen);
+			Assert.Contains("Description: trophy/trophy 12 description", Play.Run(save, "trophies", "wait 1", "press UI Down", "wait 0.5", "press UI Right", "wait 1"));
 		}
 
 		[Fact]
@@ -109,12 +155,31 @@ namespace Tests
 		public void Achievements_SetByTheGameAndKeptAcrossRuns()
 		{
 			string save = Play.NewSave();
-			Play.Run(save, "survival", "wait 1", "press UI Left", "wait 0.1", "press UI Right", "wait 0.1", "press UI Right", "wait 0.1", "press UI Left", "wait 2");
-			Assert.Equal("{\"Achievements\":[\"Enter the background music test\"],\"Leaderboards\":[]}", File.ReadAllText(Path.Combine(save, "steam.json")));
+			Play.Run(save, "survival", Lines("wait 1", LRRL));
+			Assert.Equal("{\"Achievements\":[\"Enter the background music test\"],\"Leaderboards\":[]}", Steam(save));
 
 			// the next run reads them back: the new one is stored beside the old
 			Play.Run(save, "trophies", "wait 1", "call ScriptMainTrophies.ButtonEscape", "wait 3", "press UI Up", "wait 0.1", "press UI Right", "wait 0.1", "press UI Down", "wait 0.1", "press UI Left", "wait 1");
-			Assert.Contains("[\"Enter the background music test\",\"Enter the computer room\"]", File.ReadAllText(Path.Combine(save, "steam.json")));
+			Assert.Contains("[\"Enter the background music test\",\"Enter the computer room\"]", Steam(save));
+		}
+
+		[Fact]
+		public void TopTierUnlocksTheBlindTower()
+		{
+			string save = SaveWith(() => { for (int i = 0; i < 9; i++) PlayerSave.survivalTowerUnlocked[0, i] = true; PlayerSave.survivalLevel[0] = 8; });
+			string[] returnToTower = { "press UI Start", "wait 0.5", "press UI Accept", "wait 0.5", "press UI Accept", "wait 3" };
+			Assert.Contains("Tier: tier 10", Play.Run(save, "title", Lines(ToPlay, Fight(30), returnToTower)));
+			Assert.Contains("Description: hidden attack bars", Play.Run(save, "survival", "wait 1", "press UI Right", "wait 1"));
+		}
+
+		[Fact]
+		public void LowerScoreKeepsTheBestScoreAndBoards()
+		{
+			string save = WithBoard(SaveWith(() => PlayerSave.highScore[0] = 500), "Survival Normal", (0, 500));
+			string output = Play.Run(save, "title", Lines(ToPlay, "wait 50"));
+			Assert.Contains("textSurvivalScore: 0", output);
+			Assert.Contains("locSurvivalBestScore: your top score 500", output);
+			Assert.Contains("{\"Name\":\"Survival Normal\",\"Sort\":1,\"Entries\":[{\"User\":" + SteamUser.GetSteamID().m_SteamID + ",\"Score\":500}]}", Steam(save));
 		}
 	}
 }

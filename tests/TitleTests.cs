@@ -72,6 +72,16 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Idle_AttractTimelineAfter10s_ShowOffDemoAfter60s_EndedByAClick()
+		{
+			string save = Play.NewSave();
+			Play.Run(save, "title", "wait 11");
+			Assert.True(ScriptMainTitle.M.gameobjectFight.activeSelf);
+			Assert.Equal("game control,title,play,title", Scenes(Play.Run(save, "title", "wait 61", "click 0", "wait 2")));
+			Assert.False(PlayGlobal.showOffGame);
+		}
+
+		[Fact]
 		public void Locked_UntilTutorial16IsBeaten_RightDoesNotMoveAndMoreStaysClosed()
 		{
 			string run = Play.Run(Play.NewSave(), "title", "wait 1", "press UI Right", "wait 0.1", "call ScriptMainTitle.ButtonMore", "wait 0.1", "press UI Accept", "wait 2");

@@ -1,13 +1,13 @@
 public enum EnumImpactAction
 {
 	None,
-	WorldPosition,
 	Attach,
 	FollowTarget,
 	FollowEnemyAttackNEEDENEMYSCRIPT,
 	AttachToPlayerNEEDENEMYSCRIPT,
 	AttachToEnemyNEEDENEMYSCRIPT,
 	FollowPlayerAttack = None,
+	WorldPosition = None,
 	OnMe = None,
 	GetHitPosition = None,
 	Hit = None

@@ -9,7 +9,13 @@ namespace UnityEngine
 {
 	public partial class Object
 	{
-		public string name;
+		string m_Name;
+		/// <summary>A component's name is its GameObject's, as in Unity.</summary>
+		public string name
+		{
+			get => this is Component c && c.gameObject != null ? c.gameObject.name : m_Name;
+			set { if (this is Component c && c.gameObject != null) c.gameObject.name = value; else m_Name = value; }
+		}
 		internal bool destroyed;
 
 		public override string ToString() => name + " (" + GetType().Name + ")";
