@@ -173,6 +173,15 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AtTheTopTierTheGlorySwordComesAtTheLastLife_AndTheRunStillEnds()
+		{
+			string save = SaveWith(() => { for (int i = 0; i < 10; i++) PlayerSave.survivalTowerUnlocked[0, i] = true; PlayerSave.survivalLevel[0] = 9; });
+			string output = Play.Run(save, "title", Lines(ToPlay, "wait 80"));
+			Assert.Contains("glory sword", output);
+			Assert.Contains("locSurvivalBestScore: your top score", output);
+		}
+
+		[Fact]
 		public void LowerScoreKeepsTheBestScoreAndBoards()
 		{
 			string save = WithBoard(SaveWith(() => PlayerSave.highScore[0] = 500), "Survival Normal", (0, 500));

@@ -124,7 +124,7 @@ public partial class ScriptMain : MonoBehaviour
 
         do
         {
-            gameobjectGlorySword.transform.Translate(Vector3.up * Time.deltaTime * 5);
+            gameobjectGlorySword.transform.Translate(Vector3.up * Time.deltaTime * 5, Space.World);
             yield return null;
         }
         while (gameobjectGlorySword.transform.position.y < 17);
