@@ -56,7 +56,6 @@ namespace Host
 		{
 			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			string rest = line.Substring(w[0].Length).Trim();
-			InputState.LastInputFrame = Time.frameCount;
 			switch (w[0])
 			{
 				case "wait":

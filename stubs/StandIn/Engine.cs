@@ -35,7 +35,6 @@ namespace StandIn
 
 		public static string ActiveScene { get; private set; } = "";
 		public static bool QuitRequested { get; internal set; }
-		public static float LevelLoadTime { get; private set; }
 		public static string ScenesFolder { get; set; } = "data/scenes";
 		/// <summary>A scene that takes the place of the next one the game asks for (the host's first scene after game control).</summary>
 		public static string SceneInstead { get; set; }
@@ -48,7 +47,7 @@ namespace StandIn
 		public static void Reset(string saveFolder, int seed)
 		{
 			objects.Clear(); pendingDestroy.Clear(); pendingScene = null; pendingOperation = null; SceneInstead = null;
-			fixedAccumulator = 0f; QuitRequested = false; ActiveScene = ""; LevelLoadTime = 0f; PhysicsStep = null;
+			fixedAccumulator = 0f; QuitRequested = false; ActiveScene = ""; PhysicsStep = null;
 			Time.time = Time.unscaledTime = Time.fixedTime = 0f; Time.frameCount = 0; Time.timeScale = 1f;
 			Time.deltaTime = Time.unscaledDeltaTime = 0f;
 			Application.persistentDataPath = saveFolder;
@@ -216,11 +215,9 @@ namespace StandIn
 			foreach (GameObject go in SceneObjects().Where(o => o.transform.parent == null && !o.dontDestroy)) DestroyNow(go);
 			pendingDestroy.RemoveAll(p => p.obj.destroyed);
 			ActiveScene = name;
-			LevelLoadTime = Time.time;
 			Log(LogType.Log, "[scene] " + name);
 			List<GameObject> built = SceneData.Build(Path.Combine(ScenesFolder, name + ".json"));
 			Awaken(built);
-			UnityEngine.SceneManagement.SceneManager.RaiseSceneLoaded();
 		}
 
 		// ---- the player loop ------------------------------------------------------------------

@@ -10,7 +10,7 @@ namespace UnityEngine
 			{
 				Camera[] cameras = FindObjectsOfType<Camera>();
 				foreach (Camera c in cameras)
-					if (c.CompareTag("MainCamera")) return c;
+					if (c.tag == "MainCamera") return c;
 				return cameras.Length > 0 ? cameras[0] : null;
 			}
 		}

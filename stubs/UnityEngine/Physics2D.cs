@@ -33,7 +33,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < colliders.Length; j++)
 				{
 					Collider2D a = colliders[i], b = colliders[j];
-					Rigidbody2D ra = a.GetComponentInParent<Rigidbody2D>(), rb = b.GetComponentInParent<Rigidbody2D>();
+					Rigidbody2D ra = a.gameObject.GetComponentInParent<Rigidbody2D>(), rb = b.gameObject.GetComponentInParent<Rigidbody2D>();
 					if ((ra == null && rb == null) || ra == rb || !Overlap(a.bounds, b.bounds)) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;

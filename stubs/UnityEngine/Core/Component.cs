@@ -15,22 +15,17 @@ namespace UnityEngine
 		public GameObject gameObject => owner;
 		public Transform transform => owner.transform;
 		public string tag { get => owner.tag; set => owner.tag = value; }
-		public bool CompareTag(string t) => owner.tag == t;
 
 		/// <summary>Called by the player loop every frame for each component of an active object.</summary>
 		internal virtual void EngineFrame() { }
 
 		public T GetComponent<T>() => owner.GetComponent<T>();
 		public Component GetComponent(Type type) => owner.GetComponent(type);
-		public bool TryGetComponent<T>(out T component) => owner.TryGetComponent(out component);
 		public T[] GetComponents<T>() => owner.GetComponents<T>();
 		public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
 		public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-		public void SendMessage(string methodName) => owner.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
 	}
 
 	public class Behaviour : Component
@@ -46,7 +41,6 @@ namespace UnityEngine
 				StandIn.Engine.EnabledChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled => enabledValue && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -55,9 +49,7 @@ namespace UnityEngine
 		internal readonly List<StandIn.Invocation> invocations = new List<StandIn.Invocation>();
 		internal bool awoken, started;
 
-		public bool useGUILayout { get; set; }
 
-		public static void print(object message) => Debug.Log(message);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => StartRoutine(routine, null);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -92,8 +84,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => invocations.Add(new StandIn.Invocation(methodName, Time.time + time, repeatRate));
 		public void CancelInvoke() => invocations.Clear();
 		public void CancelInvoke(string methodName) => invocations.RemoveAll(i => i.method == methodName);
-		public bool IsInvoking() => invocations.Count > 0;
-		public bool IsInvoking(string methodName) => invocations.Any(i => i.method == methodName);
 	}
 
 	public class YieldInstruction { }
@@ -117,19 +107,6 @@ namespace UnityEngine
 		public bool MoveNext() => keepWaiting;
 		public void Reset() { }
 	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting => !predicate();
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting => predicate();
-	}
-
 	/// <summary>A running coroutine: a stack of nested IEnumerators and what the top one waits for.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{

@@ -52,7 +52,6 @@ namespace UnityEngine
 			if (was != activeInHierarchy) StandIn.Engine.HierarchyActiveChanged(this, !was);
 		}
 
-		public bool CompareTag(string t) => tag == t;
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type)
@@ -85,8 +84,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
 			return placeholder ? AddPlaceholderComponent(type) : null;
 		}
-		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
-		public bool TryGetComponent<T>(out T component) { component = (T)(object)components.FirstOrDefault(c => c is T); return component != null; }
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive)
@@ -112,9 +109,7 @@ namespace UnityEngine
 				foreach (GameObject go in child.gameObject.Descendants(includeInactive)) yield return go;
 		}
 
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName, object value = null)
 		{
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour mb) StandIn.Engine.CallMessage(mb, methodName, value);
@@ -126,11 +121,9 @@ namespace UnityEngine
 				if (go.activeInHierarchy && (go.name == name || StandIn.Engine.PathOf(go).EndsWith("/" + name.TrimStart('/')))) return go;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 		public static GameObject[] FindGameObjectsWithTag(string tag) =>
 			StandIn.Engine.SceneObjects().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

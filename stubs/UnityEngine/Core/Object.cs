@@ -19,7 +19,6 @@ namespace UnityEngine
 		internal bool destroyed;
 
 		public override string ToString() => name + " (" + GetType().Name + ")";
-		public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -43,7 +42,6 @@ namespace UnityEngine
 		{
 			if (obj) StandIn.Engine.ScheduleDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) { if (obj) StandIn.Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

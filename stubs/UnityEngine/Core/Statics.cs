@@ -15,37 +15,25 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float unscaledTime { get; internal set; }
 		public static float realtimeSinceStartup => unscaledTime;
-		public static float timeSinceLevelLoad => time - StandIn.Engine.LevelLoadTime;
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float smoothDeltaTime => deltaTime;
 		public static float fixedTime { get; internal set; }
-		public static float fixedUnscaledDeltaTime => fixedDeltaTime;
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static int frameCount { get; internal set; }
 	}
 
 	public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, WindowsEditor, OSXEditor, Switch, PS4, XboxOne }
-	public enum SystemLanguage { English, Japanese, ChineseSimplified, ChineseTraditional, Chinese, Unknown }
 
 	public static class Application
 	{
 		public static string persistentDataPath { get; internal set; } = ".";
-		public static string dataPath => persistentDataPath;
-		public static string streamingAssetsPath => persistentDataPath;
 		public static int targetFrameRate { get; set; } = -1;
 		public static bool runInBackground { get; set; }
 		public static bool isEditor => false;
-		public static bool isPlaying => true;
-		public static bool isFocused => true;
-		public static string version => "1.0";
 		public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
-		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static void Quit() { StandIn.Engine.QuitRequested = true; }
 		public static void Quit(int exitCode) => Quit();
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
 
 	public static class PlayerPrefs
@@ -72,17 +60,12 @@ namespace UnityEngine
 		internal static void Unload() { values = null; }
 
 		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Any, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
 		public static float GetFloat(string key) => GetFloat(key, 0f);
 		public static float GetFloat(string key, float defaultValue) => Values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Any, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-		public static string GetString(string key) => GetString(key, "");
-		public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out string v) ? v : defaultValue;
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); Save(); }
 		public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", CultureInfo.InvariantCulture); Save(); }
-		public static void SetString(string key, string value) { Values[key] = value; Save(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
@@ -93,18 +76,9 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static Vector3 mousePosition => new Vector3(StandIn.InputState.MouseX, StandIn.InputState.MouseY, 0f);
-		public static Vector2 mouseScrollDelta => new Vector2(0f, StandIn.InputState.MouseWheel);
-		public static bool anyKey => StandIn.InputState.AnyButton;
-		public static bool anyKeyDown => StandIn.InputState.AnyButton;
 		public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" || axisName == "Mouse Wheel" ? StandIn.InputState.MouseWheel : StandIn.InputState.GetAxis(axisName);
 		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
-		public static bool GetButton(string buttonName) => StandIn.InputState.GetButton(buttonName);
-		public static bool GetButtonDown(string buttonName) => StandIn.InputState.GetButtonDown(buttonName);
-		public static bool GetButtonUp(string buttonName) => StandIn.InputState.GetButtonUp(buttonName);
-		public static bool GetMouseButton(int button) => StandIn.InputState.GetMouseButton(button);
 		public static bool GetMouseButtonDown(int button) => StandIn.InputState.GetMouseButtonDown(button);
-		public static bool GetMouseButtonUp(int button) => StandIn.InputState.GetMouseButtonUp(button);
-		public static string[] GetJoystickNames() => StandIn.InputState.GamepadName == null ? new string[0] : new[] { StandIn.InputState.GamepadName };
 	}
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -118,23 +92,17 @@ namespace UnityEngine
 		public static void LogError(object message) => StandIn.Engine.Print(LogType.Error, Convert.ToString(message, CultureInfo.InvariantCulture));
 		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) => StandIn.Engine.Print(LogType.Exception, exception.ToString());
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void Break() { }
-		public static bool isDebugBuild => false;
 	}
 
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
-		public event Action<AsyncOperation> completed;
-		internal void Complete() { progress = 1f; isDone = true; completed?.Invoke(this); }
+		internal void Complete() { progress = 1f; isDone = true; }
 	}
 }
 
@@ -145,9 +113,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-		public bool isLoaded => name != null;
-		public bool IsValid() => name != null;
 	}
 
 	public static class SceneManager
@@ -156,10 +121,5 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => StandIn.Engine.RequestScene(sceneName);
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => StandIn.Engine.RequestScene(sceneBuildIndex.ToString());
-		public static void LoadScene(string sceneName) => StandIn.Engine.RequestScene(sceneName);
-		public static void LoadScene(string sceneName, LoadSceneMode mode) => StandIn.Engine.RequestScene(sceneName);
-		public static int sceneCount => 1;
-		public static event Action<Scene, LoadSceneMode> sceneLoaded;
-		internal static void RaiseSceneLoaded() => sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
 	}
 }

@@ -75,7 +75,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
 		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
@@ -112,7 +111,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentValue) if (t == p) return true; return false; }
 
 		List<Transform> Siblings => parentValue?.children;
 		public int GetSiblingIndex() => Siblings?.IndexOf(this) ?? 0;
@@ -124,7 +122,6 @@ namespace UnityEngine
 		}
 		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
 	}
 
 	public enum Space { World, Self }
@@ -138,15 +135,6 @@ namespace UnityEngine
 			get => new Vector2(localPosition.x, localPosition.y);
 			set => localPosition = new Vector3(value.x, value.y, localPosition.z);
 		}
-		public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
 		public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-		public Vector2 offsetMin { get => anchoredPosition - Vector2.Scale(sizeDelta, pivot); set { } }
-		public Vector2 offsetMax { get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); set { } }
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			if (axis == Axis.Horizontal) sizeDelta = new Vector2(size, sizeDelta.y);
-			else sizeDelta = new Vector2(sizeDelta.x, size);
-		}
-		public enum Axis { Horizontal, Vertical }
 	}
 }
