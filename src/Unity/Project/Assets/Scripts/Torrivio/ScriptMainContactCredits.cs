@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class ScriptMainContact : MonoBehaviour
+public class ScriptMainContactCredits : MonoBehaviour
 {
   private void Awake()
   {
