@@ -7,20 +7,7 @@ namespace Tests
 	/// <summary>The levels map, the tutorial and plinko.</summary>
 	public class LevelsTests
 	{
-		/// <summary>A save with the given progress, as a player would have it.</summary>
-		static string SaveWith(Action progress)
-		{
-			string save = Play.NewSave();
-			Play.Run(save, "levels", "wait 0.1");
-			progress();
-			GameControl.control.Save();
-			return save;
-		}
-
 		static string[] Gamepad(params string[] input) => new[] { "gamepad Xbox Controller", "wait 3" }.Concat(input).ToArray();
-
-		/// <summary>The scenes loaded, in order.</summary>
-		static string Scenes(string output) => string.Join(" → ", output.Split('\n').Where(l => l.StartsWith("[scene] ")).Select(l => l.Substring(8).Trim()));
 
 		static bool[] Selectable() => ScriptLevelsMain.SLM.levelPointList.Select(p => p.script.canBeSelected).ToArray();
 
@@ -28,7 +15,7 @@ namespace Tests
 		public void Map_AcceptPlaysTheCurrentLevel_TheBeatenLevelThenUnlocksItsNeighbours()
 		{
 			string output = Play.Run(Play.NewSave(), "levels", "wait 0.5", "press UI Accept", "wait 7", "call ScriptMain.ButtonReturn", "wait 3");
-			Assert.EndsWith("levels → play → levels", Scenes(output));
+			Assert.EndsWith("levels,play,levels", Play.Scenes(output));
 			Assert.Equal(17, PlayGlobal.gameControlLevel);
 			Assert.Contains("textThisPercent: 3%", output);
 			Assert.Contains("locText: replay", output);
@@ -42,14 +29,14 @@ namespace Tests
 			Play.Run(Play.NewSave(), "levels", walkRight);
 			Assert.Equal(0, PlayerSave.mapLevel);
 
-			Play.Run(SaveWith(() => PlayerSave.mapLevelBeaten[0, 0] = true), "levels", walkRight);
+			Play.Run(Play.SaveWith(() => PlayerSave.mapLevelBeaten[0, 0] = true), "levels", walkRight);
 			Assert.Equal(1, PlayerSave.mapLevel);
 		}
 
 		[Fact]
 		public void Map_ABeatenLevelAsksReplayLevel()
 		{
-			string save = SaveWith(() => PlayerSave.mapLevelBeaten[0, 0] = true);
+			string save = Play.SaveWith(() => PlayerSave.mapLevelBeaten[0, 0] = true);
 			Assert.Contains("Line 0: text panel/would you like to replay this level?", Play.Run(save, "levels", "wait 0.5", "press UI Accept", "wait 0.5"));
 			Assert.Contains("[scene] play", Play.Run(save, "levels", "wait 0.5", "press UI Accept", "wait 0.5", "call ScriptTextPanel.Accept", "wait 1"));
 		}
@@ -57,7 +44,7 @@ namespace Tests
 		[Fact]
 		public void Map_TheExitArrowLeadsToTheNextMap_TheMapButtonsChangeMaps()
 		{
-			string output = Play.Run(SaveWith(() => { PlayerSave.mapLevelBeaten[0, 3] = true; PlayerSave.mapLevel = 3; }), "levels",
+			string output = Play.Run(Play.SaveWith(() => { PlayerSave.mapLevelBeaten[0, 3] = true; PlayerSave.mapLevel = 3; }), "levels",
 				Gamepad("hold UI Right", "wait 0.1", "press UI Button Up", "wait 0.5"));
 			Assert.Equal(2, output.Split("locText: ").Length - 1);
 			Assert.Equal(1, PlayerSave.mapNumber);
@@ -91,7 +78,7 @@ namespace Tests
 		[Fact]
 		public void Plinko_NextStageAndLeftPocket_PlayStageTimesThreePlus287()
 		{
-			string save = SaveWith(() => PlayerSave.plinkLevelUnlocked[1] = true);
+			string save = Play.SaveWith(() => PlayerSave.plinkLevelUnlocked[1] = true);
 			string output = Play.Run(save, "plinko", Gamepad("press UI Bumper Right", "wait 0.5", "axis UI Stick Horz Full -1", "wait 0.5", "axis UI Stick Horz Full 0", "press UI Accept", "wait 2", "press UI Accept", "wait 1"));
 			Assert.Contains("[scene] play", output);
 			Assert.Equal(290, PlayGlobal.gameControlLevel);
@@ -120,7 +107,7 @@ namespace Tests
 			string[] threeRounds = firstEnemies.Concat(new[] { "press Attack Left", "wait 4", "call ScriptMain.NextRound", "wait 1" }).Concat(Fight(8))
 				.Concat(new[] { "call ScriptMain.NextRound", "wait 1" }).Concat(Fight(8)).Concat(new[] { "wait 7", "call ScriptMain.ButtonReturn", "wait 4" }).ToArray();
 			string output = Play.Run(Play.NewSave(), "tutorial", threeRounds);
-			Assert.EndsWith("tutorial → play → play → play → tutorial", Scenes(output));
+			Assert.EndsWith("tutorial,play,play,play,tutorial", Play.Scenes(output));
 			Assert.True(PlayerSave.tutorialLevelBeaten[0]);
 			Assert.False(PlayerSave.tutorialLevelLocked[1]);
 			Assert.Equal(1, PlayerSave.tutorialLevel);
@@ -129,13 +116,13 @@ namespace Tests
 		[Fact]
 		public void Tutorial_Level16BeatenCompletesTheTutorial_TheTitleThenLeadsToTheMap()
 		{
-			string save = SaveWith(() =>
+			string save = Play.SaveWith(() =>
 			{
 				PlayerSave.tutorialLevel = 15;
 				for (int i = 0; i < 15; i++) { PlayerSave.tutorialLevelBeaten[i] = true; PlayerSave.tutorialLevelLocked[i + 1] = false; }
 			});
 			string output = Play.Run(save, "tutorial", "wait 0.5", "press UI Accept", "wait 7", "call ScriptMain.ButtonReturn", "wait 4");
-			Assert.EndsWith("tutorial → play → levels", Scenes(output));
+			Assert.EndsWith("tutorial,play,levels", Play.Scenes(output));
 			Assert.Contains("loc: mod screen/tutorial complete", output);
 
 			Assert.Contains("[scene] levels", Play.Run(save, "title", "wait 1", "call ScriptMainTitle.ButtonLevel", "wait 2"));
@@ -149,7 +136,7 @@ namespace Tests
 			Assert.Contains("locTextDescription: power weapons", output);
 			Assert.Equal(0, PlayerSave.tutorialLevel);
 
-			Play.Run(SaveWith(() => PlayerSave.tutorialLevelLocked[1] = false), "tutorial", "wait 0.5", "press UI Right", "wait 1");
+			Play.Run(Play.SaveWith(() => PlayerSave.tutorialLevelLocked[1] = false), "tutorial", "wait 0.5", "press UI Right", "wait 1");
 			Assert.Equal(1, PlayerSave.tutorialLevel);
 		}
 	}

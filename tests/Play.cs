@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
 using Host;
 
 namespace Tests
@@ -16,5 +19,30 @@ namespace Tests
 			new Runner(output).Run(input, save, scene);
 			return output.ToString();
 		}
+
+		/// <summary>A save folder whose save holds what change sets (written by the game's own Save).</summary>
+		public static string SaveWith(Action change)
+		{
+			string save = NewSave();
+			Run(save, "levels", "wait 0.1");
+			change();
+			GameControl.control.Save();
+			return save;
+		}
+
+		/// <summary>What a save file holds.</summary>
+		public static GameControl.PlayerData Saved(string file)
+		{
+			using FileStream f = File.OpenRead(file);
+#pragma warning disable SYSLIB0011
+			return (GameControl.PlayerData)new BinaryFormatter().Deserialize(f);
+#pragma warning restore SYSLIB0011
+		}
+
+		/// <summary>The scenes a run loaded, in order: "game control,title,...".</summary>
+		public static string Scenes(string output) => string.Join(",", Regex.Matches(output, @"\[scene\] ([^\n\r]+)").Select(m => m.Groups[1].Value));
+
+		/// <summary>Input lines from lines and lists of lines.</summary>
+		public static string[] Lines(params object[] parts) => parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
 	}
 }

@@ -10,14 +10,6 @@ namespace Tests
 {
 	public class SaveTwitchTests
 	{
-		static GameControl.PlayerData Read(string file)
-		{
-			using FileStream f = File.OpenRead(file);
-#pragma warning disable SYSLIB0011
-			return (GameControl.PlayerData)new BinaryFormatter().Deserialize(f);
-#pragma warning restore SYSLIB0011
-		}
-
 		static void Write(string file, GameControl.PlayerData data)
 		{
 			using FileStream f = File.Create(file);
@@ -36,10 +28,6 @@ namespace Tests
 		}
 
 		static string SaveWithProgress() => SaveWith(new GameControl.PlayerData { totalKills = 77 });
-
-		/// <summary>The scenes loaded in the run, in order.</summary>
-		static string Scenes(string output) =>
-			string.Join(" > ", output.Split('\n').Where(l => l.StartsWith("[scene] ")).Select(l => l.Substring(8).Trim()));
 
 		/// <summary>From the title: the twitch action, a channel typed and joined, then survival and its play.</summary>
 		static string[] TwitchSurvival(params string[] then) => new[] { "wait 1", "press twitch", "wait 0.5",
@@ -61,8 +49,8 @@ namespace Tests
 			var round = new List<string> { "wait 1", "press UI Accept", "wait 3" };
 			for (int i = 0; i < 10; i++) round.AddRange(new[] { "press Attack Left", "wait 0.3", "press Attack Right", "wait 0.3" });
 			round.AddRange(new[] { "wait 40", "press UI Accept", "wait 3" });
-			Assert.EndsWith("survival > play > survival", Scenes(Play.Run(save, "survival", round.ToArray())));
-			Assert.True(Read(Path.Combine(save, "OFDP2Save.dat")).highScore[0] > 0);
+			Assert.EndsWith("survival,play,survival", Play.Scenes(Play.Run(save, "survival", round.ToArray())));
+			Assert.True(Play.Saved(Path.Combine(save, "OFDP2Save.dat")).highScore[0] > 0);
 
 			Assert.Contains("Attempts: attempts   1", Play.Run(save, "survival", "wait 1"));
 		}
@@ -77,7 +65,7 @@ namespace Tests
 
 			string restored = Play.Run(save, "title", "wait 1", "press UI Accept", "wait 1");
 			Assert.Contains("Line 0: success!", restored);
-			Assert.Equal(77, Read(Path.Combine(save, "OFDP2Save.dat")).totalKills);
+			Assert.Equal(77, Play.Saved(Path.Combine(save, "OFDP2Save.dat")).totalKills);
 		}
 
 		[Fact]
@@ -87,7 +75,7 @@ namespace Tests
 			Assert.Contains("Label: twitch channel", Play.Run(save, "title", "wait 1", "press twitch", "wait 0.5"));
 
 			string output = Play.Run(save, "title", TwitchSurvival("chat viewer1 hello Kappa", "chat viewer3 hi", "wait 12"));
-			Assert.EndsWith("survival > play", Scenes(output));
+			Assert.EndsWith("survival,play", Play.Scenes(output));
 			Assert.Contains("textSign: viewer1", output);
 			Assert.Contains("textSign: viewer3", output);
 			Assert.Contains("textTwitchUsername: viewer1<color=#56FF00> scores a hit!</color>", output);
@@ -108,7 +96,7 @@ namespace Tests
 		public void ConferenceModeReturnsToTheTitleAfter180sWithoutInputAndForgetsProgress()
 		{
 			string output = Play.Run(SaveWithProgress(), "game control conference", "wait 1", "press UI Accept", "wait 181");
-			Assert.EndsWith("tutorial > title", Scenes(output));
+			Assert.EndsWith("tutorial,title", Play.Scenes(output));
 			Assert.Equal(0, PlayerSave.totalKills);
 		}
 
@@ -136,7 +124,7 @@ namespace Tests
 			Play.Run(save, "title", "wait 1", "call GameControl.Save", "call GameControl.SaveBackup", "wait 0.1");
 			foreach (string file in new[] { "OFDP2Save.dat", "OFDP2Save.bak" })
 			{
-				GameControl.PlayerData back = Read(Path.Combine(save, file));
+				GameControl.PlayerData back = Play.Saved(Path.Combine(save, file));
 				// the title version is rolled anew at each load
 				Assert.Empty(fields.Where(f => f.Name != "titleVersion" && Text(f.GetValue(back)) != Text(f.GetValue(data))).Select(f => f.Name));
 			}
@@ -147,7 +135,7 @@ namespace Tests
 		{
 			string save = SaveWithProgress();
 			Play.Run(save, "title", "wait 1", "press UI Accept", "wait 2", "press UI Accept", "wait 2");
-			Assert.Equal(77, Read(Path.Combine(save, "OFDP2Save.bak")).totalKills);
+			Assert.Equal(77, Play.Saved(Path.Combine(save, "OFDP2Save.bak")).totalKills);
 		}
 
 		[Fact]
@@ -161,8 +149,8 @@ namespace Tests
 			Assert.Contains("Accept: yes", offer);
 
 			Play.Run(save, "title", "wait 1", "press UI Accept", "wait 1", "press UI Accept", "wait 1");
-			Assert.Equal(0, Read(Path.Combine(save, "OFDP2Save.dat")).totalKills);
-			Assert.Equal(0, Read(Path.Combine(save, "OFDP2Save.bak")).totalKills);
+			Assert.Equal(0, Play.Saved(Path.Combine(save, "OFDP2Save.dat")).totalKills);
+			Assert.Equal(0, Play.Saved(Path.Combine(save, "OFDP2Save.bak")).totalKills);
 		}
 
 		[Fact]
@@ -191,7 +179,7 @@ namespace Tests
 		{
 			string output = Play.Run(SaveWithProgress(), "game control conference", "wait 1", "press UI Accept", "wait 1", "gamepad Xbox Controller", "wait 1",
 				"hold UI Bumper Left", "hold UI Bumper Right", "hold UI Button Up", "wait 0.1", "release UI Bumper Left", "wait 1");
-			Assert.EndsWith("tutorial > title", Scenes(output));
+			Assert.EndsWith("tutorial,title", Play.Scenes(output));
 			Assert.Equal(0, PlayerSave.totalKills);
 		}
 	}

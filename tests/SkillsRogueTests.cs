@@ -8,18 +8,14 @@ namespace Tests
 	{
 		static readonly string[] PastInfoPanels = { "wait 2", "press UI Accept", "wait 1", "press UI Accept", "wait 1" };
 
-		static string[] Lines(object[] parts) => parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
-
-		static string[] Skills(params object[] parts) => Lines(parts.Prepend(PastInfoPanels).ToArray());
+		static string[] Skills(params object[] parts) => Play.Lines(parts.Prepend(PastInfoPanels).ToArray());
 
 		/// <summary>Plays the tile the marker is on: its grey from the left lands one hit before the attack kills it; then continue back to the grid.</summary>
 		static readonly string[] PlayTileHitOnce = { "press UI Accept", "wait 5", "press Attack Left", "wait 8", "press UI Accept", "wait 4" };
 
-		static string[] Rogue(params object[] parts) => Lines(parts.Prepend("wait 1").ToArray());
+		static string[] Rogue(params object[] parts) => Play.Lines(parts.Prepend("wait 1").ToArray());
 
 		static int Count(string output, string line) => Regex.Matches(output, Regex.Escape(line)).Count;
-
-		static string Scenes(string output) => string.Join(" ", Regex.Matches(output, @"\[scene\] (.+)").Select(m => m.Groups[1].Value.Trim()));
 
 		[Fact]
 		public void Skills_FirstVisitInfo_GemsSpentAndTakenBackAreSavedOnLeaving_TheSkillFiresInPlayAfterItsCooldown()
@@ -29,7 +25,7 @@ namespace Tests
 			string[] toLaserEyes = Enumerable.Repeat(new[] { "press UI Down", "wait 0.2" }, 5).SelectMany(x => x).ToArray();
 			string run = Play.Run(save, "skills", Skills(toLaserEyes, "press UI Accept", "wait 0.3", "press UI Accept", "wait 0.3",
 				"press UI Button Left", "wait 0.3", "press UI Accept", "wait 0.3", "press UI Accept", "wait 0.3", "press UI Cancel", "wait 4"));
-			Assert.Equal("game control skills title", Scenes(run));
+			Assert.Equal("game control,skills,title", Play.Scenes(run));
 
 			// a rogue tile: the laser eyes' cooldown (3 gems: skillStats 10 s) runs out before the grey is killed
 			Play.Run(save, "rogue", Rogue("press UI Right", "wait 1", "press UI Accept", "wait 14", "press Attack Left", "wait 1"));
@@ -66,14 +62,14 @@ namespace Tests
 		{
 			string save = Play.NewSave();
 			string run = Play.Run(save, "rogue", Rogue("press UI Right", "wait 1", PlayTileHitOnce));
-			Assert.Equal("game control rogue play rogue", Scenes(run));
+			Assert.Equal("game control,rogue,play,rogue", Play.Scenes(run));
 			Assert.Equal(1, Count(run, "locTextComplete: complete"));
 			Assert.Equal(1, Count(Play.Run(save, "rogue", "wait 1"), "locTextComplete: complete"));
 			run = Play.Run(save, "rogue", Rogue("press UI Button Up", "wait 0.5", "press UI Button Left", "wait 1", "press UI Accept", "wait 1",
 				"press UI Cancel", "wait 1", "press UI Accept", "wait 4"));
 			Assert.True(PlayerSave.rogueInNormalMode);
 			Assert.False(PlayerSave.rogueGridNormalBeaten[1, 1]);
-			Assert.Equal("game control rogue title", Scenes(run));
+			Assert.Equal("game control,rogue,title", Play.Scenes(run));
 
 			PlayerSave.rogueBlindLocked = false; // as beating level 634 does
 			GameControl.control.Save();

@@ -17,18 +17,6 @@ namespace Tests
 		static string[] Fight(int pairs) =>
 			Enumerable.Repeat(new[] { "press Attack Left", "wait 0.15", "press Attack Right", "wait 0.15" }, pairs).SelectMany(x => x).ToArray();
 
-		static string[] Lines(params object[] parts) => parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
-
-		/// <summary>A save folder whose save holds what change sets (written by the game's own Save).</summary>
-		static string SaveWith(Action change)
-		{
-			string save = Play.NewSave();
-			Play.Run(save, "trophies", "wait 0.1");
-			change();
-			GameControl.control.Save();
-			return save;
-		}
-
 		/// <summary>Puts a board with these scores into the save folder's Steam service (user 0 is the player).</summary>
 		static string WithBoard(string save, string board, params (ulong user, int score)[] entries)
 		{
@@ -43,7 +31,7 @@ namespace Tests
 		[Fact]
 		public void TowerScreen_TiersTowersPlayAndMusicCode()
 		{
-			string save = SaveWith(() => { PlayerSave.survivalTowerUnlocked[0, 1] = true; PlayerSave.survivalTowerUnlocked[1, 0] = true; });
+			string save = Play.SaveWith(() => { PlayerSave.survivalTowerUnlocked[0, 1] = true; PlayerSave.survivalTowerUnlocked[1, 0] = true; });
 			string up = Play.Run(save, "survival", "wait 1", "press UI Up", "wait 1");
 			Assert.Contains("Tier: tier 2", up);
 			Assert.Contains("Multiplier:  x2", up);
@@ -56,7 +44,7 @@ namespace Tests
 			Assert.Contains("Swap Left Text: normal", blind);
 
 			Assert.Contains("[scene] play", Play.Run(save, "survival", "wait 1", "press UI Accept", "wait 1"));
-			Assert.Contains("[scene] music", Play.Run(save, "survival", Lines("wait 1", LRRL)));
+			Assert.Contains("[scene] music", Play.Run(save, "survival", Play.Lines("wait 1", LRRL)));
 		}
 
 		[Fact]
@@ -73,7 +61,7 @@ namespace Tests
 		public void SurvivalRun_KillsScoreTierUpThenLoseRecordsAndUploads()
 		{
 			string save = Play.NewSave();
-			string run = Play.Run(save, "title", Lines(ToPlay, Fight(30), "wait 50"));
+			string run = Play.Run(save, "title", Play.Lines(ToPlay, Fight(30), "wait 50"));
 			Assert.Contains("textTierMiddle: 2", run);
 			Assert.Contains("textLife: 0", run);
 			string score = Regex.Match(run, @"textSurvivalScore: (\d+)").Groups[1].Value;
@@ -87,7 +75,7 @@ namespace Tests
 		[Fact]
 		public void Variants_BlindNoLucaNoAndCoop()
 		{
-			string blindSave = SaveWith(() => PlayerSave.survivalTowerUnlocked[1, 0] = true);
+			string blindSave = Play.SaveWith(() => PlayerSave.survivalTowerUnlocked[1, 0] = true);
 			Play.Run(blindSave, "title", "wait 1", "call ScriptMainTitle.ButtonSurvival", "wait 3", "press UI Right", "wait 1", "press UI Accept", "wait 5");
 			Assert.False(ScriptMain.SM.gameobjectPlayerBar.activeSelf);
 			Assert.Contains(UnityEngine.Object.FindObjectsOfType<ScriptEnemy>(), e => e.spriteRendererBlindIcon.enabled);
@@ -95,12 +83,12 @@ namespace Tests
 			string[] luca = { "wait 1", "call ScriptMainTitle.ButtonMore", "wait 2", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.GotoMode", "wait 3", "press UI Accept", "wait 9" };
 			Play.Run(Play.NewSave(), "title", luca);
 			Assert.Equal(180f, Math.Abs(UnityEngine.Object.FindObjectOfType<ScriptNoLucaNo>().rectCat.anchoredPosition.x));
-			Play.Run(Play.NewSave(), "title", Lines(luca, "axis Mouse X 1", "wait 0.1", "axis Mouse X -1", "wait 0.1", "axis Mouse X 0", "wait 1"));
+			Play.Run(Play.NewSave(), "title", Play.Lines(luca, "axis Mouse X 1", "wait 0.1", "axis Mouse X -1", "wait 0.1", "axis Mouse X 0", "wait 1"));
 			Assert.Equal(1130f, Math.Abs(UnityEngine.Object.FindObjectOfType<ScriptNoLucaNo>().rectCat.anchoredPosition.x));
 
 			string[] coop = { "wait 1", "call ScriptMainTitle.ButtonMore", "wait 2", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.GotoMode", "wait 3", "press UI Accept", "wait 3" };
 			Assert.Contains("Line 1: text panel/player two is using keyboard mouse", Play.Run(Play.NewSave(), "title", coop));
-			string swapped = Play.Run(Play.NewSave(), "title", Lines(coop, "press UI Accept", "wait 1", "press UI Accept", "wait 1", "press Attack Left", "wait 3", "press Swap Coop", "wait 3"));
+			string swapped = Play.Run(Play.NewSave(), "title", Play.Lines(coop, "press UI Accept", "wait 1", "press UI Accept", "wait 1", "press Attack Left", "wait 3", "press Swap Coop", "wait 3"));
 			Assert.Contains("Localize 0: player 2", swapped);
 		}
 
@@ -129,13 +117,13 @@ namespace Tests
 
 			Assert.Contains("[scene] survival", Play.Run(save, "leaderboards", "gamepad Xbox Controller", "wait 1", "press UI Button Up", "wait 2"));
 
-			Assert.Contains("textNextScore: 500", Play.Run(save, "title", Lines(ToPlay, "wait 1")));
+			Assert.Contains("textNextScore: 500", Play.Run(save, "title", Play.Lines(ToPlay, "wait 1")));
 		}
 
 		[Fact]
 		public void Trophies_GridDescriptionAndTotalKills()
 		{
-			string save = SaveWith(() => { PlayerSave.trophyLocked[2] = false; PlayerSave.totalKills = 1234; });
+			string save = Play.SaveWith(() => { PlayerSave.trophyLocked[2] = false; PlayerSave.totalKills = 1234; });
 			string output = Play.Run(save, "trophies", "wait 2");
 			Assert.Contains("Description: trophy/trophy 3 description", output);
 			Assert.Contains("Total Enemies Defeated: 1234", output);
@@ -155,7 +143,7 @@ namespace Tests
 		public void Achievements_SetByTheGameAndKeptAcrossRuns()
 		{
 			string save = Play.NewSave();
-			Play.Run(save, "survival", Lines("wait 1", LRRL));
+			Play.Run(save, "survival", Play.Lines("wait 1", LRRL));
 			Assert.Equal("{\"Achievements\":[\"Enter the background music test\"],\"Leaderboards\":[]}", Steam(save));
 
 			// the next run reads them back: the new one is stored beside the old
@@ -166,17 +154,17 @@ namespace Tests
 		[Fact]
 		public void TopTierUnlocksTheBlindTower()
 		{
-			string save = SaveWith(() => { for (int i = 0; i < 9; i++) PlayerSave.survivalTowerUnlocked[0, i] = true; PlayerSave.survivalLevel[0] = 8; });
+			string save = Play.SaveWith(() => { for (int i = 0; i < 9; i++) PlayerSave.survivalTowerUnlocked[0, i] = true; PlayerSave.survivalLevel[0] = 8; });
 			string[] returnToTower = { "press UI Start", "wait 0.5", "press UI Accept", "wait 0.5", "press UI Accept", "wait 3" };
-			Assert.Contains("Tier: tier 10", Play.Run(save, "title", Lines(ToPlay, Fight(30), returnToTower)));
+			Assert.Contains("Tier: tier 10", Play.Run(save, "title", Play.Lines(ToPlay, Fight(30), returnToTower)));
 			Assert.Contains("Description: hidden attack bars", Play.Run(save, "survival", "wait 1", "press UI Right", "wait 1"));
 		}
 
 		[Fact]
 		public void AtTheTopTierTheGlorySwordComesAtTheLastLife_AndTheRunStillEnds()
 		{
-			string save = SaveWith(() => { for (int i = 0; i < 10; i++) PlayerSave.survivalTowerUnlocked[0, i] = true; PlayerSave.survivalLevel[0] = 9; });
-			string output = Play.Run(save, "title", Lines(ToPlay, "wait 80"));
+			string save = Play.SaveWith(() => { for (int i = 0; i < 10; i++) PlayerSave.survivalTowerUnlocked[0, i] = true; PlayerSave.survivalLevel[0] = 9; });
+			string output = Play.Run(save, "title", Play.Lines(ToPlay, "wait 80"));
 			Assert.Contains("glory sword", output);
 			Assert.Contains("locSurvivalBestScore: your top score", output);
 		}
@@ -184,8 +172,8 @@ namespace Tests
 		[Fact]
 		public void LowerScoreKeepsTheBestScoreAndBoards()
 		{
-			string save = WithBoard(SaveWith(() => PlayerSave.highScore[0] = 500), "Survival Normal", (0, 500));
-			string output = Play.Run(save, "title", Lines(ToPlay, "wait 50"));
+			string save = WithBoard(Play.SaveWith(() => PlayerSave.highScore[0] = 500), "Survival Normal", (0, 500));
+			string output = Play.Run(save, "title", Play.Lines(ToPlay, "wait 50"));
 			Assert.Contains("textSurvivalScore: 0", output);
 			Assert.Contains("locSurvivalBestScore: your top score 500", output);
 			Assert.Contains("{\"Name\":\"Survival Normal\",\"Sort\":1,\"Entries\":[{\"User\":" + SteamUser.GetSteamID().m_SteamID + ",\"Score\":500}]}", Steam(save));

@@ -16,13 +16,11 @@ namespace Tests
 			return save;
 		}
 
-		static string Scenes(string run) => string.Join(",", System.Text.RegularExpressions.Regex.Matches(run, @"\[scene\] ([^\n\r]+)").Select(m => m.Groups[1].Value));
-
 		[Fact]
 		public void TitleMenu_RightRightAcceptOpensSkills_EscapeAsksToExitAndAcceptQuits()
 		{
 			string save = UnlockedSave();
-			Assert.Equal("game control,title,skills", Scenes(Play.Run(save, "title", "wait 1", "press UI Right", "wait 0.1", "press UI Right", "wait 0.1", "press UI Accept", "wait 2")));
+			Assert.Equal("game control,title,skills", Play.Scenes(Play.Run(save, "title", "wait 1", "press UI Right", "wait 0.1", "press UI Right", "wait 0.1", "press UI Accept", "wait 2")));
 
 			string exit = Play.Run(save, "title", "wait 1", "press UI Cancel", "wait 0.5");
 			Assert.Contains("Line 0: text panel/exit game?", exit);
@@ -35,7 +33,7 @@ namespace Tests
 		{
 			string run = Play.Run(UnlockedSave(), "title", "wait 1", "press UI Left", "wait 0.1", "press UI Accept", "wait 0.5",
 				"press UI Left", "wait 0.3", "press UI Accept", "wait 2", "press UI Cancel", "wait 2", "press UI Left", "wait 0.3", "press UI Accept", "wait 2");
-			Assert.Equal("game control,title,credits,title,contact", Scenes(run));
+			Assert.Equal("game control,title,credits,title,contact", Play.Scenes(run));
 			Assert.DoesNotContain("[exception]", run);
 		}
 
@@ -50,7 +48,7 @@ namespace Tests
 			Assert.Contains("Label: build notes", run);
 			Assert.Contains("gamepad discovery\t0", File.ReadAllText(Path.Combine(save, "PlayerPrefs.txt")));
 
-			Assert.EndsWith("minefield", Scenes(Play.Run(save, "title", "wait 1", "press UI Up", "wait 0.1", "press UI Down", "wait 0.1", "press UI Left", "wait 0.1", "press UI Right", "wait 2")));
+			Assert.EndsWith("minefield", Play.Scenes(Play.Run(save, "title", "wait 1", "press UI Up", "wait 0.1", "press UI Down", "wait 0.1", "press UI Left", "wait 0.1", "press UI Right", "wait 2")));
 
 			Assert.Contains("Screen: difficulty raised", Play.Run(save, "title", "wait 1", "press UI Left", "wait 0.1", "press UI Accept", "wait 1.5",
 				"press UI Up", "wait 0.1", "press UI Right", "wait 0.1", "press UI Down", "wait 0.1", "press UI Left", "wait 0.5", "press UI Button Right", "wait 0.5"));
@@ -77,7 +75,7 @@ namespace Tests
 			string save = Play.NewSave();
 			Play.Run(save, "title", "wait 11");
 			Assert.True(ScriptMainTitle.M.gameobjectFight.activeSelf);
-			Assert.Equal("game control,title,play,title", Scenes(Play.Run(save, "title", "wait 61", "click 0", "wait 2")));
+			Assert.Equal("game control,title,play,title", Play.Scenes(Play.Run(save, "title", "wait 61", "click 0", "wait 2")));
 			Assert.False(PlayGlobal.showOffGame);
 		}
 
@@ -85,7 +83,7 @@ namespace Tests
 		public void Locked_UntilTutorial16IsBeaten_RightDoesNotMoveAndMoreStaysClosed()
 		{
 			string run = Play.Run(Play.NewSave(), "title", "wait 1", "press UI Right", "wait 0.1", "call ScriptMainTitle.ButtonMore", "wait 0.1", "press UI Accept", "wait 2");
-			Assert.Equal("game control,title,tutorial", Scenes(run));
+			Assert.Equal("game control,title,tutorial", Play.Scenes(run));
 			Assert.Equal(EnumTitleScreenMode.Title, PlayGlobal.titleScreenMode);
 		}
 
