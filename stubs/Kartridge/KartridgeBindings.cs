@@ -1,17 +1,10 @@
 // Stand-in for the Kongregate/Kartridge SDK's KartridgeBindings, answering as a machine without the
 // Kartridge client: the game must be relaunched through Kartridge, and the API does not initialise.
-// Stats submitted are recorded in SubmittedStats.
-using System.Collections.Generic;
 
 namespace Kongregate
 {
 	public static class KartridgeBindings
 	{
-		public static readonly List<KeyValuePair<string, long>> SubmittedStats = new List<KeyValuePair<string, long>>();
-
-		/// <summary>For the engine's reset.</summary>
-		internal static void Reset() { SubmittedStats.Clear(); }
-
 		public static bool KongregateAPI_RestartWithKartridgeIfNeeded(uint gameId) => true;
 
 		public static bool KongregateAPI_Initialize(string settings) => false;
@@ -20,9 +13,6 @@ namespace Kongregate
 
 		public static void KongregateAPI_Shutdown() { }
 
-		public static void KongregateStats_Submit(string statName, long value)
-		{
-			SubmittedStats.Add(new KeyValuePair<string, long>(statName, value));
-		}
+		public static void KongregateStats_Submit(string statName, long value) { }
 	}
 }

@@ -56,7 +56,6 @@ namespace StandIn
 			UnityEngine.Random.InitState(seed);
 			Steamworks.SteamAPI.Reset();
 			TwitchChatClient.Reset();
-			Kongregate.KartridgeBindings.Reset();
 			if (statics == null)
 			{
 				statics = new List<(FieldInfo, object)>();

@@ -9,7 +9,6 @@ namespace UnityEngine
 
 	public class CanvasGroup : Behaviour
 	{
-		public float alpha = 1f;
 		public bool blocksRaycasts = true;
 	}
 }

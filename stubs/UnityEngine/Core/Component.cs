@@ -94,19 +94,6 @@ namespace UnityEngine
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float until;
-		public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting => Time.realtimeSinceStartup < until;
-	}
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current => null;
-		public bool MoveNext() => keepWaiting;
-		public void Reset() { }
-	}
 	/// <summary>A running coroutine: a stack of nested IEnumerators and what the top one waits for.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
@@ -146,7 +133,6 @@ namespace UnityEngine
 				case WaitForFixedUpdate _: return phase == StandIn.LoopPhase.FixedUpdate;
 				case Coroutine c: return phase == StandIn.LoopPhase.Update && c.done;
 				case AsyncOperation op: return phase == StandIn.LoopPhase.Update && op.isDone;
-				case CustomYieldInstruction y: return phase == StandIn.LoopPhase.Update && !y.keepWaiting;
 				default: return phase == StandIn.LoopPhase.Update;
 			}
 		}
@@ -169,7 +155,7 @@ namespace UnityEngine
 				if (done) return;
 				if (!more) { stack.Pop(); continue; }
 				object y = top.Current;
-				if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { stack.Push(nested); continue; }
+				if (y is IEnumerator nested) { stack.Push(nested); continue; }
 				waitingFor = y;
 				if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
 				return;

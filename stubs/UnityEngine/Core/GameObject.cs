@@ -22,10 +22,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;
@@ -40,8 +36,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public bool activeSelf => activeSelfValue;
 		public bool activeInHierarchy => activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public bool isStatic { get; set; }
-		public Scene scene => SceneManagement.SceneManager.GetActiveScene();
 		internal bool InScene => !isAsset && !destroyed && !transform.root.gameObject.isAsset;
 
 		public void SetActive(bool value)

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal const float FrameTime = 1f / 60f;
 		public static float time { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		public static float realtimeSinceStartup => unscaledTime;
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float fixedTime { get; internal set; }
@@ -23,15 +22,11 @@ namespace UnityEngine
 		public static int frameCount { get; internal set; }
 	}
 
-	public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, WindowsEditor, OSXEditor, Switch, PS4, XboxOne }
-
 	public static class Application
 	{
 		public static string persistentDataPath { get; internal set; } = ".";
 		public static int targetFrameRate { get; set; } = -1;
 		public static bool runInBackground { get; set; }
-		public static bool isEditor => false;
-		public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
 		public static void Quit() { StandIn.Engine.QuitRequested = true; }
 		public static void Quit(int exitCode) => Quit();
 	}
@@ -87,15 +82,9 @@ namespace UnityEngine
 	{
 		public static void Log(object message) => StandIn.Engine.Print(LogType.Log, Convert.ToString(message, CultureInfo.InvariantCulture));
 		public static void Log(object message, Object context) => Log(message);
-		public static void LogWarning(object message) => StandIn.Engine.Print(LogType.Warning, Convert.ToString(message, CultureInfo.InvariantCulture));
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => StandIn.Engine.Print(LogType.Error, Convert.ToString(message, CultureInfo.InvariantCulture));
 		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) => StandIn.Engine.Print(LogType.Exception, exception.ToString());
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void Break() { }
 	}
 
 	public class AsyncOperation : YieldInstruction

@@ -113,7 +113,6 @@ namespace UnityEngine
 		}
 
 		List<Transform> Siblings => parentValue?.children;
-		public int GetSiblingIndex() => Siblings?.IndexOf(this) ?? 0;
 		public void SetSiblingIndex(int index)
 		{
 			if (Siblings == null) return;
@@ -129,7 +128,7 @@ namespace UnityEngine
 	public partial class RectTransform : Transform
 	{
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
+		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 anchoredPosition
 		{
 			get => new Vector2(localPosition.x, localPosition.y);

@@ -13,26 +13,15 @@ namespace UnityEngine
 		public static Vector2 zero => new Vector2(0f, 0f);
 		public static Vector2 one => new Vector2(1f, 1f);
 		public static Vector2 up => new Vector2(0f, 1f);
-		public static Vector2 down => new Vector2(0f, -1f);
-		public static Vector2 left => new Vector2(-1f, 0f);
 		public static Vector2 right => new Vector2(1f, 0f);
 
 		public float magnitude => MathF.Sqrt(x * x + y * y);
 		public float sqrMagnitude => x * x + y * y;
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize() { this = normalized; }
 		public void Set(float nx, float ny) { x = nx; y = ny; }
 
 		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Math.Clamp(t, 0f, 1f); return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
-		public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) => new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-		{
-			Vector2 d = target - current; float m = d.magnitude;
-			return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-		}
-		public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
 		public static Vector2 SmoothDamp(Vector2 current, Vector2 target, ref Vector2 currentVelocity, float smoothTime) =>
 			SmoothDamp(current, target, ref currentVelocity, smoothTime, float.PositiveInfinity, Time.deltaTime);
 		public static Vector2 SmoothDamp(Vector2 current, Vector2 target, ref Vector2 currentVelocity, float smoothTime, float maxSpeed) =>
@@ -82,7 +71,6 @@ namespace UnityEngine
 		public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize() { this = normalized; }
 		public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
 
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
@@ -95,22 +83,6 @@ namespace UnityEngine
 		{
 			Vector3 d = target - current; float m = d.magnitude;
 			return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-		}
-		public static float Angle(Vector3 from, Vector3 to)
-		{
-			float d = MathF.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-			return d < 1e-15f ? 0f : MathF.Acos(Math.Clamp(Dot(from, to) / d, -1f, 1f)) * 57.29578f;
-		}
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime) =>
-			SmoothDamp(current, target, ref currentVelocity, smoothTime, float.PositiveInfinity, Time.deltaTime);
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed) =>
-			SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-		{
-			float vx = currentVelocity.x, vy = currentVelocity.y, vz = currentVelocity.z;
-			var r = new Vector3(Damp(current.x, target.x, ref vx, smoothTime, maxSpeed, deltaTime), Damp(current.y, target.y, ref vy, smoothTime, maxSpeed, deltaTime), Damp(current.z, target.z, ref vz, smoothTime, maxSpeed, deltaTime));
-			currentVelocity = new Vector3(vx, vy, vz);
-			return r;
 		}
 		/// <summary>Critically damped spring towards target, per axis.</summary>
 		internal static float Damp(float current, float target, ref float velocity, float smoothTime, float maxSpeed, float deltaTime)
