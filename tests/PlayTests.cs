@@ -88,6 +88,8 @@ namespace Tests
 			Assert.Equal("game control,play,play", Play.Scenes(Play.Run(Play.NewSave(), "play", Play.Lines(pause, "press UI Restart Level", "wait 0.5", "press UI Accept", "wait 2"))));
 			string asked = Play.Run(Play.NewSave(), "play", Play.Lines(pause, "press UI Accept", "wait 0.5"));
 			Assert.Contains("Line 0: text panel/return to map?", asked);
+			Assert.Contains("Return PC: return to map", Play.Run(Play.NewSave(), "play", pause));
+			Assert.DoesNotContain("Return PC", Play.Run(Play.NewSave(), "play", Play.Lines(pause, "press UI Start", "wait 0.5")));
 			Assert.Equal("game control,play,levels", Play.Scenes(Play.Run(Play.NewSave(), "play", Play.Lines(pause, "press UI Accept", "wait 0.5", "press UI Accept", "wait 2"))));
 		}
 

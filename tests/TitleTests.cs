@@ -35,6 +35,8 @@ namespace Tests
 				"press UI Left", "wait 0.3", "press UI Accept", "wait 2", "press UI Cancel", "wait 2", "press UI Left", "wait 0.3", "press UI Accept", "wait 2");
 			Assert.Equal("game control,title,credits,title,contact", Play.Scenes(run));
 			Assert.DoesNotContain("[exception]", run);
+			Assert.Contains("[screen] contact\n  Title: contact", run.Replace("\r", ""));
+			Assert.Contains("Title: credits", Play.Run(UnlockedSave(), "credits", "wait 1"));
 		}
 
 		[Fact]
