@@ -168,18 +168,19 @@ namespace Tests
 			bool playing = false;
 			IEnumerable<string> Input()
 			{
-				foreach (string line in new[] { "gamepad Xbox Controller", "wait 3", "press UI Accept", "wait 0.2", "press UI Right", "wait 0.2", "press UI Right", "wait 0.2", "press UI Left", "wait 0.2" })
+				// the code Left Right Right Left on the survival towers opens the music test
+				foreach (string line in new[] { "wait 1", "press UI Left", "wait 0.1", "press UI Right", "wait 0.1", "press UI Right", "wait 0.1", "press UI Left", "wait 2", "gamepad Xbox Controller", "wait 3", "press UI Accept", "wait 0.2", "press UI Right", "wait 0.2", "press UI Right", "wait 0.2", "press UI Left", "wait 0.2" })
 					yield return line;
 				track = Text("Track");
 				playing = Object.FindObjectOfType<ScriptMusicMain>().audioSource.isPlaying;
 				yield return "press UI Button Right";
 				yield return "wait 1";
 			}
-			string output = Drive(save, "music", Input());
+			string output = Drive(save, "survival", Input());
 			Assert.Equal("The Forbidden City by Antti Markikainen", track);
 			Assert.True(playing);
 			Assert.Contains("Enter the background music test", File.ReadAllText(Path.Combine(save, "steam.json")));
-			Assert.Contains("[scene] survival", output);
+			Assert.EndsWith("survival,music,survival", Play.Scenes(output));
 		}
 
 		/// <summary>The input of a run into a scene that the last scene left a value for.</summary>

@@ -121,21 +121,14 @@ namespace Tests
 				}
 				else f.SetValue(data, Marked(f.FieldType));
 			string save = SaveWith(data);
-			Play.Run(save, "title", "wait 1", "call GameControl.Save", "call GameControl.SaveBackup", "wait 0.1");
+			// leaving the skills screen saves, entering play writes the backup
+			Play.Run(save, "title", "wait 1", "call ScriptMainTitle.ButtonSkills", "wait 3", "press UI Cancel", "wait 3", "call ScriptMainTitle.ButtonSurvival", "wait 3", "press UI Accept", "wait 3");
 			foreach (string file in new[] { "OFDP2Save.dat", "OFDP2Save.bak" })
 			{
 				GameControl.PlayerData back = Play.Saved(Path.Combine(save, file));
-				// the title version is rolled anew at each load
-				Assert.Empty(fields.Where(f => f.Name != "titleVersion" && Text(f.GetValue(back)) != Text(f.GetValue(data))).Select(f => f.Name));
+				// the title version is rolled anew at each load; entering the survival round counts an attempt
+				Assert.Empty(fields.Where(f => f.Name != "titleVersion" && !(file == "OFDP2Save.bak" && f.Name == "attempts") && Text(f.GetValue(back)) != Text(f.GetValue(data))).Select(f => f.Name));
 			}
-		}
-
-		[Fact]
-		public void EnteringPlayWritesTheBackup()
-		{
-			string save = SaveWithProgress();
-			Play.Run(save, "title", "wait 1", "press UI Accept", "wait 2", "press UI Accept", "wait 2");
-			Assert.Equal(77, Play.Saved(Path.Combine(save, "OFDP2Save.bak")).totalKills);
 		}
 
 		[Fact]

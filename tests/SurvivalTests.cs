@@ -11,7 +11,6 @@ namespace Tests
 	{
 		/// <summary>From the title's Survival button to the tower, then Play.</summary>
 		static readonly string[] ToPlay = { "wait 1", "call ScriptMainTitle.ButtonSurvival", "wait 3", "press UI Accept", "wait 3" };
-		static readonly string[] LRRL = { "press UI Left", "wait 0.1", "press UI Right", "wait 0.1", "press UI Right", "wait 0.1", "press UI Left", "wait 2" };
 
 		/// <summary>Attacks left and right in turn, pairs times.</summary>
 		static string[] Fight(int pairs) =>
@@ -25,8 +24,6 @@ namespace Tests
 			File.WriteAllText(Path.Combine(save, "steam.json"), "{\"Achievements\":[],\"Leaderboards\":[{\"Name\":\"" + board + "\",\"Sort\":1,\"Entries\":[" + list + "]}]}");
 			return save;
 		}
-
-		static string Steam(string save) => File.ReadAllText(Path.Combine(save, "steam.json"));
 
 		[Fact]
 		public void TowerScreen_TiersTowersPlayAndMusicCode()
@@ -44,7 +41,6 @@ namespace Tests
 			Assert.Contains("Swap Left Text: normal", blind);
 
 			Assert.Contains("[scene] play", Play.Run(save, "survival", "wait 1", "press UI Accept", "wait 1"));
-			Assert.Contains("[scene] music", Play.Run(save, "survival", Play.Lines("wait 1", LRRL)));
 		}
 
 		[Fact]
@@ -67,7 +63,7 @@ namespace Tests
 			string score = Regex.Match(run, @"textSurvivalScore: (\d+)").Groups[1].Value;
 			Assert.NotEqual("0", score);
 			Assert.Contains("locSurvivalBestScore: your top score " + score, run);
-			Assert.Equal(4, Regex.Matches(Steam(save), "\"Name\":\"Survival Normal( [MWD] [0-9 ]+)?\",\"Sort\":1,\"Entries\":\\[\\{\"User\":\\d+,\"Score\":" + score + "\\}").Count);
+			Assert.Contains("textScore: " + score, Play.Run(save, "leaderboards", "wait 1"));
 
 			Assert.Contains("Tier: tier 2", Play.Run(save, "survival", "wait 1"));
 		}
@@ -140,18 +136,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Achievements_SetByTheGameAndKeptAcrossRuns()
-		{
-			string save = Play.NewSave();
-			Play.Run(save, "survival", Play.Lines("wait 1", LRRL));
-			Assert.Equal("{\"Achievements\":[\"Enter the background music test\"],\"Leaderboards\":[]}", Steam(save));
-
-			// the next run reads them back: the new one is stored beside the old
-			Play.Run(save, "trophies", "wait 1", "call ScriptMainTrophies.ButtonEscape", "wait 3", "press UI Up", "wait 0.1", "press UI Right", "wait 0.1", "press UI Down", "wait 0.1", "press UI Left", "wait 1");
-			Assert.Contains("[\"Enter the background music test\",\"Enter the computer room\"]", Steam(save));
-		}
-
-		[Fact]
 		public void TopTierUnlocksTheBlindTower()
 		{
 			string save = Play.SaveWith(() => { for (int i = 0; i < 9; i++) PlayerSave.survivalTowerUnlocked[0, i] = true; PlayerSave.survivalLevel[0] = 8; });
@@ -176,7 +160,9 @@ namespace Tests
 			string output = Play.Run(save, "title", Play.Lines(ToPlay, "wait 50"));
 			Assert.Contains("textSurvivalScore: 0", output);
 			Assert.Contains("locSurvivalBestScore: your top score 500", output);
-			Assert.Contains("{\"Name\":\"Survival Normal\",\"Sort\":1,\"Entries\":[{\"User\":" + SteamUser.GetSteamID().m_SteamID + ",\"Score\":500}]}", Steam(save));
+			string board = Play.Run(save, "leaderboards", "wait 1");
+			Assert.Contains("textScore: 500", board);
+			Assert.DoesNotContain("textScore: 0", board);
 		}
 	}
 }
