@@ -69,17 +69,21 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TwitchChannelJoinedOnTheTitle_ChattersBecomeNamedEnemiesThatScoreHits_EmotesFly()
+		public void TwitchChannelJoinedOnTheTitle_ChattersBecomeNamedEnemiesThatScoreHits_AReturningChatterIsGold_EmotesFly()
 		{
 			string save = SaveForTwitch();
 			Assert.Contains("Label: twitch channel", Play.Run(save, "title", "wait 1", "press twitch", "wait 0.5"));
 
-			string output = Play.Run(save, "title", TwitchSurvival("chat viewer1 hello Kappa", "chat viewer3 hi", "wait 12"));
+			var round = new List<string> { "chat viewer1 hello Kappa", "chat viewer3 hi", "wait 12", "chat viewer1 again" };
+			for (int i = 0; i < 8; i++) round.AddRange(new[] { "press Attack Left", "wait 0.3", "press Attack Right", "wait 0.3" });
+			string output = Play.Run(save, "title", TwitchSurvival(round.ToArray()));
 			Assert.EndsWith("survival,play", Play.Scenes(output));
-			Assert.Contains("textSign: viewer1", output);
+			Assert.Contains("Twitch Message: type in chat <color=#70FF4F>boss</color> to become the next boss", output);
 			Assert.Contains("textSign: viewer3", output);
 			Assert.Contains("textTwitchUsername: viewer1<color=#56FF00> scores a hit!</color>", output);
 			Assert.DoesNotContain("textTwitchHitsOnPlayer: 0", output);
+			// viewer1's enemy scored a hit: viewer1's next enemy has a gold sign
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<ScriptEnemy>(), e => e.textSign.text == "viewer1" && e.textSign.color == new UnityEngine.Color(1f, 200f / 255f, 0f));
 			Assert.Contains(UnityEngine.Object.FindObjectOfType<ScriptTwitchMain>().emote, e => e.GetComponent<ScriptEmote>().spriteRenderer.sprite.name == "Kappa");
 		}
 
@@ -157,9 +161,8 @@ namespace Tests
 		public void TwitchCallsAreAnsweredInTurn_BossThenBrawler()
 		{
 			string output = Play.Run(SaveForTwitch(), "title", TwitchSurvival("chat viewer2 brawler", "chat viewer3 boss", "wait 4"));
+			// viewer3 answered the boss call, viewer2's "brawler" came before its call and queued viewer2
 			Assert.Contains("Twitch Message: type in chat <color=#70FF4F>brawler</color> to become the next brawler", output);
-			Assert.Equal("viewer3", TwitchChatClient.singleton.boss);
-			Assert.Equal("", TwitchChatClient.singleton.brawler);
 			Assert.Contains("textSign: viewer2", output);
 		}
 

@@ -55,7 +55,6 @@ namespace StandIn
 			InputState.Reset();
 			UnityEngine.Random.InitState(seed);
 			Steamworks.SteamAPI.Reset();
-			TwitchChatClient.Reset();
 			Kongregate.KartridgeBindings.Reset();
 			if (statics == null)
 			{
@@ -64,8 +63,8 @@ namespace StandIn
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (!f.IsLiteral && !f.IsInitOnly) statics.Add((f, f.GetValue(null)));
 			}
-			// the game's statics start each run as a fresh player would have them
-			foreach (var (f, v) in statics) f.SetValue(null, v is Array a ? a.Clone() : v is Object ? null : v);
+			// the game's statics start each run as a fresh player would have them (a class's own instance made anew)
+			foreach (var (f, v) in statics) f.SetValue(null, v is Array a ? a.Clone() : v is Object ? null : v?.GetType() == f.DeclaringType ? Activator.CreateInstance(f.DeclaringType) : v);
 		}
 		static List<(FieldInfo, object)> statics;
 

@@ -131,7 +131,7 @@ public partial class ScriptMain : MonoBehaviour
 			scriptUIPlay.animatorUserName.Play("twitch username",0,0.0f);
 			PlayGlobal.hitsOnPlayer++;
 			scriptUIPlay.textTwitchHitsOnPlayer.text=PlayGlobal.hitsOnPlayer.ToString();
-			if (TwitchChatClient.singleton.usernames.Count>0 && !TwitchChatClient.singleton.usernames.Contains(scriptEnemy.textSign.text))
+			if (!TwitchChatClient.singleton.usernames.Contains(scriptEnemy.textSign.text))
 				TwitchChatClient.singleton.usernames.Add(scriptEnemy.textSign.text);
 		}
 	}
