@@ -1,7 +1,8 @@
 // Stand-in engine: the Unity player loop at a fixed 60 frames a game second. It keeps the scene's
 // objects, sends the messages (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable,
-// OnDestroy), runs coroutines and Invoke timers, destroys at the end of the frame and loads the
-// scene that SceneManager asked for from data/scenes/<name>.json.
+// OnDestroy; Start, before the physics step, also to what another's Start created), runs coroutines
+// and Invoke timers, destroys at the end of the frame and loads the scene that SceneManager asked for
+// from data/scenes/<name>.json.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -259,8 +260,9 @@ namespace StandIn
 			Time.deltaTime = Time.FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 
-			foreach (MonoBehaviour mb in Running())
-				if (!mb.started && mb.awoken && mb.enabledValue && mb.gameObject.activeInHierarchy) { mb.started = true; CallMessage(mb, "Start"); }
+			for (List<MonoBehaviour> pending; (pending = Running().Where(mb => !mb.started && mb.awoken).ToList()).Count > 0; )
+				foreach (MonoBehaviour mb in pending)
+					if (!mb.started && mb.enabledValue && mb.gameObject.activeInHierarchy) { mb.started = true; CallMessage(mb, "Start"); }
 
 			fixedAccumulator += Time.deltaTime;
 			while (Time.fixedDeltaTime > 0f && fixedAccumulator >= Time.fixedDeltaTime)
