@@ -62,6 +62,7 @@ namespace Host
 					int frames = Math.Max(1, (int)Math.Round(Number(w[1]) * 60f));
 					for (int i = 0; i < frames && !Engine.QuitRequested; i++) Engine.Frame();
 					return true;
+				case "p2": InputState.Player = 1; Command(rest); InputState.Player = 0; return true;
 				case "press": InputState.Press(rest); return true;
 				case "hold": InputState.Hold(rest); return true;
 				case "release": InputState.Release(rest); return true;
@@ -73,7 +74,7 @@ namespace Host
 				case "click": InputState.Click((int)Number(w[1])); return true;
 				case "wheel": InputState.MouseWheel = Number(w[1]); return true;
 				case "chat": InputState.Chat(w[1], rest.Substring(w[1].Length).Trim()); return true;
-				case "gamepad": InputState.GamepadName = rest == "none" ? null : rest; return true;
+				case "gamepad": InputState.GamepadName[InputState.Player] = rest == "none" ? null : rest; return true;
 				case "call": Call(w[1], w.Length > 2 ? rest.Substring(w[1].Length).Trim() : null); return true;
 				case "quit": return false;
 				default: output.WriteLine("[input] unknown command: " + line); return true;

@@ -86,10 +86,12 @@ namespace Tests
 			Play.Run(Play.NewSave(), "title", Play.Lines(luca, "axis Mouse X 1", "wait 0.1", "axis Mouse X -1", "wait 0.1", "axis Mouse X 0", "wait 1"));
 			Assert.Equal(1130f, Math.Abs(UnityEngine.Object.FindObjectOfType<ScriptNoLucaNo>().rectCat.anchoredPosition.x));
 
-			string[] coop = { "wait 1", "call ScriptMainTitle.ButtonMore", "wait 2", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.GotoMode", "wait 3", "press UI Accept", "wait 3" };
-			Assert.Contains("Line 1: text panel/player two is using keyboard mouse", Play.Run(Play.NewSave(), "title", coop));
-			string swapped = Play.Run(Play.NewSave(), "title", Play.Lines(coop, "press UI Accept", "wait 1", "press UI Accept", "wait 1", "press Attack Left", "wait 3", "press Swap Coop", "wait 3"));
+			string[] coop = { "p2 gamepad Xbox Controller", "wait 1", "call ScriptMainTitle.ButtonMore", "wait 2", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.ButtonRight", "wait 1", "call ScriptMainTitle.GotoMode", "wait 3", "press UI Accept", "wait 3" };
+			Assert.Contains("Line 0: text panel/player one is using keyboard mouse\n  Line 1: text panel/player two is using Xbox Controller", Play.Run(Play.NewSave(), "title", coop).Replace("\r", ""));
+			// player 1 hands over; player 2 starts the round and kills the first grey on the left with its own attack
+			string swapped = Play.Run(Play.NewSave(), "title", Play.Lines(coop, "press UI Accept", "wait 1", "press UI Accept", "wait 1", "press Swap Coop", "wait 1", "p2 press Attack Left", "wait 2", "p2 press Attack Left", "wait 0.5"));
 			Assert.Contains("Localize 0: player 2", swapped);
+			Assert.Equal(1, ScriptMain.SM.enemiesKilled);
 		}
 
 		[Fact]

@@ -1,6 +1,5 @@
-// Stand-in for Rewired's ReInput and Player: players read buttons and axes by action name
-// from StandIn.InputState (both players read the same input); the one gamepad, when plugged in,
-// is assigned to the first player, as Rewired's joystick auto-assignment does.
+// Stand-in for Rewired's ReInput and Player: each player reads its own buttons, axes and
+// joystick (the gamepad plugged in for it) by action name from StandIn.InputState, by its id.
 using System.Collections.Generic;
 using StandIn;
 
@@ -37,12 +36,12 @@ namespace Rewired
 			controllers = new ControllerHelper(this);
 		}
 
-		public bool GetButton(string actionName) => InputState.GetButton(actionName);
-		public bool GetButtonDown(string actionName) => InputState.GetButtonDown(actionName);
-		public bool GetNegativeButtonDown(string actionName) => InputState.GetButtonDown(actionName) && InputState.GetAxis(actionName) < 0f;
-		public bool GetAnyButtonDown() => InputState.AnyButton;
-		public float GetAxis(string actionName) => InputState.GetAxis(actionName);
-		public float GetAxisRaw(string actionName) => InputState.GetAxis(actionName);
+		public bool GetButton(string actionName) => InputState.GetButton(actionName, id);
+		public bool GetButtonDown(string actionName) => InputState.GetButtonDown(actionName, id);
+		public bool GetNegativeButtonDown(string actionName) => InputState.GetButtonDown(actionName, id) && InputState.GetAxis(actionName, id) < 0f;
+		public bool GetAnyButtonDown() => InputState.AnyButton(id);
+		public float GetAxis(string actionName) => InputState.GetAxis(actionName, id);
+		public float GetAxisRaw(string actionName) => InputState.GetAxis(actionName, id);
 
 		public sealed class ControllerHelper
 		{
@@ -52,11 +51,11 @@ namespace Rewired
 			internal ControllerHelper(Player player) { this.player = player; }
 
 			public IList<Joystick> Joysticks =>
-				player.id == 0 && InputState.GamepadName != null ? new[] { new Joystick(InputState.GamepadName) } : new Joystick[0];
+				InputState.GamepadName[player.id] != null ? new[] { new Joystick(InputState.GamepadName[player.id]) } : new Joystick[0];
 
 			public sealed class MapHelper
 			{
-				// No per-controller maps here: every player reads the whole input state.
+				// No per-controller maps here: the host's input names the player it is for.
 				public void SetMapsEnabled(bool state, ControllerType controllerType, int categoryId) { }
 			}
 		}
