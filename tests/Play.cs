@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -14,7 +13,7 @@ namespace Tests
 		public static string NewSave() => Directory.CreateTempSubdirectory("ofdp2-").FullName;
 
 		/// <summary>The run's output; input is the input file's lines.</summary>
-		public static string Run(string save, string scene, params IEnumerable<string> input)
+		public static string Run(string save, string scene, params string[] input)
 		{
 			var output = new StringWriter();
 			new Runner(output).Run(input, save, scene);

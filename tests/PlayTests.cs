@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -117,21 +116,14 @@ namespace Tests
 			Assert.Equal(0, Play.Saved(Path.Combine(save, "OFDP2Save.dat")).revengeTokens);
 		}
 
-		/// <summary>The blades spin where they start, above the fighters: the test puts one on the player.</summary>
 		[Fact]
-		public void RoundMod_SawBlades_TheGreyKilledWinsTheRound_ABladeTouchingThePlayerKillsAtOnce()
+		public void RoundMod_SawBlades_AFallingBladeKillsAtOnce_TheGreyKilledWinsTheRound()
 		{
 			string save = Play.SaveWith(() => PlayerSave.mapNumber = 2);
 			string[] closePanel = Play.Lines(FromMap, "wait 1", "press UI Accept", "wait 1");
-			IEnumerable<string> BladeOnPlayer()
-			{
-				foreach (string line in closePanel) yield return line;
-				UnityEngine.Object.FindObjectOfType<ScriptSawBlade>().transform.position = ScriptMain.SM.player.actor.transform.position;
-				yield return "wait 4";
-			}
-			string cut = Play.Run(save, "levels", BladeOnPlayer());
+			string cut = Play.Run(save, "levels", Play.Lines(closePanel, "wait 8"));
 			Assert.Contains("Restart Text: try again", cut);
-			Assert.Contains("textLife: 3", cut);
+			Assert.Contains("textLife: 2", cut);
 			Assert.Contains("Continue Text: continue", Play.Run(save, "levels", Play.Lines(closePanel, "wait 1", "press Attack Left", "wait 6")));
 		}
 

@@ -30,7 +30,7 @@ public class ScriptSawBlade : MonoBehaviour
         if (!GameControl.control.textPanel.active && !ScriptMain.SM.roundOver)
         {
             transform.Rotate(Vector3.forward * Time.deltaTime * 500f);
-            transform.Translate(Vector3.down * Time.deltaTime * GameControl.control.levelDataGroup[ScriptMain.SM.level / 50].levelData[ScriptMain.SM.level % 50].modStats.sawBladeSpeed);
+            transform.Translate(Vector3.down * Time.deltaTime * GameControl.control.levelDataGroup[ScriptMain.SM.level / 50].levelData[ScriptMain.SM.level % 50].modStats.sawBladeSpeed, Space.World);
 
             if (playSound)
             {
