@@ -82,18 +82,22 @@ namespace Host
 
 		static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-		/// <summary>What a scene's UI button would call: the method on the active component of that type.</summary>
+		/// <summary>What a scene's UI button would call: a public method of the component of that type, on the object named
+		/// (a name or path; NAME#N the Nth, from 0, of those it names) or else the first active one; public fields on the way are followed.</summary>
 		void Call(string target, string arg)
 		{
-			int dot = target.LastIndexOf('.');
-			Type type = Engine.FindType(target.Substring(0, dot));
-			string method = target.Substring(dot + 1);
-			UnityEngine.Object component = type == null ? null : UnityEngine.Object.FindObjectOfType(type);
-			MethodInfo m = component == null ? null : type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+			int slash = target.LastIndexOf('/');
+			string[] names = target.Substring(slash + 1).Split('.');
+			Type type = Engine.FindType(names[0]);
+			string[] node = slash < 0 ? null : target.Substring(0, slash).Split('#');
+			GameObject go = node == null ? null : Engine.SceneObjects().Where(o => o.activeInHierarchy && (o.name == node[0] || Engine.PathOf(o).EndsWith("/" + node[0].TrimStart('/'))))
+				.ElementAtOrDefault(node.Length > 1 ? int.Parse(node[1]) : 0);
+			object obj = type == null ? null : node == null ? UnityEngine.Object.FindObjectOfType(type) : go?.GetComponent(type);
+			foreach (string field in names.Skip(1).SkipLast(1)) obj = obj?.GetType().GetField(field)?.GetValue(obj);
+			MethodInfo m = obj?.GetType().GetMethods().FirstOrDefault(x => x.Name == names[^1] && x.GetParameters().Length == (arg == null ? 0 : 1));
 			if (m == null) { output.WriteLine("[input] nothing to call: " + target); return; }
 			object[] args = arg == null ? null : new[] { ConvertArg(arg, m.GetParameters()[0].ParameterType) };
-			try { m.Invoke(component, args); }
+			try { m.Invoke(obj, args); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 		}
 

@@ -29,7 +29,12 @@ namespace Tests
 			Play.Run(Play.NewSave(), "levels", walkRight);
 			Assert.Equal(0, PlayerSave.mapLevel);
 
-			Play.Run(Play.SaveWith(() => PlayerSave.mapLevelBeaten[0, 0] = true), "levels", walkRight);
+			string save = Play.SaveWith(() => PlayerSave.mapLevelBeaten[0, 0] = true);
+			Play.Run(save, "levels", walkRight);
+			Assert.Equal(1, PlayerSave.mapLevel);
+
+			// a keyboard-and-mouse player clicks the second node's button
+			Play.Run(save, "levels", "wait 0.5", "call prefabLevel(Clone)#1/ScriptLevelPoint.button.onClick.Invoke", "wait 1");
 			Assert.Equal(1, PlayerSave.mapLevel);
 		}
 
@@ -38,7 +43,7 @@ namespace Tests
 		{
 			string save = Play.SaveWith(() => PlayerSave.mapLevelBeaten[0, 0] = true);
 			Assert.Contains("Line 0: text panel/would you like to replay this level?", Play.Run(save, "levels", "wait 0.5", "press UI Accept", "wait 0.5"));
-			Assert.Contains("[scene] play", Play.Run(save, "levels", "wait 0.5", "press UI Accept", "wait 0.5", "call ScriptTextPanel.Accept", "wait 1"));
+			Assert.Contains("[scene] play", Play.Run(save, "levels", "wait 0.5", "press UI Accept", "wait 0.5", "press UI Accept", "wait 1"));
 		}
 
 		[Fact]
@@ -100,9 +105,12 @@ namespace Tests
 		[Fact]
 		public void Tutorial_Level1PlaysWithItsScriptedEnemiesAndTextPanels_BeatingItUnlocksLevel2()
 		{
-			string[] firstEnemies = { "wait 0.5", "press UI Accept", "wait 5", "press Attack Right", "wait 1.5" };
+			// the first lesson: the right attack that the panel asks for kills the enemy standing in the zone, with no miss
+			string[] firstEnemies = { "wait 0.5", "press UI Accept", "wait 5", "press Attack Right", "wait 1.7" };
 			string taught = Play.Run(Play.NewSave(), "tutorial", firstEnemies);
 			Assert.Contains("Line 1: text panel/press the left mouse button to attack enemies on the left", taught);
+			Assert.Equal(0, ScriptMain.SM.player.misses);
+			Assert.Contains("textLife: 10", taught);
 
 			string[] threeRounds = firstEnemies.Concat(new[] { "press Attack Left", "wait 4", "call ScriptMain.NextRound", "wait 1" }).Concat(Fight(8))
 				.Concat(new[] { "call ScriptMain.NextRound", "wait 1" }).Concat(Fight(8)).Concat(new[] { "wait 7", "call ScriptMain.ButtonReturn", "wait 4" }).ToArray();

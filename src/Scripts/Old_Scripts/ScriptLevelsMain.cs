@@ -246,7 +246,7 @@ public class ScriptLevelsMain : MonoBehaviour
                 }
 
 
-                if (GameControl.control.player1.GetButtonDown("UI Accept"))
+                if (!GameControl.control.textPanel.active && GameControl.control.player1.GetButtonDown("UI Accept"))
                 {
                     ButtonClicked(levelPointList[PlayerSave.mapLevel].script);
                 }

@@ -546,5 +546,9 @@ public partial class ScriptEnemy : MonoBehaviour
 
             BlinkTimer();
         }
+        else if (zone == EnumZone.Right)
+        {
+            ScriptMain.SM.scriptBar.spriteRendererBarRite.color = Color.red;
+        }
     }
 }
