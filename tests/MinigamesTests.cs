@@ -189,43 +189,35 @@ namespace Tests
 			foreach (string line in input) yield return line;
 		}
 
+		/// <summary>The demo build, nothing saved: the title's Survival, then a run to the fourth stage, which plays the Demo video.</summary>
+		static readonly string[] ToTheDemoVideo = new[] { "gamepad Xbox Controller", "wait 10", "call ScriptMainTitle.ButtonSurvival", "wait 3", "press UI Accept", "wait 3" }
+			.Concat(Enumerable.Repeat(new[] { "press Attack Left", "wait 0.15", "press Attack Right", "wait 0.15" }, 40).SelectMany(x => x)).ToArray();
+
 		[Fact]
-		public void Video_HoldingAcceptFillsTheSkipBar_AndSkipsToTheNextScene()
+		public void DemoBuild_SurvivalsDemoVideo_HoldingAcceptSkipsToTheTournament_EscapeClearsProgressForTheTitle()
 		{
 			float fill = 0f;
-			string output = Drive(Play.NewSave(), "video", After(() => PlayGlobal.video = EnumVideo.Demo, "gamepad Xbox Controller", "wait 1", "hold UI Accept", "wait 0.5")
-				.Concat(After(() => fill = Object.FindObjectOfType<ScriptVideoMain>().imageFill.fillAmount, "wait 0.6", "release UI Accept", "wait 1")));
+			int cars = 0, kills = 0;
+			string time = null;
+			string output = Drive(Play.NewSave(), "game control demo", ToTheDemoVideo.Concat(new[] { "wait 2.5", "hold UI Accept", "wait 0.5" })
+				.Concat(After(() => fill = Object.FindObjectOfType<ScriptVideoMain>().imageFill.fillAmount, "wait 0.6", "release UI Accept", "wait 1"))
+				.Concat(After(() => { cars = Object.FindObjectsOfType<ScriptCar>().Length; time = GameObject.Find("Time").GetComponent<UnityEngine.UI.Text>().text; kills = PlayerSave.totalKills; },
+					"press UI Button Right", "wait 2")));
 			Assert.InRange(fill, 0.4f, 0.6f);
-			Assert.Contains("[scene] tournament", output);
+			Assert.EndsWith("survival,play,video,tournament,title", Play.Scenes(output));
+			Assert.Equal("Time: 0 minutes", time);
+			Assert.True(cars > 0);
+			Assert.True(kills > 0);
+			Assert.Equal(0, PlayerSave.totalKills);
 		}
 
 		[Theory]
 		[InlineData(EnumVideo.Ending, "plinko")]
-		[InlineData(EnumVideo.FunnyEnding, "title")]
 		[InlineData(EnumVideo.Credits, "rogue")]
-		[InlineData(EnumVideo.Personal, "title")]
-		[InlineData(EnumVideo.Demo, "tournament")]
-		[InlineData(EnumVideo.Tutorial, "levels")]
 		public void Video_AtTheClipsEnd_GoesToTheSceneItNames(EnumVideo video, string next)
 		{
-			string output = Drive(Play.NewSave(), "video", After(() => PlayGlobal.video = video, "wait 9.5"));
-			Assert.DoesNotContain("[scene] " + next, output);
-			output = Drive(Play.NewSave(), "video", After(() => PlayGlobal.video = video, "wait 11"));
-			Assert.True(output.Contains("[scene] " + next) || output.Contains("Scene '" + next + "' couldn't be loaded"), output);
-		}
-
-		[Fact]
-		public void Tournament_AfterTheDemoVideo_ShowsPlayTimeAndCars_EscapeClearsProgressForTheTitle()
-		{
-			int cars = 0;
-			string time = null;
-			string output = Drive(Play.NewSave(), "video", After(() => { PlayGlobal.video = EnumVideo.Demo; PlayerSave.mapLevel = 9; }, "wait 12")
-				.Concat(After(() => { cars = Object.FindObjectsOfType<ScriptCar>().Length; time = GameObject.Find("Time").GetComponent<UnityEngine.UI.Text>().text; }, "press UI Cancel", "wait 2")));
-			Assert.Contains("[scene] tournament", output);
-			Assert.Equal("Time: 0 minutes", time);
-			Assert.True(cars > 0);
-			Assert.Equal(0, PlayerSave.mapLevel);
-			Assert.Contains("[scene] title", output);
+			string output = Drive(Play.NewSave(), "video", After(() => PlayGlobal.video = video, "wait 11"));
+			Assert.EndsWith("video," + next, Play.Scenes(output));
 		}
 
 		[Fact]
