@@ -14,7 +14,7 @@ namespace Tests
 		[Fact]
 		public void Map_AcceptPlaysTheCurrentLevel_TheBeatenLevelThenUnlocksItsNeighbours()
 		{
-			string output = Play.Run(Play.NewSave(), "levels", "wait 0.5", "press UI Accept", "wait 7", "call ScriptMain.ButtonReturn", "wait 3");
+			string output = Play.Run(Play.NewSave(), "levels", Play.Lines(PlayTests.FromMap, PlayTests.Win, "call ScriptMain.ButtonReturn", "wait 3"));
 			Assert.EndsWith("levels,play,levels", Play.Scenes(output));
 			Assert.Equal(17, PlayGlobal.gameControlLevel);
 			Assert.Contains("textThisPercent: 3%", output);
@@ -63,16 +63,22 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Plinko_TheBallFallsThroughThePins_ItsPocketPicksTheLevelToPlay()
+		public void Plinko_TheBallFallsThroughThePins_ItsPocketPicksTheLevelToPlay_ItsStarsDependOnPlay()
 		{
-			string save = Play.NewSave();
-			string landed = Play.Run(save, "plinko", "wait 0.5", "mouse 960 200", "wait 0.1", "click 0", "wait 2");
+			string save = Play.SaveWith(() => PlayerSave.mapNumber = 9);
+			string[] fire = { "wait 0.5", "mouse 960 200", "wait 0.1", "click 0", "wait 2" };
+			string landed = Play.Run(save, "plinko", fire);
 			Assert.Contains("locTextLevel: level 1", landed);
 			Assert.Matches(@"textShield: 2[0-4]\s", landed);
 
-			string played = Play.Run(save, "plinko", "wait 0.5", "mouse 960 200", "wait 0.1", "click 0", "wait 2", "press UI Accept", "wait 1");
-			Assert.Contains("[scene] play", played);
+			string lost = Play.Run(save, "plinko", Play.Lines(fire, "press UI Accept", "wait 20"));
 			Assert.Equal(288, PlayGlobal.gameControlLevel);
+			Assert.Contains("Restart Text: try again", lost);
+			Assert.Equal(0, PlayerSave.plinkoStars[0]);
+
+			// level 288: a grey from the right, then one from the left
+			Play.Run(save, "plinko", Play.Lines(fire, "press UI Accept", "wait 3.35", "press Attack Right", "wait 1.95", "press Attack Left", "wait 6"));
+			Assert.Equal(5, PlayerSave.plinkoStars[0]);
 		}
 
 		[Fact]
@@ -114,6 +120,17 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Tutorial_Level2TeachesThrowing_ItsLessonRunsToItsEnd()
+		{
+			string save = Play.SaveWith(() => { PlayerSave.tutorialLevel = 1; PlayerSave.tutorialLevelLocked[1] = false; });
+			// the grey from the left carries a knife: killed, it leaves the knife to throw at the grey on the right
+			string output = Play.Run(save, "tutorial", "wait 0.5", "press UI Accept", "wait 3.3", "press Attack Left", "wait 0.4", "press Attack Right", "wait 0.1", "press Attack Left", "wait 8");
+			Assert.Contains("broken audio cue: voice 14", output); // the lesson's last line, once the knife is held
+			Assert.Contains("Continue Text: continue", output);
+			Assert.True(PlayerSave.tutorialLevelBeaten[1]);
+		}
+
+		[Fact]
 		public void Tutorial_Level16BeatenCompletesTheTutorial_TheTitleThenLeadsToTheMap()
 		{
 			string save = Play.SaveWith(() =>
@@ -121,7 +138,7 @@ namespace Tests
 				PlayerSave.tutorialLevel = 15;
 				for (int i = 0; i < 15; i++) { PlayerSave.tutorialLevelBeaten[i] = true; PlayerSave.tutorialLevelLocked[i + 1] = false; }
 			});
-			string output = Play.Run(save, "tutorial", "wait 0.5", "press UI Accept", "wait 7", "call ScriptMain.ButtonReturn", "wait 4");
+			string output = Play.Run(save, "tutorial", Play.Lines("wait 0.5", "press UI Accept", "wait 0.45", PlayTests.Win, "call ScriptMain.ButtonReturn", "wait 4"));
 			Assert.EndsWith("tutorial,play,levels", Play.Scenes(output));
 			Assert.Contains("loc: mod screen/tutorial complete", output);
 

@@ -9,11 +9,11 @@ namespace Tests
 	/// <summary>The play scene: a level round, what its data turns on, pause, and the round's result.</summary>
 	public class PlayTests
 	{
-		/// <summary>Level 0 (the play scene's first level, three lives): a grey from the left, then one from the right; each press lands when its enemy is in range.</summary>
-		static readonly string[] Win = { "wait 2.9", "press Attack Left", "wait 1.95", "press Attack Right", "wait 6" };
+		/// <summary>Level 0 (the play scene's first level, three lives; levels 16, 17, 20 and 50 have its playlist): a grey from the left, then one from the right; each press lands when its enemy is in range.</summary>
+		internal static readonly string[] Win = { "wait 2.9", "press Attack Left", "wait 1.95", "press Attack Right", "wait 6" };
 
 		/// <summary>From the levels map: "UI Accept" plays the current node's level; the round's timeline then runs as in Win.</summary>
-		static readonly string[] FromMap = { "wait 3", "press UI Accept", "wait 0.45" };
+		internal static readonly string[] FromMap = { "wait 3", "press UI Accept", "wait 0.45" };
 
 		[Fact]
 		public void Round_AttacksTowardTheEnemiesWin_WithoutAttacksTheRoundIsLost()
@@ -95,12 +95,24 @@ namespace Tests
 		public void AfterAMapRound_AcceptGoesBackToTheLevels_TheResultAndThePrizeAreSaved()
 		{
 			string save = Play.NewSave();
-			string run = Play.Run(save, "levels", Play.Lines(FromMap, "wait 6", "press UI Accept", "wait 2"));
+			string run = Play.Run(save, "levels", Play.Lines(FromMap, Win, "press UI Accept", "wait 2"));
 			Assert.Equal("game control,levels,play,levels", Play.Scenes(run));
 			GameControl.PlayerData data = Play.Saved(Path.Combine(save, "OFDP2Save.dat"));
 			Assert.True(data.mapLevelBeaten[0, 0]);
+			Assert.Equal(2, data.totalKills);
 			Assert.Equal(5, data.mapLevelStars[0, 0]);
 			Assert.Equal(1, data.revengeTokens);
+		}
+
+		[Fact]
+		public void Prizes_ATrophyLevelWonUnlocksItsTrophy_AGemLevelWonGivesOneUnusedGem()
+		{
+			string save = Play.SaveWith(() => PlayerSave.mapLevel = 3);
+			Assert.Contains("Prize: trophy/trophy 1", Play.Run(save, "levels", Play.Lines(FromMap, Win)));
+			Assert.Contains("Description: trophy/trophy 1 description", Play.Run(save, "trophies", "wait 1"));
+
+			string run = Play.Run(Play.SaveWith(() => PlayerSave.mapNumber = 1), "levels", Play.Lines(FromMap, Win, "call ScriptMain.ButtonSkills", "wait 3"));
+			Assert.Contains("textUnusedStars: 5", run);
 		}
 
 		[Fact]

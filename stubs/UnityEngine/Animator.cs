@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Animator and AnimatorStateInfo: Play and SetTrigger set the current state,
 // whose normalized time advances with game time (one second a state unless told otherwise); parameters are stored.
-// As a state ends, its clip does what the scene data says it does: turns objects on or off, sends animation events.
+// At its time in a state (the end unless the scene data says), a clip does what the scene data says it does: turns objects on or off, sends animation events.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,11 +14,12 @@ namespace UnityEngine
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		/// <summary>Seconds a state lasts, by state name, where the scene data gives it; others last one second.</summary>
 		internal readonly Dictionary<string, float> stateLengths = new Dictionary<string, float>();
-		/// <summary>What a state's clip does as it ends: objects it shows and hides, animation events sent to the animator's object.</summary>
+		/// <summary>What a state's clip does at its normalized time (the end unless given): objects it shows and hides, animation events sent to the animator's object.</summary>
 		[System.Serializable]
 		internal class Clip
 		{
 			public string state;
+			public float time = 1f;
 			public GameObject[] show, hide;
 			public string[] events;
 		}
@@ -33,14 +34,13 @@ namespace UnityEngine
 			if (!enabled) return;
 			float before = stateTime;
 			stateTime += Time.deltaTime * speed;
-			if (before < StateLength && stateTime >= StateLength)
-				foreach (Clip clip in clips)
-					if (clip.state == state)
-					{
-						foreach (GameObject go in clip.show) go.SetActive(true);
-						foreach (GameObject go in clip.hide) go.SetActive(false);
-						foreach (string e in clip.events) gameObject.SendMessage(e);
-					}
+			foreach (Clip clip in clips)
+				if (clip.state == state && before < clip.time * StateLength && stateTime >= clip.time * StateLength)
+				{
+					foreach (GameObject go in clip.show) go.SetActive(true);
+					foreach (GameObject go in clip.hide) go.SetActive(false);
+					foreach (string e in clip.events) gameObject.SendMessage(e);
+				}
 		}
 
 		/// <summary>Enters the state (an empty name keeps the current one); without a normalized time, a state already playing goes on.</summary>
