@@ -192,7 +192,7 @@ namespace Tests
 
 		/// <summary>The demo build, nothing saved: the title's Survival, then a run to the fourth stage, which plays the Demo video.</summary>
 		static readonly string[] ToTheDemoVideo = new[] { "gamepad Xbox Controller", "wait 10", "call ScriptMainTitle.ButtonSurvival", "wait 3", "press UI Accept", "wait 3" }
-			.Concat(Enumerable.Repeat(new[] { "press Attack Left", "wait 0.15", "press Attack Right", "wait 0.15" }, 40).SelectMany(x => x)).ToArray();
+			.Concat(Enumerable.Repeat(new[] { "press Attack Left", "wait 0.15", "press Attack Right", "wait 0.15" }, 60).SelectMany(x => x)).ToArray();
 
 		[Fact]
 		public void DemoBuild_SurvivalsDemoVideo_HoldingAcceptSkipsToTheTournament_EscapeClearsProgressForTheTitle()
