@@ -139,6 +139,24 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Tutorial_Level15TeachesWeaponPickupsAndTheMiniFight_ItsLessonRunsToItsEnd()
+		{
+			string save = Play.SaveWith(() => { PlayerSave.tutorialLevel = 14; for (int i = 0; i < 14; i++) PlayerSave.tutorialLevelLocked[i + 1] = false; });
+			string output = Play.Run(save, "tutorial", "wait 0.5", "press UI Accept",
+				// the sword, the staff and the axe picked up, each from the grey that carried it
+				"wait 3.267", "press Attack Left", "wait 0.683", "press Attack Left", "wait 0.75", "press Attack Right", "wait 1.717", "press Attack Right",
+				"wait 0.683", "press Attack Right", "wait 1.7", "press Attack Left", "wait 1.717", "press Attack Left", "wait 0.7", "press Attack Left",
+				"wait 1.633", "press Attack Right",
+				// the last grey starts the mini fight: two panels ("patience! the attack bar is locked"), "attack now!", then its last hits
+				"wait 2.95", "press UI Accept", "wait 1", "press UI Accept", "wait 2", "press Attack Left", "wait 3.283", "press Attack Right",
+				"wait 1.683", "press Attack Right", "wait 1.917", "press Attack Right", "wait 0.333", "press Attack Right", "wait 8");
+			Assert.Contains("broken audio cue: voice 37", output); // "attack now!", the lesson's last line
+			Assert.False(ScriptMain.SM.scriptUIPlay.gameobjectTutorial.activeSelf);
+			Assert.Contains("Continue Text: continue", output);
+			Assert.True(PlayerSave.tutorialLevelBeaten[14]);
+		}
+
+		[Fact]
 		public void Tutorial_Level16BeatenCompletesTheTutorial_TheTitleThenLeadsToTheMap()
 		{
 			string save = Play.SaveWith(() =>
