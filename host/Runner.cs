@@ -84,14 +84,14 @@ namespace Host
 		static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
 		/// <summary>What a scene's UI button would call: a public method of the component of that type, on the object named
-		/// (a name or path; NAME#N the Nth, from 0, of those it names) or else the first active one; public fields on the way are followed.</summary>
+		/// (NAME#N the Nth, from 0, of those so named) or else the first active one; public fields on the way are followed.</summary>
 		void Call(string target, string arg)
 		{
 			int slash = target.LastIndexOf('/');
 			string[] names = target.Substring(slash + 1).Split('.');
 			Type type = Engine.FindType(names[0]);
 			string[] node = slash < 0 ? null : target.Substring(0, slash).Split('#');
-			GameObject go = node == null ? null : Engine.SceneObjects().Where(o => o.activeInHierarchy && (o.name == node[0] || Engine.PathOf(o).EndsWith("/" + node[0].TrimStart('/'))))
+			GameObject go = node == null ? null : Engine.SceneObjects().Where(o => o.activeInHierarchy && o.name == node[0])
 				.ElementAtOrDefault(node.Length > 1 ? int.Parse(node[1]) : 0);
 			object obj = type == null ? null : node == null ? UnityEngine.Object.FindObjectOfType(type) : go?.GetComponent(type);
 			foreach (string field in names.Skip(1).SkipLast(1)) obj = obj?.GetType().GetField(field)?.GetValue(obj);
