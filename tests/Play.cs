@@ -13,10 +13,13 @@ namespace Tests
 		public static string NewSave() => Directory.CreateTempSubdirectory("ofdp2-").FullName;
 
 		/// <summary>The run's output; input is the input file's lines.</summary>
-		public static string Run(string save, string scene, params string[] input)
+		public static string Run(string save, string scene, params string[] input) => Run(0, save, scene, input);
+
+		/// <summary>The same with UnityEngine.Random seeded, as the host's --seed.</summary>
+		public static string Run(int seed, string save, string scene, params string[] input)
 		{
 			var output = new StringWriter();
-			new Runner(output).Run(input, save, scene);
+			new Runner(output).Run(input, save, scene, seed);
 			return output.ToString();
 		}
 

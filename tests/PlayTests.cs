@@ -40,15 +40,25 @@ namespace Tests
 			Assert.Contains("Restart Text: try again", run);
 		}
 
+		/// <summary>Level 0, no press: the first grey's hit takes a life and knocks the player out of its reach (0.6 apart); it must come in again.</summary>
+		[Fact]
+		public void AHitKnocksThePlayerOutOfTheHittersReach()
+		{
+			Assert.Contains("textLife: 2", Play.Run(Play.NewSave(), "play", "wait 3.6"));
+			Assert.True(ScriptMain.SM.player.actor.transform.position.x - ScriptMain.SM.enemyList[0].actor.transform.position.x > 0.6f);
+		}
+
+		/// <summary>Level 18 (map node 1, from the title): the boss lands a hit, comes in again and is beaten by the presses as it comes.</summary>
 		[Fact]
 		public void RoundData_BrawlerTapsThrownKnifeCaughtAndThrownBackBossFight()
 		{
-			string save = Play.SaveWith(() => PlayerSave.mapLevel = 1);
-			string run = Play.Run(save, "levels", Play.Lines(FromMap, "wait 2.6", "press Attack Right", "wait 0.5", "press Attack Right", "wait 0.4", "press Attack Right",
+			string save = Play.SaveWith(() => { PlayerSave.tutorialLevelBeaten[15] = true; PlayerSave.mapLevelBeaten[0, 0] = true; PlayerSave.mapLevel = 1; });
+			string run = Play.Run(save, "title", Play.Lines("wait 3", "press UI Accept", FromMap, "wait 2.6", "press Attack Right", "wait 0.5", "press Attack Right", "wait 0.4", "press Attack Right",
 				"wait 2.8", "press Attack Left", "wait 0.6", "press Attack Left",
 				"wait 2.55", "press Attack Right", "wait 0.6", "press Attack Right", "wait 0.6", "press Attack Right", "wait 0.6", "press Attack Right",
-				"wait 1.35", "press Attack Left", "wait 8"));
+				"wait 0.6", "press Attack Right", "wait 0.6", "press Attack Right", "wait 1.35", "press Attack Left", "wait 0.6", "press Attack Left", "wait 7"));
 			Assert.Contains("Continue Text: continue", run);
+			Assert.Contains("textLife: 8", run);
 			Assert.Contains("locAutoAttack: boss life", run);
 			GameControl.PlayerData data = Play.Saved(Path.Combine(save, "OFDP2Save.dat"));
 			Assert.Equal(1, data.a_brawlersKilled);
@@ -133,10 +143,10 @@ namespace Tests
 		{
 			string save = Play.SaveWith(() => PlayerSave.mapNumber = 2);
 			string[] closePanel = Play.Lines(FromMap, "wait 1", "press UI Accept", "wait 1");
-			string cut = Play.Run(save, "levels", Play.Lines(closePanel, "wait 8"));
+			string cut = Play.Run(4, save, "levels", Play.Lines(closePanel, "wait 8"));
 			Assert.Contains("Restart Text: try again", cut);
 			Assert.Contains("textLife: 2", cut);
-			Assert.Contains("Continue Text: continue", Play.Run(save, "levels", Play.Lines(closePanel, "wait 1", "press Attack Left", "wait 6")));
+			Assert.Contains("Continue Text: continue", Play.Run(4, save, "levels", Play.Lines(closePanel, "wait 1", "press Attack Left", "wait 6")));
 		}
 
 		[Fact]

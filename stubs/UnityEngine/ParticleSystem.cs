@@ -1,18 +1,21 @@
 // Stand-in for UnityEngine.ParticleSystem and its main/emission modules: play state and settings only, no particles.
+// A played system is a burst that does not loop: it plays (and is alive) for its duration, 1 s of game time, then not;
+// Stop ends it at once.
 namespace UnityEngine
 {
 	public class ParticleSystem : Component
 	{
 		bool playing;
+		float playedAt, duration = 1f;
 		Color startColor = Color.white;
 		float startRotation, startSpeed = 5f, simulationSpeed = 1f, rateOverTime = 10f;
 
-		public bool isPlaying => playing;
+		public bool isPlaying => playing && Time.time < playedAt + duration;
 		public int particleCount => 0;
-		public void Play() { playing = true; }
-		public void Play(bool withChildren) { playing = true; }
+		public void Play() { playing = true; playedAt = Time.time; }
+		public void Play(bool withChildren) => Play();
 		public void Stop() { playing = false; }
-		public bool IsAlive(bool withChildren) => playing;
+		public bool IsAlive(bool withChildren) => isPlaying;
 
 		public MainModule main => new MainModule(this);
 		public EmissionModule emission => new EmissionModule(this);
