@@ -560,7 +560,7 @@ public partial class ScriptMain:MonoBehaviour
 
             yield return null;
         }while(time > 0);
-        player.transformRotate.position = Vector3.zero;
+        player.transformRotate.localPosition = Vector3.zero;
 
         if(enemy.actor.transform.position.x > MainCamera.transform.position.x)
             scriptCamera.Zoom(MainCamera.orthographicSize, 3, 0f);
