@@ -934,7 +934,10 @@ public partial class ScriptMain : MonoBehaviour
                 {
                     if (throwingWeapon == EnumMartialArt.Other)
                     {
-                        AudioManager.audioManager.Hit(scriptEnemy.specificMartialArtStyle, EnumMartialArt.GetHit, noPitchShift: noPitchShift);
+                        if (scriptEnemy != null)
+                        {
+                            AudioManager.audioManager.Hit(scriptEnemy.specificMartialArtStyle, EnumMartialArt.GetHit, noPitchShift: noPitchShift);
+                        }
                     }
                     else
                     {
