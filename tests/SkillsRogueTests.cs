@@ -78,7 +78,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Rogue_HealthCarriesOverToTheNextTile_AHealPickupRestoresIt()
+		public void Rogue_HealthCarriesOverToTheNextTile_AHealPickupRestoresIt_LosingEndsOnlyThatModesRun()
 		{
 			// seed 0: (2,2) holds a heal of 1
 			string save = Play.NewSave();
@@ -87,6 +87,11 @@ namespace Tests
 			Play.Run(save, "rogue", Rogue("press UI Right", "wait 1", PlayTileHitOnce, "press UI Down", "wait 1", PlayTileHitOnce, "wait 2"));
 			Assert.Equal(1, PlayerSave.rogueGridNormalHeal[2, 2]);
 			Assert.Equal(8, PlayerSave.rogueLifeNormal);
+
+			// the last life lost on a normal tile ends the normal run only: the blind run keeps its life
+			Play.Run(Play.SaveWith(() => { PlayerSave.rogueLifeNormal = 1; PlayerSave.rogueLifeBlind = 7; }), "rogue", Rogue("press UI Right", "wait 1", "press UI Accept", "wait 8"));
+			Assert.Equal(0, PlayerSave.rogueLifeNormal);
+			Assert.Equal(7, PlayerSave.rogueLifeBlind);
 		}
 
 		[Fact]

@@ -338,8 +338,14 @@ public partial class ScriptMain : MonoBehaviour
             scriptUIPlay.rectButtonContinue.anchoredPosition = new Vector2(0f, -191f);
             if(PlayGlobal.subMode == EnumSubMode.Rogue)
             {
-                PlayerSave.rogueLifeNormal = 0;
-                PlayerSave.rogueLifeBlind = 0;
+                if (PlayerSave.rogueInNormalMode == true)
+                {
+                    PlayerSave.rogueLifeNormal = 0;
+                }
+                else
+                {
+                    PlayerSave.rogueLifeBlind = 0;
+                }
             }
         }
         else
