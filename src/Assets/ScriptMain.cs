@@ -748,6 +748,13 @@ public partial class ScriptMain : MonoBehaviour
             rivals.Add(getRivals[a]);
         }
 
+        if (rivals.Count == 0)
+        {
+            scriptUIPlay.textNextScore.text = "--------";
+            waitForData = false;
+            return;
+        }
+
         nextScoreToBeat = rivals[rivals.Count - 1].score;
         scriptUIPlay.textNextScore.text = nextScoreToBeat.ToString();
 
