@@ -481,7 +481,7 @@ public class ScriptFlickOrEatMain : MonoBehaviour
 		if (addCounter == 0)
 		{
 			addMax++;
-			boogerPool++;
+			if (boogerPool < spriteBoogers.Length) boogerPool++;
 			addCounter = addMax;
 		}
 		rendererBooger.sortingOrder = 6;
