@@ -497,7 +497,7 @@ public partial class GameControl : MonoBehaviour {
    public string GetWeekly()
    {
       var time = FromUnixTime(SteamUtils.GetServerRealTime());
-      return "W " + time.Year + " " + time.Month + " " + time.DayOfYear / 7;
+      return "W " + time.Year + " " + time.AddDays(-Mathf.Min(time.DayOfYear % 7, time.DayOfYear - 1)).Month + " " + time.DayOfYear / 7;
    }
    public string GetDaily()
    {
