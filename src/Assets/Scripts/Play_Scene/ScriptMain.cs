@@ -117,6 +117,11 @@ public partial class ScriptMain : MonoBehaviour
         }
 
 
+        if (tw >= throwingWeaponList.Count)
+        {
+            return;
+        }
+
         //ENEMY /////////////////////
         // Get Enemy //
 
