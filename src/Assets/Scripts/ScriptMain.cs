@@ -357,26 +357,23 @@ public partial class ScriptMain : MonoBehaviour
 
 									int leftEnemiesCount = 0;
 									int rightEnemiesCount = 0;
-									for (int i = 0; i < enemyList.Count; i++)
+									for (int j = 0; j < enemyList.Count; j++)
 									{
-										for (int j = 0; j < enemyList.Count; j++)
+										if (enemyList[j].actor.activeSelf && !enemyList[j].script.isDead)
 										{
-											if (enemyList[j].actor.activeSelf && !enemyList[j].script.isDead)
+											if (enemyList[j].actor.transform.position.x < MainCamera.transform.position.x - PlayGlobal.cameraWidth - 1f)
 											{
-												if (enemyList[j].actor.transform.position.x < MainCamera.transform.position.x - PlayGlobal.cameraWidth - 1f)
-												{
-													leftEnemiesCount++;
-												}
+												leftEnemiesCount++;
 											}
 										}
-										for (int j = 0; j < enemyList.Count; j++)
+									}
+									for (int j = 0; j < enemyList.Count; j++)
+									{
+										if (enemyList[j].actor.activeSelf && !enemyList[j].script.isDead)
 										{
-											if (enemyList[j].actor.activeSelf && !enemyList[j].script.isDead)
+											if (enemyList[j].actor.transform.position.x > MainCamera.transform.position.x + PlayGlobal.cameraWidth + 1f)
 											{
-												if (enemyList[j].actor.transform.position.x > MainCamera.transform.position.x + PlayGlobal.cameraWidth + 1f)
-												{
-													rightEnemiesCount++;
-												}
+												rightEnemiesCount++;
 											}
 										}
 									}
@@ -680,26 +677,23 @@ public partial class ScriptMain : MonoBehaviour
 	
 								int leftEnemiesCount = 0;
 								int rightEnemiesCount = 0;
-								for (int i = 0; i < enemyList.Count; i++)
+								for (int j = 0; j < enemyList.Count; j++)
 								{
-									for (int j = 0; j < enemyList.Count; j++)
+									if (enemyList[j].actor.activeSelf && !enemyList[j].script.isDead)
 									{
-										if (enemyList[j].actor.activeSelf && !enemyList[j].script.isDead)
+										if (enemyList[j].actor.transform.position.x < MainCamera.transform.position.x - PlayGlobal.cameraWidth - 1f)
 										{
-											if (enemyList[j].actor.transform.position.x < MainCamera.transform.position.x - PlayGlobal.cameraWidth - 1f)
-											{
-												leftEnemiesCount++;
-											}
+											leftEnemiesCount++;
 										}
 									}
-									for (int j = 0; j < enemyList.Count; j++)
+								}
+								for (int j = 0; j < enemyList.Count; j++)
+								{
+									if (enemyList[j].actor.activeSelf && !enemyList[j].script.isDead)
 									{
-										if (enemyList[j].actor.activeSelf && !enemyList[j].script.isDead)
+										if (enemyList[j].actor.transform.position.x > MainCamera.transform.position.x + PlayGlobal.cameraWidth + 1f)
 										{
-											if (enemyList[j].actor.transform.position.x > MainCamera.transform.position.x + PlayGlobal.cameraWidth + 1f)
-											{
-												rightEnemiesCount++;
-											}
+											rightEnemiesCount++;
 										}
 									}
 								}
