@@ -270,8 +270,11 @@ public class ScriptMainLeaderboards : MonoBehaviour {
 			waitForData = true;
 			handle = SteamUserStats.DownloadLeaderboardEntries(m_SteamLeaderboard, enumFilter, pageStart, pageStart + pageSize);
 			OnLeaderboardScoresDownloadedCallResult.Set(handle);
+			NewFilter();
+		} else {
+			for (int i=0; i<scriptEntry.Count; i++) {Destroy(scriptEntry[i].gameObject);}
+			scriptEntry.Clear();
 		}
-		NewFilter();
 		
 	}
 	
