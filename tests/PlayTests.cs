@@ -10,7 +10,7 @@ namespace Tests
 	public class PlayTests
 	{
 		/// <summary>Level 0 (the play scene's first level, three lives; levels 16, 17, 20 and 50 have its playlist): a grey from the left, then one from the right; each press lands when its enemy is in range.</summary>
-		internal static readonly string[] Win = { "wait 2.9", "press Attack Left", "wait 1.95", "press Attack Right", "wait 6" };
+		internal static readonly string[] Win = { "wait 2.9", "press Attack Left", "wait 1.95", "press Attack Right", "wait 7" };
 
 		/// <summary>From the levels map: "UI Accept" plays the current node's level; the round's timeline then runs as in Win.</summary>
 		internal static readonly string[] FromMap = { "wait 3", "press UI Accept", "wait 0.45" };

@@ -13,6 +13,8 @@ public partial class ScriptMain : MonoBehaviour
         do
         {
             PlayGlobal.starTimer -= Time.deltaTime;
+
+            yield return null;
         }
         while (PlayGlobal.starTimer >= 0.0f);
 
@@ -96,7 +98,7 @@ public partial class ScriptMain : MonoBehaviour
             }
 
             // lerp - 4 to make it gentler on the start then ramp up on the end, like an ease
-            scriptUIPlay.rectRoundOverLose.anchoredPosition = new Vector2(0.0f, Mathf.Lerp(0.0f, -245.0f, Mathf.Pow(timer / 0.25f, 4)));     // 245 to clear the bottom of the screen 300 dev height
+            scriptUIPlay.rectRoundOverLose.anchoredPosition = new Vector2(0.0f, Mathf.Lerp(0.0f, -245.0f, Mathf.Pow(1.0f - timer / 0.25f, 4)));     // 245 to clear the bottom of the screen 300 dev height
 
             yield return null;
             
