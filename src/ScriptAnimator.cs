@@ -308,7 +308,7 @@ public class ScriptAnimator : MonoBehaviour
 
     public void BloodWeaponAlt()
     {
-        if (scriptEnemy == null)
+        if (scriptEnemy == null && !GameControl.control.optionSettings.hideBlood)
         {
             if (ScriptMain.SM.player.scriptWeaponDropLeft != null)
             {
