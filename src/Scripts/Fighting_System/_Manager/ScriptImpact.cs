@@ -63,7 +63,7 @@ public class ScriptImpact : MonoBehaviour {
 				stage = 3;
 			}
 				
-			transform.localScale = Vector3.Lerp (new Vector3 (endScaleX, endScaleY, 1f), new Vector3 (startScaleX, startScaleY, 1f), Mathf.Pow (time, powScale));
+			transform.localScale = Vector3.Scale (Vector3.Lerp (new Vector3 (endScaleX, endScaleY, 1f), new Vector3 (startScaleX, startScaleY, 1f), Mathf.Pow (time, powScale)), new Vector3 (flip.x, flip.y, 1f));
 
 			if (impactRenderer.Length > 0) {
 				impactRenderer [0].color = Color.Lerp (Color.clear, spriteColorOutside, Mathf.Pow (time, powScale));
