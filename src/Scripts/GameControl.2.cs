@@ -777,20 +777,17 @@ public partial class GameControl : MonoBehaviour
 	{
 		if (Screen.fullScreen)
 		{
-			if (PlayGlobal.screenScale != 3.6f)
+			if (isPlayScene)
 			{
-				if (isPlayScene)
-				{
-					Camera.main.orthographicSize = PlayGlobal.playCameraSize * (PlayGlobal.screenScale / 3.6f);
-				}
-				else
-				{
-					Camera.main.orthographicSize = PlayGlobal.screenScale;
-				}
-				for (int i = 0; i < mainCanvasScalars.Length; i++)
-				{
-					mainCanvasScalars[i].referenceResolution = new Vector2(1280f, PlayGlobal.screenScale * 100f * 2f);
-				}
+				Camera.main.orthographicSize = PlayGlobal.playCameraSize * (PlayGlobal.screenScale / 3.6f);
+			}
+			else
+			{
+				Camera.main.orthographicSize = PlayGlobal.screenScale;
+			}
+			for (int i = 0; i < mainCanvasScalars.Length; i++)
+			{
+				mainCanvasScalars[i].referenceResolution = new Vector2(1280f, PlayGlobal.screenScale * 100f * 2f);
 			}
 		}
 		else
