@@ -54,6 +54,11 @@ namespace Tests
 			Assert.Equal(2, output.Split("locText: ").Length - 1);
 			Assert.Equal(1, PlayerSave.mapNumber);
 
+			// the gamepad's right bumper leads only to an unlocked map
+			Play.Run(Play.NewSave(), "levels", Gamepad("press UI Bumper Right", "wait 0.5"));
+			Assert.Equal(0, PlayerSave.mapNumber);
+			Assert.False(PlayerSave.mapUnlocked[1]);
+
 			Play.Run(Play.NewSave(), "levels", "wait 0.5", "call ScriptLevelsMain.ButtonNextMap", "wait 0.5", "call ScriptLevelsMain.ButtonPreviousMap", "wait 0.5");
 			Assert.Equal(0, PlayerSave.mapNumber);
 			Assert.True(PlayerSave.mapUnlocked[1]);

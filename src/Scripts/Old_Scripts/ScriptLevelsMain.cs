@@ -395,7 +395,7 @@ public class ScriptLevelsMain : MonoBehaviour
                         ButtonPreviousMap();
                         AudioManager.audioManager.Play("UI click");
                     }
-                    if (GameControl.control.player1.GetButtonDown("UI Bumper Right"))
+                    if (GameControl.control.player1.GetButtonDown("UI Bumper Right") && gameobjectButtonMapRight.activeSelf)
                     {
                         ButtonNextMap();
                         AudioManager.audioManager.Play("UI click");
