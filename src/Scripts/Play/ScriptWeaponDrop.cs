@@ -186,6 +186,8 @@ public class ScriptWeaponDrop : MonoBehaviour
                                                 gameObject.SetActive(false);
 
                                                 AudioManager.audioManager.Hit(ScriptMain.SM.enemyList[a].script.martialArtStyleTarget, EnumMartialArt.GetHit, true, false, false, false);
+
+                                                break;
                                             }
                                         }
                                     }
