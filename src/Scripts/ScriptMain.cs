@@ -138,10 +138,13 @@ public partial class ScriptMain : MonoBehaviour
                         randType = frontPropTypePercent[Random.Range(0, 100)];
 
                     int randNo = 0;
-                    do
-                        do { randNo = Random.Range(0, propList.Count); } while (propList[randNo].actor.activeSelf || propList[randNo].script.isBack || propList[randNo].script.type != randType);
-                    while (roundMod == EnumRoundMod.HorrorShow && propList[randNo].script.notInHorrorShow);
-                    pickedProp = propList[randNo];
+                    if (FrontPropAvailable(randType))
+                    {
+                        do
+                            do { randNo = Random.Range(0, propList.Count); } while (propList[randNo].actor.activeSelf || propList[randNo].script.isBack || propList[randNo].script.type != randType);
+                        while (roundMod == EnumRoundMod.HorrorShow && propList[randNo].script.notInHorrorShow);
+                        pickedProp = propList[randNo];
+                    }
                 }
 
             }
@@ -190,6 +193,14 @@ public partial class ScriptMain : MonoBehaviour
                 }
             }
         }
+    }
+
+    private bool FrontPropAvailable(EnumPropType type)
+    {
+        for (int i = 0; i < propList.Count; i++)
+            if (!propList[i].actor.activeSelf && !propList[i].script.isBack && propList[i].script.type == type && !(roundMod == EnumRoundMod.HorrorShow && propList[i].script.notInHorrorShow))
+                return true;
+        return false;
     }
 
     private void CreatePropPool()
@@ -679,7 +690,7 @@ public partial class ScriptMain : MonoBehaviour
                         {
                             bool doNotApplyIncrease = false;
 
-                            int indexBar = (int)((GameControl.control.brawlStats.maxFactor - GameControl.control.brawlStats.minFactor) / GameControl.control.brawlStats.amount);
+                            int indexBar = (int)((GameControl.control.brawlStats.factor - GameControl.control.brawlStats.minFactor) / GameControl.control.brawlStats.amount);
                             if (GameControl.control.brawlStats.failed[indexBar] > 0)
                             {
                                 doNotApplyIncrease = true;
@@ -700,7 +711,7 @@ public partial class ScriptMain : MonoBehaviour
                     }
                     else
                     {
-                        int indexBar = (int)((GameControl.control.brawlStats.maxFactor - GameControl.control.brawlStats.minFactor) / GameControl.control.brawlStats.amount);
+                        int indexBar = (int)((GameControl.control.brawlStats.factor - GameControl.control.brawlStats.minFactor) / GameControl.control.brawlStats.amount);
                         GameControl.control.brawlStats.failed[indexBar]++;
                         GameControl.control.brawlStats.tryCounter = GameControl.control.brawlStats.failed[indexBar];
 
