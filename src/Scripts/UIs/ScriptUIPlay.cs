@@ -597,7 +597,7 @@ public class ScriptUIPlay : MonoBehaviour {
                 imagePlayer1Regen10.fillAmount = sliderLifeBar10.value / 10;
             }
             else {
-                sliderLifeBar5.value = 10;
+                sliderLifeBar10.value = 10;
                 textLife.text = "10";
             }
 
@@ -615,7 +615,7 @@ public class ScriptUIPlay : MonoBehaviour {
             sliderLifeBar5.gameObject.SetActive(true);
             sliderLifeBar3.gameObject.SetActive(false);
             textLife.text = "5";
-            sliderLifeBar10.value = 5;
+            sliderLifeBar5.value = 5;
 
             if (GameControl.control.speedAdjustment == 2) {
                 imageSlider5.color = Color.yellow;
