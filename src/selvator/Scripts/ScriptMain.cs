@@ -214,6 +214,16 @@ public partial class ScriptMain : MonoBehaviour {
             lockControls = false;
             specialType = EnumSpecialType.NotActive;
 
+            noImpacts = false;
+            setAnimator.Play("cheer (off)", 0, 0);
+            if (!PlayGlobal.showOffGame) {
+                scriptUIPlay.rectKillCount.gameObject.SetActive(true);
+            }
+            scriptUIPlay.gameObjectMiniFight.SetActive(false);
+            player.animatorShield.transform.localPosition = new Vector3(0, 0.732f, 0);
+            Destroy(flareLeft);
+            Destroy(flareRight);
+
             yield break;
         }
 
